@@ -1,0 +1,1500 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+
+namespace SJ_FreeSoft_Main
+{
+	public partial class SJMeasParameterElement : UserControl
+	{
+		#region ===============================================================================================変数定義===============================================================================================
+		public static readonly RoutedEvent ChangeEventE = EventManager.RegisterRoutedEvent("ChangeE", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(SJMeasParameterElement));
+		public event RoutedEventHandler ChangeE {
+			add { AddHandler(ChangeEventE, value); }
+			remove { RemoveHandler(ChangeEventE, value); }
+		}
+		public static readonly RoutedEvent ChangeEventJ = EventManager.RegisterRoutedEvent("ChangeJ", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(SJMeasParameterElement));
+		public event RoutedEventHandler ChangeJ {
+			add { AddHandler(ChangeEventJ, value); }
+			remove { RemoveHandler(ChangeEventJ, value); }
+		}
+		public static readonly RoutedEvent ChangeEventDU = EventManager.RegisterRoutedEvent("ChangeDU", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(SJMeasParameterElement));
+		public event RoutedEventHandler ChangeDU {
+			add { AddHandler(ChangeEventDU, value); }
+			remove { RemoveHandler(ChangeEventDU, value); }
+		}
+		public static readonly RoutedEvent CloseEvent = EventManager.RegisterRoutedEvent("Close", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(SJMeasParameterElement));
+		public event RoutedEventHandler Close {
+			add { AddHandler(CloseEvent, value); }
+			remove { RemoveHandler(CloseEvent, value); }
+		}
+		private enum CATEGORY {
+			UPDATE = 0
+		}
+		#endregion
+		#region ===============================================================================================グローバル変数===============================================================================================
+		//判定結果画面カラー
+		//							ALL
+		private Color[] JUDGE_COLOR = new Color [] {SystemColors.ControlColor, Color.FromArgb(0xff, 0x80, 0xff, 0x80), Color.FromArgb(0xff, 0x80, 0x80, 0xff), Color.FromArgb(0xff, 0xff, 0x80, 0x80)};
+		//warn
+		private Color WARN_COLOR = Color.FromArgb(0xff, 0xff, 0xff, 0x00);
+		#endregion
+		#region ===============================================================================================インスタンス定義===============================================================================================
+		//メインインスタンス
+		private MainWindow m_main = ((MainWindow)Application.Current.MainWindow);
+		#endregion
+		#region ===============================================================================================メンバ変数定義===============================================================================================
+		public int m_index = 0;
+		private bool m_dir = false;
+		private bool m_onoff = false;
+		private double m_value = 0;
+		private CONST_PA m_pa = new CONST_PA();
+		/// <summary>
+		/// 58 is the number of parameter rows. Init_Control_Table replaces this array with the real
+		/// controls, so it holds nulls until then.
+		/// </summary>
+		private U_ParamElement[] PARAM = new U_ParamElement[58];
+		private float[][] m_tol = new float[58][];
+		private int m_mode = 0;
+		private System.Windows.Threading.DispatcherTimer m_timer = new System.Windows.Threading.DispatcherTimer();
+		#endregion
+		#region ===============================================================================================インスタンスコンストラクタ===============================================================================================
+		public SJMeasParameterElement()
+		{
+			InitializeComponent();
+			
+			// Init_Pre must come after InitializeComponent, because it reads the named XAML
+			// controls into PARAM.
+			Init_Pre();
+			
+			// Label, unit and mask setup is put off until Loaded.
+			this.Loaded += new RoutedEventHandler((s, e) => Init_After());
+		}
+		private void MyTimerMethod(System.Object sender, System.EventArgs e)
+		{
+			Timer_Event();
+		}
+		#endregion
+		#region ===============================================================================================コントロールイベント===============================================================================================
+		//有効無効
+		private void Update_Enable_Ra(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(0, false);
+		}
+		private void Update_Enable_Rq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(1, false);
+		}
+		private void Update_Enable_Rz(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(2, false);
+		}
+		private void Update_Enable_Ry(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(3, false);
+		}
+		private void Update_Enable_Rp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(4, false);
+		}
+		private void Update_Enable_Rv(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(5, false);
+		}
+		private void Update_Enable_R3z(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(6, false);
+		}
+		private void Update_Enable_Rsk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(7, false);
+		}
+		private void Update_Enable_Rku(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(8, false);
+		}
+		private void Update_Enable_Rc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(9, false);
+		}
+		private void Update_Enable_Pc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(10, false);
+		}
+		private void Update_Enable_Rsm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(11, false);
+		}
+		private void Update_Enable_S(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(12, false);
+		}
+		private void Update_Enable_Hsc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(13, false);
+		}
+		private void Update_Enable_Rzjis(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(14, false);
+		}
+		private void Update_Enable_Rppi(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(15, false);
+		}
+		private void Update_Enable_Rda(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(16, false);
+		}
+		private void Update_Enable_Rdq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(17, false);
+		}
+		private void Update_Enable_Rlr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(18, false);
+		}
+		private void Update_Enable_Rmr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(19, false);
+		}
+		private void Update_Enable_Rmrc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(20, false);
+		}
+		private void Update_Enable_Rdc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(21, false);
+		}
+		private void Update_Enable_Htp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(22, false);
+		}
+		private void Update_Enable_Tp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(23, false);
+		}
+		private void Update_Enable_Rt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(24, false);
+		}
+		private void Update_Enable_Rz1max(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(25, false);
+		}
+		private void Update_Enable_R3zm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(26, false);
+		}
+		private void Update_Enable_Rpm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(27, false);
+		}
+		private void Update_Enable_Rk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(28, false);
+		}
+		private void Update_Enable_Rpk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(29, false);
+		}
+		private void Update_Enable_Rvk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(30, false);
+		}
+		private void Update_Enable_Mr1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(31, false);
+		}
+		private void Update_Enable_Mr2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(32, false);
+		}
+		private void Update_Enable_A1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(33, false);
+		}
+		private void Update_Enable_A2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(34, false);
+		}
+		private void Update_Enable_Vo(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(35, false);
+		}
+		private void Update_Enable_K(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(36, false);
+		}
+		private void Update_Enable_Rzxl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(37, false);
+		}
+		private void Update_Enable_Rdt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(38, false);
+		}
+		private void Update_Enable_Rdl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(39, false);
+		}
+		private void Update_Enable_Rdr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(40, false);
+		}
+		private void Update_Enable_Rsmx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(41, false);
+		}
+		private void Update_Enable_Rcx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(42, false);
+		}
+		private void Update_Enable_Rsmq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(43, false);
+		}
+		private void Update_Enable_Rcq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(44, false);
+		}
+		private void Update_Enable_Rpc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(45, false);
+		}
+		private void Update_Enable_Rpt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(46, false);
+		}
+		private void Update_Enable_Rvt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(47, false);
+		}
+		private void Update_Enable_R(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(48, false);
+		}
+		private void Update_Enable_Rx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(49, false);
+		}
+		private void Update_Enable_Ar(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(50, false);
+		}
+		private void Update_Enable_W(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(51, false);
+		}
+		private void Update_Enable_Wx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(52, false);
+		}
+		private void Update_Enable_Aw(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(53, false);
+		}
+		private void Update_Enable_Wte(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(54, false);
+		}
+		private void Update_Enable_Rke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(55, false);
+		}
+		private void Update_Enable_Rpke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(56, false);
+		}
+		private void Update_Enable_Rvke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(57, false);
+		}
+		//公差
+		private void Update_Judge_Ra(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(0, true);
+		}
+		private void Update_Judge_Rq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(1, true);
+		}
+		private void Update_Judge_Rz(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(2, true);
+		}
+		private void Update_Judge_Ry(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(3, true);
+		}
+		private void Update_Judge_Rp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(4, true);
+		}
+		private void Update_Judge_Rv(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(5, true);
+		}
+		private void Update_Judge_R3z(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(6, true);
+		}
+		private void Update_Judge_Rsk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(7, true);
+		}
+		private void Update_Judge_Rku(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(8, true);
+		}
+		private void Update_Judge_Rc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(9, true);
+		}
+		private void Update_Judge_Pc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(10, true);
+		}
+		private void Update_Judge_Rsm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(11, true);
+		}
+		private void Update_Judge_S(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(12, true);
+		}
+		private void Update_Judge_Hsc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(13, true);
+		}
+		private void Update_Judge_Rzjis(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(14, true);
+		}
+		private void Update_Judge_Rppi(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(15, true);
+		}
+		private void Update_Judge_Rda(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(16, true);
+		}
+		private void Update_Judge_Rdq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(17, true);
+		}
+		private void Update_Judge_Rlr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(18, true);
+		}
+		private void Update_Judge_Rmr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(19, true);
+		}
+		private void Update_Judge_Rmrc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(20, true);
+		}
+		private void Update_Judge_Rdc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(21, true);
+		}
+		private void Update_Judge_Htp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(22, true);
+		}
+		private void Update_Judge_Tp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(23, true);
+		}
+		private void Update_Judge_Rt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(24, true);
+		}
+		private void Update_Judge_Rz1max(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(25, true);
+		}
+		private void Update_Judge_R3zm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(26, true);
+		}
+		private void Update_Judge_Rpm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(27, true);
+		}
+		private void Update_Judge_Rk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(28, true);
+		}
+		private void Update_Judge_Rpk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(29, true);
+		}
+		private void Update_Judge_Rvk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(30, true);
+		}
+		private void Update_Judge_Mr1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(31, true);
+		}
+		private void Update_Judge_Mr2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(32, true);
+		}
+		private void Update_Judge_A1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(33, true);
+		}
+		private void Update_Judge_A2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(34, true);
+		}
+		private void Update_Judge_Vo(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(35, true);
+		}
+		private void Update_Judge_K(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(36, true);
+		}
+		private void Update_Judge_Rzxl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(37, true);
+		}
+		private void Update_Judge_Rdt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(38, true);
+		}
+		private void Update_Judge_Rdl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(39, true);
+		}
+		private void Update_Judge_Rdr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(40, true);
+		}
+		private void Update_Judge_Rsmx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(41, true);
+		}
+		private void Update_Judge_Rcx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(42, true);
+		}
+		private void Update_Judge_Rsmq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(43, true);
+		}
+		private void Update_Judge_Rcq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(44, true);
+		}
+		private void Update_Judge_Rpc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(45, true);
+		}
+		private void Update_Judge_Rpt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(46, true);
+		}
+		private void Update_Judge_Rvt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(47, true);
+		}
+		private void Update_Judge_R(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(48, true);
+		}
+		private void Update_Judge_Rx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(49, true);
+		}
+		private void Update_Judge_Ar(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(50, true);
+		}
+		private void Update_Judge_W(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(51, true);
+		}
+		private void Update_Judge_Wx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(52, true);
+		}
+		private void Update_Judge_Aw(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(53, true);
+		}
+		private void Update_Judge_Wte(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(54, true);
+		}
+		private void Update_Judge_Rke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(55, true);
+		}
+		private void Update_Judge_Rpke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(56, true);
+		}
+		private void Update_Judge_Rvke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_EJ_All(57, true);
+		}
+		//数値
+		private void Update_Down_Ra(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(0, true);
+		}
+		private void Update_Down_Rq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(1, true);
+		}
+		private void Update_Down_Rz(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(2, true);
+		}
+		private void Update_Down_Ry(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(3, true);
+		}
+		private void Update_Down_Rp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(4, true);
+		}
+		private void Update_Down_Rv(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(5, true);
+		}
+		private void Update_Down_R3z(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(6, true);
+		}
+		private void Update_Down_Rsk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(7, true);
+		}
+		private void Update_Down_Rku(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(8, true);
+		}
+		private void Update_Down_Rc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(9, true);
+		}
+		private void Update_Down_Pc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(10, true);
+		}
+		private void Update_Down_Rsm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(11, true);
+		}
+		private void Update_Down_S(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(12, true);
+		}
+		private void Update_Down_Hsc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(13, true);
+		}
+		private void Update_Down_Rzjis(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(14, true);
+		}
+		private void Update_Down_Rppi(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(15, true);
+		}
+		private void Update_Down_Rda(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(16, true);
+		}
+		private void Update_Down_Rdq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(17, true);
+		}
+		private void Update_Down_Rlr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(18, true);
+		}
+		private void Update_Down_Rmr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(19, true);
+		}
+		private void Update_Down_Rmrc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(20, true);
+		}
+		private void Update_Down_Rdc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(21, true);
+		}
+		private void Update_Down_Htp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(22, true);
+		}
+		private void Update_Down_Tp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(23, true);
+		}
+		private void Update_Down_Rt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(24, true);
+		}
+		private void Update_Down_Rz1max(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(25, true);
+		}
+		private void Update_Down_R3zm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(26, true);
+		}
+		private void Update_Down_Rpm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(27, true);
+		}
+		private void Update_Down_Rk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(28, true);
+		}
+		private void Update_Down_Rpk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(29, true);
+		}
+		private void Update_Down_Rvk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(30, true);
+		}
+		private void Update_Down_Mr1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(31, true);
+		}
+		private void Update_Down_Mr2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(32, true);
+		}
+		private void Update_Down_A1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(33, true);
+		}
+		private void Update_Down_A2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(34, true);
+		}
+		private void Update_Down_Vo(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(35, true);
+		}
+		private void Update_Down_K(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(36, true);
+		}
+		private void Update_Down_Rzxl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(37, true);
+		}
+		private void Update_Down_Rdt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(38, true);
+		}
+		private void Update_Down_Rdl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(39, true);
+		}
+		private void Update_Down_Rdr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(40, true);
+		}
+		private void Update_Down_Rsmx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(41, true);
+		}
+		private void Update_Down_Rcx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(42, true);
+		}
+		private void Update_Down_Rsmq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(43, true);
+		}
+		private void Update_Down_Rcq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(44, true);
+		}
+		private void Update_Down_Rpc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(45, true);
+		}
+		private void Update_Down_Rpt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(46, true);
+		}
+		private void Update_Down_Rvt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(47, true);
+		}
+		private void Update_Down_R(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(48, true);
+		}
+		private void Update_Down_Rx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(49, true);
+		}
+		private void Update_Down_Ar(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(50, true);
+		}
+		private void Update_Down_W(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(51, true);
+		}
+		private void Update_Down_Wx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(52, true);
+		}
+		private void Update_Down_Aw(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(53, true);
+		}
+		private void Update_Down_Wte(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(54, true);
+		}
+		private void Update_Down_Rke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(55, true);
+		}
+		private void Update_Down_Rpke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(56, true);
+		}
+		private void Update_Down_Rvke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(57, true);
+		}
+		private void Update_Up_Ra(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(0, false);
+		}
+		private void Update_Up_Rq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(1, false);
+		}
+		private void Update_Up_Rz(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(2, false);
+		}
+		private void Update_Up_Ry(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(3, false);
+		}
+		private void Update_Up_Rp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(4, false);
+		}
+		private void Update_Up_Rv(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(5, false);
+		}
+		private void Update_Up_R3z(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(6, false);
+		}
+		private void Update_Up_Rsk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(7, false);
+		}
+		private void Update_Up_Rku(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(8, false);
+		}
+		private void Update_Up_Rc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(9, false);
+		}
+		private void Update_Up_Pc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(10, false);
+		}
+		private void Update_Up_Rsm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(11, false);
+		}
+		private void Update_Up_S(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(12, false);
+		}
+		private void Update_Up_Hsc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(13, false);
+		}
+		private void Update_Up_Rzjis(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(14, false);
+		}
+		private void Update_Up_Rppi(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(15, false);
+		}
+		private void Update_Up_Rda(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(16, false);
+		}
+		private void Update_Up_Rdq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(17, false);
+		}
+		private void Update_Up_Rlr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(18, false);
+		}
+		private void Update_Up_Rmr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(19, false);
+		}
+		private void Update_Up_Rmrc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(20, false);
+		}
+		private void Update_Up_Rdc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(21, false);
+		}
+		private void Update_Up_Htp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(22, false);
+		}
+		private void Update_Up_Tp(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(23, false);
+		}
+		private void Update_Up_Rt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(24, false);
+		}
+		private void Update_Up_Rz1max(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(25, false);
+		}
+		private void Update_Up_R3zm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(26, false);
+		}
+		private void Update_Up_Rpm(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(27, false);
+		}
+		private void Update_Up_Rk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(28, false);
+		}
+		private void Update_Up_Rpk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(29, false);
+		}
+		private void Update_Up_Rvk(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(30, false);
+		}
+		private void Update_Up_Mr1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(31, false);
+		}
+		private void Update_Up_Mr2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(32, false);
+		}
+		private void Update_Up_A1(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(33, false);
+		}
+		private void Update_Up_A2(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(34, false);
+		}
+		private void Update_Up_Vo(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(35, false);
+		}
+		private void Update_Up_K(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(36, false);
+		}
+		private void Update_Up_Rzxl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(37, false);
+		}
+		private void Update_Up_Rdt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(38, false);
+		}
+		private void Update_Up_Rdl(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(39, false);
+		}
+		private void Update_Up_Rdr(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(40, false);
+		}
+		private void Update_Up_Rsmx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(41, false);
+		}
+		private void Update_Up_Rcx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(42, false);
+		}
+		private void Update_Up_Rsmq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(43, false);
+		}
+		private void Update_Up_Rcq(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(44, false);
+		}
+		private void Update_Up_Rpc(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(45, false);
+		}
+		private void Update_Up_Rpt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(46, false);
+		}
+		private void Update_Up_Rvt(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(47, false);
+		}
+		private void Update_Up_R(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(48, false);
+		}
+		private void Update_Up_Rx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(49, false);
+		}
+		private void Update_Up_Ar(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(50, false);
+		}
+		private void Update_Up_W(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(51, false);
+		}
+		private void Update_Up_Wx(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(52, false);
+		}
+		private void Update_Up_Aw(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(53, false);
+		}
+		private void Update_Up_Wte(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(54, false);
+		}
+		private void Update_Up_Rke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(55, false);
+		}
+		private void Update_Up_Rpke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(56, false);
+		}
+		private void Update_Up_Rvke(object sender, RoutedEventArgs e)
+		{
+			Click_Event_DU_All(57, false);
+		}
+		#endregion
+		#region ===============================================================================================ボタンイベントメソッド===============================================================================================
+		//クリックイベント：更新
+		private void Button_Click_Update(object sender, RoutedEventArgs e)
+		{
+			// m_mode is set before Run_All because a run that is put off to the timer reads m_mode
+			// later.
+			m_mode = (int)CATEGORY.UPDATE;
+			Run_All();
+		}
+		//クリックイベント：閉じる
+		private void Button_Click_Close(object sender, RoutedEventArgs e)
+		{
+			// Raises the bubbling Close event; the host decides what closing means.
+			RoutedEventArgs args = new RoutedEventArgs(SJMeasParameterElement.CloseEvent);
+			RaiseEvent(args);
+		}
+		#endregion
+		#region ===============================================================================================p-publicメソッド===============================================================================================
+		//終了
+		public void Finished()
+		{
+			// Stops this panel's timer through the main window; call this when the panel is
+			// closed.
+			m_main.EndTimer_B(m_timer);
+		}
+		//設定
+		public int SetParameter_E_Total(bool onoff)
+		{
+			//_
+			m_main.Set_Busy_App(true);
+			//_
+			this.Set_Parameter_E_Ready(false);
+			//_
+			int ret = SetParameter_E_Core(onoff);
+			//_
+			this.Set_Parameter_E_Ready(true);
+			//_
+			m_main.Set_Busy_App(false);
+			//_
+			if(Convert.ToBoolean(ret))
+				return ret;
+			else
+			{
+				//★
+				GetMeasCondition_Sel();
+				//_
+				return ret;
+			}
+		}
+		public int SetParameter_J_Total(bool onoff)
+		{
+			//_
+			m_main.Set_Busy_App(true);
+			//_
+			this.Set_Parameter_J_Ready(false);
+			//_
+			int ret = SetParameter_J_Core(onoff);
+			//_
+			this.Set_Parameter_J_Ready(true);
+			//_
+			m_main.Set_Busy_App(false);
+			//_
+			return ret;
+		}
+		//部分
+		//機能：許容差
+		//整理：─
+		public int SetParameter_E_Check()
+		{
+			int ret = 0;
+			//_
+			if(Convert.ToBoolean((ret = SetParameter_E())))
+				return ret;
+			else
+			{
+				//★
+				GetMeasCondition_Sel();
+				//_
+				return ret;
+			}
+		}
+		//機能：判定
+		//整理：─
+		public int SetParameter_J_Check()
+		{
+			return SetParameter_J();
+		}
+		//機能：数値
+		//整理：─
+		public int SetParameter_DU_Check()
+		{
+			return SetParameter_DU();
+		}
+		//機能：ラベル
+		//整理：無し[index]
+		public void SetParameter_Other_Total()
+		{
+			for(int i = 0; i < 58; i++)
+				SetParameter_Other_Core(i);
+		}
+		//機能：ラベル
+		//整理：有り[index]
+		public void SetParameter_Other_Spot()
+		{
+			// Uses the index of the last row that raised an event.
+			SetParameter_Other_Core(m_index);
+		}
+		//機能：ラベル
+		//整理：─
+		public void SetParameter_Label_Unit()
+		{
+			//_
+			SetParameter_Label();
+			//_
+			SetParameter_Unit();
+		}
+		//機能：通信番号
+		//整理：─
+		public void Init_Comm()
+		{
+			COMM.Text = m_main.Get_Port_Name();
+		}
+		//機能：フォント・言語
+		//整理：─
+		public void Init_Language_All()
+		{
+			//_
+			Set_Font();
+			//_
+			Init_Language();
+		}
+		//機能：表示/非表示
+		public void Set_View(bool onoff, bool mode)
+		{
+			// onoff and mode are passed unchanged to each row's Set_Enable.
+			for(int i = 0; i < 58; i++)
+				PARAM[i].Set_Enable(onoff, mode);
+		}
+		//機能：キーを閉じる
+		public void Key_Close()
+		{
+			// This closes the on-screen key input on every row.
+			for(int i = 0; i < 58; i++)
+				PARAM[i].Set_Close();
+		}
+		//機能：状態保持
+		public bool Get_Change()
+		{
+			for(int i = 0; i < 58; i++)
+			{
+				// This reports whether any lower or upper box has an edit that has not been
+				// handled yet.
+				if(PARAM[i].DOWN.m_change || PARAM[i].UP.m_change)
+					return true;
+			}
+			//_
+			return false;
+		}
+		public void Clear_Change()
+		{
+			for(int i = 0; i < 58; i++)
+				PARAM[i].DOWN.m_change = PARAM[i].UP.m_change = false;
+		}
+		#endregion
+		#region ===============================================================================================p-privateメソッド===============================================================================================
+		private void Run_All()
+		{
+			// When the timer check returns true, the run is left to Timer_Event on a later tick
+			// instead of running now.
+			if(m_main.CheckTimer_B(m_timer, true))
+				return;
+			//_
+			Run();
+		}
+		private void Run()
+		{
+			// UPDATE is the only mode, so any other value of m_mode does nothing.
+			switch(m_mode)
+			{
+				case (int)CATEGORY.UPDATE:	 	//更新
+					Update_Sync();
+					break;
+			}
+		}
+		//更新
+		private void Timer_Event()
+		{
+			// Each tick re-checks the timer state and only calls Run when EventTimer_B returns
+			// false.
+			if(m_main.EventTimer_B(m_timer, false))
+				return;
+			//_
+			Run();
+		}
+		//フォントセット
+		private void Set_Font()
+		{
+			//_
+			string str = m_main.FONT_FAMILY[m_main.m_config_app[0].other.lang_a];
+			//_
+			this.FontFamily = new FontFamily(str);
+			//JUDGE
+			PARAM_TOP_1.FontFamily = new FontFamily(str);
+			PARAM_TOP_2.FontFamily = new FontFamily(str);
+			PARAM_TOP_3.FontFamily = new FontFamily(str);
+			//EJ
+			for(int i = 0; i < PARAM.Length; i++)
+				PARAM[i].FontFamily = new FontFamily(str);
+			//PORT
+			COMM.FontFamily = new FontFamily(str);
+			//ボタン
+			UPDATE.FontFamily = new FontFamily(str);
+			CLOSE.FontFamily = new FontFamily(str);
+		}
+		//言語セット
+		private void Init_Language()
+		{
+			//_
+			string dst = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
+			//JUDGE
+			PARAM_TOP_1.title = PARAM_TOP_2.title = PARAM_TOP_3.title = m_main.m_dt.Rows[22][dst].ToString();
+			PARAM_TOP_1.judge = PARAM_TOP_2.judge = PARAM_TOP_3.judge = m_main.m_dt.Rows[50][dst].ToString();
+			PARAM_TOP_1.down = PARAM_TOP_2.down = PARAM_TOP_3.down = m_main.m_dt.Rows[51][dst].ToString();
+			PARAM_TOP_1.up = PARAM_TOP_2.up = PARAM_TOP_3.up = m_main.m_dt.Rows[52][dst].ToString();
+			//ボタン
+			UPDATE.text = m_main.m_dt.Rows[23][dst].ToString();
+			CLOSE.text = m_main.m_dt.Rows[36][dst].ToString();
+		}
+		//表示更新
+		private void SetParameter_Label()
+		{
+			// r_target is converted to an int and used as the index of the active measurement
+			// target.
+			int target = Convert.ToInt32(m_main.m_user_control.r_target);
+			//_
+			for(int i = 0; i < 58; i++)
+			{
+				// The default name depends on the current curve and stand settings, so labels must
+				// be refreshed after those settings change.
+				PARAM[i].NAME.Text = m_main.Change_Parameter_Name(i, Get_Name_Default(i), target);
+			}
+		}
+		private void GetMeasCondition_Sel()
+		{
+			int target = Convert.ToInt32(m_main.m_user_control.r_target);
+			//_
+			m_main.Create_MeasCondition_Sel(target);
+			//_
+			m_main.Pre_SetParameter_All();
+		}
+		private void Init_Pre()
+		{
+			//テーブル作成
+			Init_Control_Table();
+			//初期化
+			Init_Mode();
+			//タイマ設定
+			Init_Timer();
+		}
+		private void Init_After()
+		{
+			//表示更新
+			SetParameter_Label_Unit();
+			// This runs on Loaded rather than in the constructor, since it needs the control to be
+			// loaded and relies on MainWindow data.
+			SetParameter_Other_Core_Init();
+			SetParameter_Mask();
+		}
+		//機能：パラメータ名
+		//整理：名称１[／解像度１][@倍率１]
+		//整理：名称２[／解像度２][@倍率２]
+		private string Get_Name_Default(int index)
+		{
+			int n_target = Convert.ToInt32(m_main.m_user_control.r_target);
+			//_
+			int curve = m_main.m_meas[n_target].eva.eva.curve;
+			int stand = m_main.m_meas[n_target].eva.eva.stand;
+			//_
+			int ind = Convert.ToInt32((curve != 0));
+			//_
+			switch(index)
+			{
+				case 2:
+				case 10:
+				case 11:
+				case 20:
+				case 25:
+					// The inner switch repeats the index test so that the five special indexes can
+					// share one outer case.
+					switch(index)
+					{
+						case 2:
+							switch(stand)
+							{
+								case 0:
+									ind = 1;
+									break;
+							}
+							break;
+						case 10:
+						case 20:
+							switch(stand)
+							{
+								case 1:
+									ind = 2;
+									break;
+							}
+							break;
+						case 11:
+							switch(stand)
+							{
+								case 1:
+									ind = 4;
+									break;
+								case 7:
+									switch(curve)
+									{
+										case 0:
+											ind = 2;
+											break;
+										case 1:
+											ind = 3;
+											break;
+									}
+									break;
+							}
+							break;
+						case 25:
+							switch(stand)
+							{
+								case 0:
+									switch(curve)
+									{
+										case 0:
+											ind = 3;
+											break;
+									}
+									break;
+								case 4:
+									switch(curve)
+									{
+										case 1:
+											ind = 3;
+											break;
+									}
+									break;
+								case 5:
+									switch(curve)
+									{
+										case 0:
+											ind = 2;
+											break;
+										case 1:
+										case 2:
+											ind = 3;
+											break;
+									}
+									break;
+								case 7:
+									switch(curve)
+									{
+										case 0:
+											ind = 0;
+											break;
+										case 1:
+										case 2:
+											ind = 1;
+											break;
+									}
+									break;
+							}
+							break;
+					}
+					break;
+			}
+			//_
+			return m_pa.PARAMETER[index, ind];
+		}
+		//同期
+		private void Update_Sync()
+		{
+			// The arguments are passed to Update_Reload_Main as they stand.
+			m_main.Update_Reload_Main(127, -1, 3, -1);
+		}
+		//Mode/IME初期化
+		private void Init_Mode()
+		{
+			for(int i = 0; i < 58; i++)
+			{
+				// Both tolerance boxes of every row use box mode 6 with the input method turned
+				// off.
+				PARAM[i].DOWN.m_mode = 6;
+				PARAM[i].DOWN.Set_Nonuse_Ime();
+				//_
+				PARAM[i].UP.m_mode = 6;
+				PARAM[i].UP.Set_Nonuse_Ime();
+			}
+		}
+		//テーブル
+		private void Init_Control_Table()
+		{
+			// The position in this array is the parameter index used everywhere else, and it must
+			// match the numbers passed by the Update_* handlers (for example, Ra is 0 and Rvke is
+			// 57). The order follows the three XAML columns top to bottom. Adding a row means
+			// extending this list and every 58-element loop and array.
+			PARAM = new U_ParamElement [] {
+							PARAM_RA, PARAM_RQ, PARAM_RZ, PARAM_RY, PARAM_RP, PARAM_RV, PARAM_R3Z, PARAM_RSK, PARAM_RKU, PARAM_RC, PARAM_PC, PARAM_RSM, PARAM_S, PARAM_HSC, PARAM_RZJIS, PARAM_RPPI, PARAM_RDA, PARAM_RDQ, PARAM_RLR, PARAM_RMR, PARAM_RMRC, PARAM_RDC, PARAM_HTP, PARAM_TP, PARAM_RT, PARAM_RZ1MAX, PARAM_R3ZM, PARAM_RPM, PARAM_RK, PARAM_RPK, PARAM_RVK, PARAM_MR1, PARAM_MR2, PARAM_A1, PARAM_A2, PARAM_VO, PARAM_K, PARAM_RZXL, PARAM_RDT, PARAM_RDL, PARAM_RDR, PARAM_RSMX, PARAM_RCX, PARAM_RSMQ, PARAM_RCQ, PARAM_RPC, PARAM_RPT, PARAM_RVT, PARAM_R, PARAM_RX, PARAM_AR, PARAM_W, PARAM_WX, PARAM_AW, PARAM_WTE, PARAM_RKE, PARAM_RPKE, PARAM_RVKE
+							};
+		}
+		//タイマ初期化
+		private void Init_Timer()
+		{
+			m_main.SetupTimerInterval_B(m_timer);
+			m_timer.Tick += new EventHandler(MyTimerMethod);
+		}
+		//機能：公差パラメータ
+		private void Click_Event_EJ_All(int index, bool mode)
+		{
+			bool onoff;
+			//_
+			if(Check_Click_Event(index, out onoff, mode))
+				return;
+			//_
+			Set_Click_Event(index, onoff, mode);
+		}
+		//イベント通知
+		private void Set_Click_Event(int index, bool onoff, bool mode)
+		{
+			RoutedEvent[] list = {SJMeasParameterElement.ChangeEventE, SJMeasParameterElement.ChangeEventJ};
+			//
+			m_index = index;
+			m_onoff = onoff;
+			//_
+			RoutedEventArgs args = new RoutedEventArgs(list[Convert.ToInt32(mode)]);
+			RaiseEvent(args);
+		}
+		//機能：数値パラメータ
+		private void Click_Event_DU_All(int index, bool dir)
+		{
+			//★外部キー操作
+			if(Key_Click_Event_DU(index, dir))
+				return;
+			//_
+			while(true)
+			{
+				//_
+				double value;
+				//_
+				if(Get_Click_Event_DU(index, dir, out value))
+					break;
+				//★数値管理
+				if(Check_Click_Event_DU(index, dir, out value))
+					break;
+				//_
+				Set_Click_Event_DU(index, dir, value);
+				//_
+				return;
+			}
+			//_
+			SetParameter_Other_Core(index);
+			//_
+			Clear_Change();
+		}
+		private bool Key_Click_Event_DU(int index, bool dir)
+		{
+			// Returns true, meaning "nothing to do", when the edited box reports no change. This
+			// keeps a focus loss or a repeated key from raising ChangeDU with an unchanged value.
+			// dir true selects the lower (DOWN) box and false the upper (UP) box.
+			return !(dir ? PARAM[index].DOWN.m_change : PARAM[index].UP.m_change);
+		}
+		private bool Get_Click_Event_DU(int index, bool dir, out double value)
+		{
+			string str = (dir ? PARAM[index].DOWN : PARAM[index].UP).TextBox.Text;
+			//_
+			return m_main.Get_Update_Event(str, out value);
+		}
+		private void Set_Click_Event_DU(int index, bool dir, double value)
+		{
+			// m_dir, m_index and m_value must be stored before RaiseEvent, because the ChangeDU
+			// handlers read them while the event is being raised.
+			m_dir = dir;
+			m_index = index;
+			m_value = value;
+			RoutedEventArgs args = new RoutedEventArgs(SJMeasParameterElement.ChangeEventDU);
+			RaiseEvent(args);
+		}
+		#endregion
+	}
+}

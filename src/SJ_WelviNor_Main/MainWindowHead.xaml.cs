@@ -1,0 +1,13 @@
+namespace SJ_WelviNor_Main {
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// MainWindowHead
+    /// </summary>
+    public partial class MainWindowHead : UserControl {
+        public MainWindowHead() {
+            // Loads the XAML layout; PROGRESSBAR_MAIN stays null until this call returns.
+            InitializeComponent();
+        }
+    }
+}
