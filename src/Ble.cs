@@ -600,6 +600,17 @@ namespace SJ_FreeSoft_Main
 		}
 
 		/// <summary>
+		/// Characteristicコールバック登録 / 解除
+		/// </summary>
+		/// <param name="mode"> true:登録 false:解除 </param>
+		private void Change_Event_S(bool mode)
+		{
+			if (m_characteristic == null) return;
+			if (mode) m_characteristic.ValueChanged += CharacteristicChanged;
+			else m_characteristic.ValueChanged -= CharacteristicChanged;
+		}
+
+		/// <summary>
 		/// BLE関連クラスの解放処理
 		///  ※ Dispose()
 		/// </summary>

@@ -3345,54 +3345,54 @@ namespace SJ_FreeSoft_Main
             {
                 case 0 :       // JIS82
 
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.JIS82.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.JIS82 ) {
                         Pre_SetParameter( atr1 );    // 4.3.1 5.1.7
                     }
                     break;
 
                 case 1 :       // JIS94
 
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.JIS94.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.JIS94 ) {
                         Pre_SetParameter( atr1 );
                     }
                     break;
 
                 case 2 :       // JIS01
 
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.JIS01.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.JIS01 ) {
                         Pre_SetParameter( atr1 );
                     }
                     break;
 
                 case 3 :       // ISO
 
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.ISO.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.ISO ) {
                         Pre_SetParameter( atr1 );
                     }
                     break;
 
                 case 4 :        // ANSI/ASME
 
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.ANSI.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.ANSI ) {
                         Pre_SetParameter( atr1 );
                     }
                     break;
 
                 case 5 :       // VDA
 
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.VDA.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.VDA ) {
                         Pre_SetParameter( atr1 );
                     }
                     break;
     
                 case 6 :       // FREE
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.FREE.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.FREE ) {
                         Pre_SetParameter( atr1 );
                     }
                     break;
 
                 case 7 :       // ISO 21920
-                    fixed( byte* atr1 = &( m_meas[target].para.para.param.ISO21920.FixedElementField)) {
+                    fixed( byte* atr1 = m_meas[target].para.para.param.ISO21920 ) {
                         Pre_SetParameter( atr1 );
                     }
                     break;

@@ -368,7 +368,7 @@ namespace SJ_FreeSoft_Main
 			file = m_main.m_config_app[0].file.card + "\\" + "DATA\\" + card.m_folder + "\\" + System.IO.Path.ChangeExtension(card.m_file, "rcb");
 
 			RCB_TOTAL rcb = new RCB_TOTAL();
-			byte[] dat = m_main.Get_Read_B(file, out error);
+			byte[] dat = m_main.Get_Read_B(file, &error);
 
 			if (error)
 			{
@@ -403,7 +403,7 @@ namespace SJ_FreeSoft_Main
 			byte[] data;
 
 			MEAS_SJA sja = new MEAS_SJA();
-			data = m_main.Get_Read_B(file, out error);
+			data = m_main.Get_Read_B(file, &error);
 
 			if (error)
 			{
@@ -549,17 +549,17 @@ namespace SJ_FreeSoft_Main
 			int res, cond, sja, totall;
 			int count = 0, total = 0;
 
-			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.RES, folder, filee, out res)))
+			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.RES, folder, filee, &res)))
 			{
 				return error;
 			}
 
-			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.COND, folder, filee, out cond)))
+			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.COND, folder, filee, &cond)))
 			{
 				return error;
 			}
 
-			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.ORG, folder, filee, out sja)))
+			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.ORG, folder, filee, &sja)))
 			{
 				return error;
 			}
@@ -580,7 +580,7 @@ namespace SJ_FreeSoft_Main
 				// result file. For example, res = 1000 with chunks of 400 takes three reads.
 				do
 				{
-					if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Res(folder, filee, out totall, csDat)))
+					if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Res(folder, filee, &totall, csDat)))
 					{
 						break;
 					}
@@ -614,7 +614,7 @@ namespace SJ_FreeSoft_Main
 					// buffer.
 					fixed (byte* p = &data[count])
 					{
-						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.COND, folder, filee, out totall, p)))
+						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.COND, folder, filee, &totall, p)))
 						{
 							break;
 						}
@@ -654,7 +654,7 @@ namespace SJ_FreeSoft_Main
 				{
 					fixed (byte* p = &data[count])
 					{
-						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.ORG, folder, filee, out totall, p)))
+						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.ORG, folder, filee, &totall, p)))
 						{
 							break;
 						}

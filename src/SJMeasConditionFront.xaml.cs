@@ -24,7 +24,7 @@ namespace SJ_FreeSoft_Main
         private RadioButton[] FRONT = new RadioButton[2];
 
         /// <summary>Для MainWindow Class</summary>
-        private MainWindow m_main = (MainWindow)App_SJ.Current.MainWindow;
+        private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         /// <summary>SJMeasConditionFront</summary>
         public SJMeasConditionFront()

@@ -33,7 +33,7 @@ namespace SJ_FreeSoft_Main
         private RadioButton[] INTERVAL = new RadioButton[20];
 
         /// <summary>Для MainWindow Class</summary>
-        private MainWindow m_main = (MainWindow)App_SJ.Current.MainWindow;
+        private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         /// <summary>SJMeasConditionInterval</summary>
         public SJMeasConditionInterval()

@@ -10,7 +10,7 @@ namespace SJ_FreeSoft_Main
     public partial class SJMeasConditionMeasLen : UserControl
     {
         /// <summary>Для MainWindow Class</summary>
-        private MainWindow m_main = (MainWindow)App_SJ.Current.MainWindow;
+        private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         /// <summary>SJMeasConditionMeasLen</summary>
         public SJMeasConditionMeasLen()

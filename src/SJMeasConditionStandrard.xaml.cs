@@ -108,7 +108,7 @@ namespace SJ_FreeSoft_Main
             int t = Convert.ToInt32(m_main.m_user_control.r_target);
 
             // 有効な基礎マスク
-            int msk = m_main.m_meas[t].mask_e.FixedElementField;
+            int msk = m_main.m_meas[t].mask_e[0];
 
             // 対象のマスク設定付近
             for (i = 0; i < 8; i++)
@@ -203,7 +203,7 @@ namespace SJ_FreeSoft_Main
             int t = 0;
 
             // 有効な基礎マスク
-            int msk = m_main.m_meas[t].mask_e.FixedElementField;
+            int msk = m_main.m_meas[t].mask_e[0];
 
             // 警告なし
             if (!Convert.ToBoolean((1 << m_index) & msk)) return l_Chk;

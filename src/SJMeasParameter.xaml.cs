@@ -13,7 +13,6 @@ using System.Windows.Media;
 
 using Microsoft.Win32;
 
-using SJ_FreeSoft_Exte;
 
 namespace SJ_FreeSoft_Main {
 	public partial class SJMeasParameter : Window {

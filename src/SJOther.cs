@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
-using Hall;
-using SJ_DataIO;
 using static SJ_FreeSoft_Main.MainWindow;
 
 

@@ -1,4 +1,5 @@
 using System;
+using SJ_FreeSoft_Main;
 
 
 /* 構造体 - 保存 */

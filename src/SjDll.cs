@@ -478,5 +478,413 @@ namespace SJ_FreeSoft_Main
             }
             return sum;
         }
+
+        /// <summary>受信バッファ (ヘッダー込み、最大フレーム長)</summary>
+        private static readonly IntPtr m_recv = Marshal.AllocHGlobal(0x10000);
+        /// <summary>測定データの読み出し位置 (SJGetMeasData_No でクリア)</summary>
+        private int m_meas_no = 0;
+
+        /// <summary>
+        /// Copies the last reply, header included, into a buffer that stays valid after the call
+        /// and is zero past the reply, so a short reply reads as zeros. rc gets the reply's error
+        /// byte; mode true reads the error of a HEAD_G reply.
+        /// </summary>
+        unsafe private byte* GetData(bool mode, int* rc)
+        {
+            byte* p = (byte*)m_recv;
+            byte[] data = m_if == (int)PORT.RS ? m_rs.m_data_all : m_if == (int)PORT.BLE ? m_ble.m_data_all : null;
+            int len = data == null ? 0 : Math.Min(data.Length, 0x10000);
+
+            for (int i = 0; i < 0x10000; i++) p[i] = 0;
+            if (len > 0) Marshal.Copy(data, 0, m_recv, len);
+
+            *rc = mode ? (*(StructDll.HEAD_G*)p).head3.error : (*(StructDll.HEAD_L*)p).head2.error;
+            return p;
+        }
+
+        /// <summary>ans のバイトごとの有無をビットマスクにする</summary>
+        unsafe private int Get_Mask(byte* ans, int len)
+        {
+            int mask = 0;
+            for (int i = 0; i < len; i++) if (ans[i] != 0) mask |= 1 << i;
+            return mask;
+        }
+
+        unsafe public int SJGetUnitSw(int* value)
+        {
+            int rc;
+            StructDll.C_0009 unit_b = new StructDll.C_0009();
+
+            Set_Head_L(&unit_b.head, 0x0009, sizeof(StructDll.C_0009));
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&unit_b)))
+                return rc;
+
+            StructDll.A_0009* unit_a = (StructDll.A_0009*)GetData(false, &rc);
+            *value = (*unit_a).mid.ans;
+            return rc;
+        }
+
+        unsafe public int SJGetStatus(int* value)
+        {
+            int rc;
+            StructDll.C_2440 stat_b = new StructDll.C_2440();
+
+            Set_Head_L(&stat_b.head, 0x2440, sizeof(StructDll.C_2440));
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&stat_b)))
+                return rc;
+
+            StructDll.A_2440* stat_a = (StructDll.A_2440*)GetData(false, &rc);
+            *value = (ushort)(*stat_a).ans;
+            return rc;
+        }
+
+        unsafe public int SJGetMeasStartStatus(int* value)
+        {
+            int rc;
+            StructDll.C_2440 stat_b = new StructDll.C_2440();
+
+            Set_Head_L(&stat_b.head, 0x2440, sizeof(StructDll.C_2440));
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&stat_b)))
+                return rc;
+
+            StructDll.A_2440* stat_a = (StructDll.A_2440*)GetData(false, &rc);
+            *value = (*stat_a).meas;
+            return rc;
+        }
+
+        unsafe public int SJGetOther(int mode, int* value)
+        {
+            int rc;
+            StructDll.C_7024_25 other_b = new StructDll.C_7024_25();
+
+            Set_Head_L(&other_b.head, 0x7024, sizeof(StructDll.C_7024_25));
+            other_b.mode = (byte)mode;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&other_b)))
+                return rc;
+
+            StructDll.A_7024_25* other_a = (StructDll.A_7024_25*)GetData(false, &rc);
+            *value = (*other_a).value;
+            return rc;
+        }
+
+        /// <summary>
+        /// Mode 2 reads; type 1 asks for the options of item, one byte each, returned as a mask.
+        /// </summary>
+        unsafe public int SJGetMeasCondition_B(int item, int* value)
+        {
+            int rc;
+            StructDll.C_7002_R meas_b = new StructDll.C_7002_R();
+
+            Set_Head_L(&meas_b.head, 0x7002, sizeof(StructDll.C_7002_R));
+            meas_b.mid.mode = 2; meas_b.mid.type = 1; meas_b.mid.item = (byte)item;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&meas_b)))
+                return rc;
+
+            StructDll.A_7002_B* meas_a = (StructDll.A_7002_B*)GetData(false, &rc);
+            *value = Get_Mask((*meas_a).ans, StructDll.A_7002_B_ANS);
+            return rc;
+        }
+
+        /// <summary>
+        /// GET_EVA_BIND gives the number of options of each item; -1 (Any length) has none.
+        /// </summary>
+        unsafe public int SJGetEvaCondition_B(int item, int* value)
+        {
+            int rc;
+            StructDll.C_7001_I_R eva_b = new StructDll.C_7001_I_R();
+
+            Set_Head_L(&eva_b.head, 0x7001, sizeof(StructDll.C_7001_I_R));
+            eva_b.mid.mode = 2; eva_b.mid.type = 1; eva_b.mid.item = (byte)item;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&eva_b)))
+                return rc;
+
+            StructDll.A_7001_B* eva_a = (StructDll.A_7001_B*)GetData(false, &rc);
+            *value = Get_Mask((*eva_a).ans, Math.Max(0, Math.Min(GET_EVA_BIND[item], StructDll.A_7001_B_ANS)));
+            return rc;
+        }
+
+        unsafe public int SJGetParameter_I(byte* value)
+        {
+            int rc;
+            StructDll.C_7102 para_b = new StructDll.C_7102();
+
+            Set_Head_L(&para_b.head, 0x7102, sizeof(StructDll.C_7102));
+            para_b.mid.mode = 2;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&para_b)))
+                return rc;
+
+            StructDll.A_7102* para_a = (StructDll.A_7102*)GetData(false, &rc);
+            for (int i = 0; i < 58; i++) value[i] = (*para_a).value[i];
+            return rc;
+        }
+
+        /// <summary>
+        /// The result text of parameter item[0] follows the 12-byte head up to the reply's end.
+        /// </summary>
+        unsafe public int SJGetParaResult_R(int* item, CSTRING str)
+        {
+            int rc;
+            StructDll.C_7003 res_b = new StructDll.C_7003();
+
+            Set_Head_L(&res_b.head, 0x7003, sizeof(StructDll.C_7003));
+            res_b.mid.mode = 2; res_b.mid.type = 0; res_b.mid.item = (byte)item[0];
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&res_b)))
+                return rc;
+
+            byte* res_a = GetData(false, &rc);
+            str.str = Get_Code(res_a + 12, Math.Max(0, GetDataNum() - 12), true);
+            return rc;
+        }
+
+        unsafe public int SJGetParaResult_J(int* item, int* ans)
+        {
+            int rc;
+            StructDll.C_7003 res_b = new StructDll.C_7003();
+
+            Set_Head_L(&res_b.head, 0x7003, sizeof(StructDll.C_7003));
+            res_b.mid.mode = 2; res_b.mid.type = 1; res_b.mid.item = (byte)item[0];
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&res_b)))
+                return rc;
+
+            StructDll.A_7003_J* res_a = (StructDll.A_7003_J*)GetData(false, &rc);
+            *ans = (*res_a).ans;
+            return rc;
+        }
+
+        unsafe public int SJGetParameter_B(int* value)
+        {
+            int rc;
+            StructDll.C_7103_I para_b = new StructDll.C_7103_I();
+
+            Set_Head_L(&para_b.head, 0x7103, sizeof(StructDll.C_7103_I));
+            para_b.mid.mode = 2; para_b.mid.type = 0;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&para_b)))
+                return rc;
+
+            StructDll.A_7103_I* para_a = (StructDll.A_7103_I*)GetData(false, &rc);
+            *value = Get_Mask((*para_a).ans, StructDll.A_7103_B_ANS);
+            return rc;
+        }
+
+        /// <summary>value[0] gets the upper and value[1] the lower limit of item.</summary>
+        unsafe public int SJGetParameter_T(int item, float* value)
+        {
+            int rc;
+            StructDll.C_7103_I para_b = new StructDll.C_7103_I();
+
+            Set_Head_L(&para_b.head, 0x7103, sizeof(StructDll.C_7103_I));
+            para_b.mid.mode = 2; para_b.mid.type = 1; para_b.mid.item = (byte)item;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&para_b)))
+                return rc;
+
+            StructDll.A_7103_T* para_a = (StructDll.A_7103_T*)GetData(false, &rc);
+            value[0] = (*para_a).ans[0]; value[1] = (*para_a).ans[1];
+            return rc;
+        }
+
+        /// <summary>C_7006 mode: 1 files in folder item, 2 folder names, 3 one file name.</summary>
+        unsafe public int SJGetMemCardList_No(int mode, int item, int* value)
+        {
+            int rc;
+            StructDll.C_7006 card_b = new StructDll.C_7006();
+
+            Set_Head_L(&card_b.head, 0x7006, sizeof(StructDll.C_7006));
+            card_b.mid.mode = (byte)mode; card_b.mid.item = (byte)item;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&card_b)))
+                return rc;
+
+            StructDll.A_7006_N* card_a = (StructDll.A_7006_N*)GetData(false, &rc);
+            *value = (*card_a).ans;
+            return rc;
+        }
+
+        /// <summary>Folder names, each in a slot of A_7006_FO_CODE_1 bytes, joined by NUL.</summary>
+        unsafe public int SJGetMemCardList_Folder(CSTRING str)
+        {
+            int rc;
+            StructDll.C_7006 card_b = new StructDll.C_7006();
+
+            Set_Head_L(&card_b.head, 0x7006, sizeof(StructDll.C_7006));
+            card_b.mid.mode = 2;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&card_b)))
+                return rc;
+
+            StructDll.A_7006_FO* card_a = (StructDll.A_7006_FO*)GetData(false, &rc);
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < StructDll.A_7006_FO_CODE_2; i++)
+            {
+                string name = Get_Code((*card_a).code + i * StructDll.A_7006_FO_CODE_1, StructDll.A_7006_FO_CODE_1, true);
+                if (name.Length == 0) break;
+                if (i > 0) sb.Append("\0");
+                sb.Append(name);
+            }
+            str.str = sb.ToString();
+            return rc;
+        }
+
+        /// <summary>item[0] is the file number, item[1] the folder number.</summary>
+        unsafe public int SJGetMemCardList_File(int* item, CSTRING str)
+        {
+            int rc;
+            StructDll.C_7006 card_b = new StructDll.C_7006();
+
+            Set_Head_L(&card_b.head, 0x7006, sizeof(StructDll.C_7006));
+            card_b.mid.mode = 3; card_b.mid.item = (byte)item[1]; card_b.mid.item1 = (short)item[0];
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&card_b)))
+                return rc;
+
+            StructDll.A_7006_FI* card_a = (StructDll.A_7006_FI*)GetData(false, &rc);
+            str.str = Get_Code((*card_a).code, StructDll.A_7006_FI_CODE, true);
+            return rc;
+        }
+
+        /// <summary>
+        /// Request for a memory-card file: phase (0 size, 3 first chunk, 1/2 next chunks), part
+        /// (C_7007_MODE_R/C/D), folder and file name.
+        /// </summary>
+        unsafe private void Set_Card_Data(StructDll.C_7007* card_b, int phase, int mode, int item, string str)
+        {
+            Set_Head_L(&(*card_b).head, 0x7007, sizeof(StructDll.C_7007));
+            (*card_b).mid.mode = (byte)phase; (*card_b).mid.item = (byte)mode; (*card_b).item = (byte)item;
+            byte[] code = Encoding.ASCII.GetBytes(str ?? "");
+            for (int i = 0; i < code.Length && i < StructDll.C_7007_CODE - 1; i++) (*card_b).code[i] = code[i];
+        }
+
+        unsafe public int GetMemCardData_No(int mode, int item, string str, int* value)
+        {
+            int rc;
+            StructDll.C_7007 card_b = new StructDll.C_7007();
+
+            Set_Card_Data(&card_b, 0, mode, item, str);
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&card_b)))
+                return rc;
+
+            StructDll.A_7007_N* card_a = (StructDll.A_7007_N*)GetData(false, &rc);
+            *value = (*card_a).ans;
+            return rc;
+        }
+
+        /// <summary>The next chunk of the result text; its byte count goes to len.</summary>
+        unsafe public int GetMemCardData_Res(int phase, int item, string str, int* len, CSTRING str1)
+        {
+            int rc;
+            StructDll.C_7007 card_b = new StructDll.C_7007();
+
+            Set_Card_Data(&card_b, phase, StructDll.C_7007_MODE_R, item, str);
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&card_b)))
+                return rc;
+
+            StructDll.A_7007_D* card_a = (StructDll.A_7007_D*)GetData(false, &rc);
+            *len = Math.Max(0, Math.Min((*card_a).ans, StructDll.A_7007_CODE));
+            str1.str = Get_Code((*card_a).code1, *len, false);
+            return rc;
+        }
+
+        /// <summary>The next chunk of part mode of the file; its byte count goes to len.</summary>
+        unsafe public int GetMemCardData_Data(int phase, int mode, int item, string str, int* len, byte* value)
+        {
+            int rc;
+            StructDll.C_7007 card_b = new StructDll.C_7007();
+
+            Set_Card_Data(&card_b, phase, mode, item, str);
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&card_b)))
+                return rc;
+
+            StructDll.A_7007_D* card_a = (StructDll.A_7007_D*)GetData(false, &rc);
+            *len = Math.Max(0, Math.Min((*card_a).ans, StructDll.A_7007_CODE));
+            for (int i = 0; i < *len; i++) value[i] = (*card_a).code1[i];
+            return rc;
+        }
+
+        /// <summary>Count of floats of one data set; the next SJGetMeasData_Data starts at 0.</summary>
+        unsafe public int SJGetMeasData_No(int mode, int item, int* value)
+        {
+            int rc;
+            StructDll.C_7004_05 data_b = new StructDll.C_7004_05();
+
+            Set_Head_L(&data_b.head, MODE_7004_7005[mode], sizeof(StructDll.C_7004_05));
+            data_b.mid.mode = 0; data_b.mid.item = (byte)item;
+            m_meas_no = 0;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&data_b)))
+                return rc;
+
+            StructDll.A_7004_05_N* data_a = (StructDll.A_7004_05_N*)GetData(false, &rc);
+            *value = (*data_a).ans;
+            return rc;
+        }
+
+        /// <summary>The next chunk (at most A_7004_05_D_CODE floats) from the read position.</summary>
+        unsafe public int SJGetMeasData_Data(int mode, int item, float* value, int* len)
+        {
+            int rc;
+            StructDll.C_7004_05 data_b = new StructDll.C_7004_05();
+
+            Set_Head_L(&data_b.head, MODE_7004_7005[mode], sizeof(StructDll.C_7004_05));
+            data_b.mid.mode = 1; data_b.mid.item = (byte)item; data_b.no = m_meas_no;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&data_b)))
+                return rc;
+
+            StructDll.A_7004_05_D* data_a = (StructDll.A_7004_05_D*)GetData(false, &rc);
+            *len = Math.Max(0, Math.Min((*data_a).ans, StructDll.A_7004_05_D_CODE));
+            for (int i = 0; i < *len; i++) value[i] = (*data_a).value[i];
+            m_meas_no += *len;
+            return rc;
+        }
+
+        /// <summary>
+        /// The next original values after SJGetMeasData_Clear, at most MEAS_ORG_MAX; len below 0
+        /// ends the data.
+        /// </summary>
+        unsafe public int SJGetMeasData_Org(float* value, int* len, bool mode)
+        {
+            int rc;
+            StructDll.C_2340 org_b = new StructDll.C_2340();
+
+            Set_Head_L(&org_b.head, 0x2340, sizeof(StructDll.C_2340));
+            org_b.req = mode ? 1 : 0;
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&org_b)))
+                return rc;
+
+            StructDll.A_2340* org_a = (StructDll.A_2340*)GetData(false, &rc);
+            *len = Math.Min((*org_a).len, StructDll.MEAS_ORG_MAX);
+            for (int i = 0; i < *len; i++) value[i] = (*org_a).value[i];
+            return rc;
+        }
+
+        unsafe public int SJGetCodeSerial(CSTRING code, CSTRING serial)
+        {
+            int rc;
+            StructDll.C_0011 code_b = new StructDll.C_0011();
+
+            Set_Head_L(&code_b.head, 0x0011, sizeof(StructDll.C_0011));
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&code_b)))
+                return rc;
+
+            StructDll.A_8011* code_a = (StructDll.A_8011*)GetData(false, &rc);
+            code.str = Get_Code((*code_a).code, StructDll.A_8011_CODE, true);
+            serial.str = Get_Code((*code_a).serial, StructDll.A_8011_SERIAL, true);
+            return rc;
+        }
+
+        unsafe public int SJGetCode(CSTRING str)
+        {
+            CSTRING serial = new CSTRING();
+
+            return SJGetCodeSerial(str, serial);
+        }
+
+        unsafe public int SJGetWirelessId(CSTRING str)
+        {
+            int rc;
+            StructDll.C_7050 id_b = new StructDll.C_7050();
+
+            Set_Head_L(&id_b.head, 0x7050, sizeof(StructDll.C_7050));
+            if (Convert.ToBoolean(rc = WriteRead((byte*)&id_b)))
+                return rc;
+
+            StructDll.A_F050* id_a = (StructDll.A_F050*)GetData(false, &rc);
+            str.str = Get_Code((*id_a).code, StructDll.A_F050_CODE, true);
+            return rc;
+        }
     }
 }

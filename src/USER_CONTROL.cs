@@ -1,6 +1,4 @@
 using C1.WPF.Document;
-using SJ_FreeSoft_Main.Module.MacroMaker;
-using SJ_FreeSoft_Main.Module.MCTMaker;
 
 namespace SJ_FreeSoft_Main
 {

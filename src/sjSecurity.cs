@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Hall;
-using SJ_DataIO;
 using static SJ_FreeSoft_Main.MainWindow;
 
 namespace SJ_FreeSoft_Main

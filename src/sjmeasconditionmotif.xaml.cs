@@ -295,7 +295,7 @@ namespace SJ_FreeSoft_Main
             RoutedEventArgs newEventArgs = new RoutedEventArgs(ClickEvent);
             RaiseEvent(newEventArgs);
         }
-        private void Update_Event_All(int index)
+        private unsafe void Update_Event_All(int index)
         {
             // Nothing was typed since the last clear, so there is nothing to validate.
             if (Key_Click_Event(index))
@@ -312,7 +312,7 @@ namespace SJ_FreeSoft_Main
                     break;
                 }
                 value = m_main.Limit_Update_Event(value);
-                if (Check_Update_Event(index, out value))
+                if (Check_Update_Event(index, &value))
                 {
                     break;
                 }
@@ -329,9 +329,9 @@ namespace SJ_FreeSoft_Main
         {
             return !MOTIF[index].TEXT.m_change;
         }
-        private Boolean Check_Update_Event(int index, out Double value)
+        private unsafe Boolean Check_Update_Event(int index, Double* value)
         {
-            return m_main.Check_Update_Event(m_main.Get_Motif_Dim(index), out value);
+            return m_main.Check_Update_Event(m_main.Get_Motif_Dim(index), value);
         }
         private void Set_Update_Event(int index, Double value)
         {

@@ -1,4 +1,4 @@
-namespace SJ_WelviNor_Main {
+namespace SJ_FreeSoft_Main {
     using System.Windows.Controls;
 
     /// <summary>

@@ -3,10 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using SJ_WelviNor_Main.LIB.UI;
 using System.Windows.Threading;
 
-namespace SJ_WelviNor_Main
+namespace SJ_FreeSoft_Main
 {
     public partial class U_TextBoxCr : UserControl
     {

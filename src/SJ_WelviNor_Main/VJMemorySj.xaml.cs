@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace SJ_WelviNor_Main
+namespace SJ_FreeSoft_Main
 {
     /// <summary>
     /// Interaction logic for VJMemorySj.xaml
