@@ -312,4 +312,57 @@ namespace SJ_FreeSoft_Main {
       INCH
     };
   }
+
+  /// <summary>
+  /// Returned by the Sj_* wrappers while no instrument is connected; the same code as
+  /// SJ_STATUS_BUSY, so If_Error reads it as busy.
+  /// </summary>
+  public enum INTEGER_CALC {
+    BUSY = 11
+  };
+
+  /// <summary>
+  /// Masks on the instrument's status word (bit positions in ENUM_SJ.STATUS_NO).
+  /// </summary>
+  public enum STATUS_INFO {
+    COMP_STYLUS = CONST_SJ.ORIGIN,
+    PROGRESS = CONST_SJ.MEAS,
+    PROGRESS2 = CONST_SJ.MEAS | CONST_SJ.CALC,
+    CALCULATION = CONST_SJ.CALC,
+    RESTORE = CONST_SJ.AFTER,
+    RETURN_H = 1 << ENUM_SJ.STATUS_NO.AXIS_MOVING,
+    IS_BUSY = CONST_SJ.BUSY
+  };
+
+  /// <summary>
+  /// Index of the data command in SjDll.MODE_7004_7005: MEAS 0x7004, HIST 0x7005.
+  /// </summary>
+  public enum STRUCT_MEASDATA_MODE {
+    MEAS,
+    HIST
+  };
+
+  /// <summary>
+  /// Data set of a data command: the profile (or ADC), and the transfer (BAC) data.
+  /// </summary>
+  public enum STRUCT_MEASDATA_AQ {
+    PROF,
+    TRAN
+  };
+
+  /// <summary>
+  /// Unit switch of the instrument (SJGetUnitSw); MEAS is the measuring side that reports its unit.
+  /// </summary>
+  public enum LIBRARY_MODE {
+    MEAS = 1
+  };
+
+  /// <summary>
+  /// Exit codes, returned negated: the CONST_SJ.SJ_INVALID_* codes.
+  /// </summary>
+  public enum EXIT_CODE {
+    MULTIPLE = -CONST_SJ.SJ_INVALID_DUPLICATE,
+    TIMEOUT = -CONST_SJ.SJ_INVALID_TIME_OUT,
+    FILESIZE = -CONST_SJ.SJ_INVALID_FILE_SIZE
+  };
 }

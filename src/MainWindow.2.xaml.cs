@@ -123,10 +123,40 @@ namespace SJ_FreeSoft_Main
 		MESS_NOT_FOUND_FILE,		// メモリーカードへのアクセスが出来ません
 		MESS_NOT_SELECT_FILE,		// ファイルを選択してください
 		MESS_NOT_MEAS_START,		// 測定開始前は印刷できません
+		MESS_FILE_OPERATION,		// ファイル操作エラー
+		MOTIF_BOUNDARY,				// モチーフ境界
+		WINDOW_UM,					// μm
+		REPORT_TITLE,				// 表面粗さ測定レポート
+		MESS_TEXT_TOP,				// 結果ファイルがALLモードではありません
+		MESS_TEXT_UNIT,				// 結果ファイルにピッチがありません
+		MESS_TEXT_DATA,				// 結果ファイルに測定データがありません
 		/// <summary>
 		/// TOTAL is not a text row; it equals the number of entries above it.
 		/// </summary>
 		TOTAL
 
+	}
+
+	// 言語テキストの行番号 : レポート画面
+	public enum DB_ENUM
+	{
+		INF_REPORT = LANGUAGE_DATA.REPORT,
+		INF_EVA = LANGUAGE_DATA.R_EVALUATION_PROFILE,
+		INF_EVA_AB = LANGUAGE_DATA.R_EVALUATION_PROFILE,
+		INF_WINDOW_UM = LANGUAGE_DATA.WINDOW_UM,
+		INF_PRINT = LANGUAGE_DATA.PRINT_PRINT,
+		INF_EXPORT_PDF = LANGUAGE_DATA.EXPORT,
+		INF_LANGUAGE = LANGUAGE_DATA.LANGUAGE,
+		INF_COMMENT = LANGUAGE_DATA.COMMENT,
+		INF_SETTING = LANGUAGE_DATA.OTHER,
+		INF_EXIT = LANGUAGE_DATA.CLOSE,
+		INF_REPORT_TITLE = LANGUAGE_DATA.REPORT_TITLE,
+	}
+
+	// 言語テキストの行番号 : 条件画面
+	public enum DB_INDEX
+	{
+		DB_INDEX_RANGE_AUTO = LANGUAGE_DATA.AUTO,
+		DB_INDEX_FFT_MARU_FAC = LANGUAGE_DATA.NONE,
 	}
 }

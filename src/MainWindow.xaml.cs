@@ -860,7 +860,7 @@ namespace SJ_FreeSoft_Main
         public bool Load_FolderDialog( CSTRING code )            // 4.1.0
         {
             System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
-            string  lang = DB_LANG_COL[m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;   // 5.2.8
+            string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;   // 5.2.8
             string  str0 = code.str;
 
             dialog.Description = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.SELECT_FOLDER][lang].ToString();        // 5.1.9
@@ -897,7 +897,7 @@ namespace SJ_FreeSoft_Main
             bool ans;
 
             OpenFileDialog dialog = new OpenFileDialog();
-            string lang = DB_LANG_COL[m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a];    // 5.2.8
+            string lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a];    // 5.2.8
             string str0 = code.str;
 
             dialog.Title = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.OPEN_FILE][lang].ToString();         // 5.1.9
@@ -937,7 +937,7 @@ namespace SJ_FreeSoft_Main
             bool ans;
 
             SaveFileDialog dialog = new SaveFileDialog();
-            string lang = DB_LANG_COL[m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;    //  5.2.8
+            string lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;    //  5.2.8
             string str0 = code.str;
 
             dialog.Title = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.SAVE_FILE][lang].ToString();      // 5.1.9
@@ -1112,7 +1112,7 @@ namespace SJ_FreeSoft_Main
 
         private void    Error_Message()
         {
-            string  lang = DB_LANG_COL[m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;  // 5.2.8
+            string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;  // 5.2.8
 
             MessageBox.Show( m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.FILE_OPERATION][lang].ToString() + "(TXT)"  ,  // 5.1.9
                 m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang].ToString() ,
@@ -1302,12 +1302,12 @@ namespace SJ_FreeSoft_Main
  
         public void Init_Comment()          // 5.2.8
         {   
-            string  lang = DB_LANG_COL[m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].other.lang_r] ;
+            string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_r] ;
 
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].comment_t.str0 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_TITLE][lang].ToString();
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].comment_t.str1 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_GENERAL][lang].ToString();
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].comment_t.str2 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_SHAPE][lang].ToString();
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].comment_t.str3 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_SURFACE][lang].ToString();
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].comment_t.str0 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_TITLE][lang].ToString();
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].comment_t.str1 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_GENERAL][lang].ToString();
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].comment_t.str2 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_SHAPE][lang].ToString();
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].comment_t.str3 = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.COMMENT_SURFACE][lang].ToString();
         }
  
          // 複数のパラメータの計算結果として...
@@ -1354,21 +1354,21 @@ namespace SJ_FreeSoft_Main
        {
             // Set Value
             m_user_control.r_wait_app = mode ;
-            m_share.Write_Status( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port , ( int )SHARE_INFO.WAIT , mode , 1 );
+            m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.WAIT , mode , 1 );
        }
 
        public void Set_Busy_App( bool mode )              // 4.2.8
        {
             // Set Value
             m_user_control.r_busy_app = mode ;
-            m_share.Write_Status( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port , ( int )SHARE_INFO.PORT , mode , 1 );
+            m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.PORT , mode , 1 );
        }
 
        public void Set_Busy_Func( bool mode )              // 3.2.7
        {
             // Set Value
             m_other.busy = mode ;
-            m_share.Write_Status( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port , ( int )SHARE_INFO.FUNCTION , mode , 1 );
+            m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.FUNCTION , mode , 1 );
        }
 
        public void Start_Syncro()                                       // 4.2.4
@@ -1842,12 +1842,12 @@ namespace SJ_FreeSoft_Main
 
         private void Init_Comment_All()                  // 4.5.8
         {
-            if ( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.comment ) return ;
+            if ( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.comment ) return ;
 
             // Comments initial setting
             Init_Comment();
 
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.comment = true ;
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.comment = true ;
         }
 
         private void EndTimer_Peri_All()
@@ -1878,7 +1878,7 @@ namespace SJ_FreeSoft_Main
 
         private void Change_Language_App()
         {
-            string  lang = DB_LANG_COL[m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;    //  5.2.8
+            string  lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;    //  5.2.8
 
             REPORT_T.Header = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.OPTION ][lang].ToString();       // 5.1.9
 
@@ -1918,7 +1918,7 @@ namespace SJ_FreeSoft_Main
 
         private void Share_Close()  // 4.2.4
         {
-            m_share.Close_Port( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port );
+            m_share.Close_Port( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port );
             m_share.Fin();
         }
 
@@ -1943,13 +1943,13 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private void Check_Monitor()     // 4.2.0
         {
-            int     action = m_share.Read_Action( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port );
+            int     action = m_share.Read_Action( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port );
 
             if ( Convert.ToBoolean( action & (int)ACTION_INFO.START ) )
             {
                 MEASURE_G.MeasStart();
 
-                m_share.Clear_Action( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port , (int)SHARE_INFO.ACTION );
+                m_share.Clear_Action( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , (int)SHARE_INFO.ACTION );
             }
         }
 
@@ -1981,7 +1981,7 @@ namespace SJ_FreeSoft_Main
             Set_If( true ) ;
 
             // 他のプロセスへ情報を送信
-            m_share.Open_Port( m_config_app[ ( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port  );
+            m_share.Open_Port( m_config_app[ ( int )ENUM_APP.CONFIG.MAIN].main.port  );
 
             // 通信ポートに接続
             if (  PORT_G.PORT_G.Open_Combo() )       return;
@@ -2017,7 +2017,7 @@ namespace SJ_FreeSoft_Main
                 Peri_Port();       // 3.2.7
 
                 // 他のプロセスに情報を送信
-                m_share.Close_Port( m_config_app[ ( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port  );
+                m_share.Close_Port( m_config_app[ ( int )ENUM_APP.CONFIG.MAIN].main.port  );
             }
 
             // 切断後、再検索用に保存
@@ -2031,7 +2031,7 @@ namespace SJ_FreeSoft_Main
         private void Set_If( bool connect )     // 4.2.4
         {
             m_user_control.r_connect = connect;
-            m_user_control.r_if = connect ? Convert.ToInt32( Convert.ToBoolean( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port )) + 
+            m_user_control.r_if = connect ? Convert.ToInt32( Convert.ToBoolean( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port )) + 
                                                 1 : 0 ;
         }
 
@@ -2781,7 +2781,7 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;      // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
 
             string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_MEAS_LEN ][lang].ToString();       // 5.1.9
 
@@ -2792,7 +2792,7 @@ namespace SJ_FreeSoft_Main
             int     target = Convert.ToInt32( m_user_control.r_target );
 
             if ( !m_spot[target].enable )       return "";
-            string   lang = DB_LANG_COL[m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;      // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
 
             string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_SPEED ][lang].ToString();       // 5.1.9
 
@@ -2805,7 +2805,7 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;      // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
 
             string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_RANGE ][lang].ToString();       // 5.1.9
 
@@ -2818,7 +2818,7 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;     // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;     // 5.2.8
 
             string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_MEAS_LEN ][lang].ToString();       // 5.1.9
 
@@ -2831,7 +2831,7 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;     // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;     // 5.2.8
 
             string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.MEAS_EVA_LEN ][lang].ToString();       // 5.1.9
 
@@ -2982,7 +2982,7 @@ namespace SJ_FreeSoft_Main
 
             switch ( index )
             {
-                case (int)STRUCT_PARAM.DD04_AQ :
+                case (int)ENUM_SJ.PARAMETER_NAME_NO.RSM :
 
                     switch ( standard )
                     {
@@ -2996,7 +2996,7 @@ namespace SJ_FreeSoft_Main
 
                     break;
 
-                case (int)STRUCT_PARAM.DD09_AQ :                             // 17.04.3
+                case (int)ENUM_SJ.PARAMETER_NAME_NO.RDA :                             // 17.04.3
 
                     switch ( standard )
                     {
@@ -3015,7 +3015,7 @@ namespace SJ_FreeSoft_Main
 
                     break;
 
-                case (int)STRUCT_PARAM.DQR_AQ :
+                case (int)ENUM_SJ.PARAMETER_NAME_NO.RDQ :
 
                      switch ( standard )
                     {
@@ -3037,7 +3037,7 @@ namespace SJ_FreeSoft_Main
 
                     break;
 
-                 case (int)STRUCT_PARAM.DDELTAQ_AQ :
+                 case (int)ENUM_SJ.PARAMETER_NAME_NO.RDC :
 
                     switch ( standard )
                     {
@@ -3173,7 +3173,7 @@ namespace SJ_FreeSoft_Main
 
             int     ex = m_meas[target].basee.dot;
             int     unit = m_meas[target].basee.unit;
-            int     lang =  m_config_app[( int ) STRUCT_APP.APP_INDEX.ACTIVE].other.lang_r;
+            int     lang =  m_config_app[( int ) ENUM_APP.CONFIG.MAIN].other.lang_r;
 
             // x , z , a
             string  ex1 = UNIT_DIGIT_EXP_X[ unit ] ;
@@ -3479,10 +3479,10 @@ namespace SJ_FreeSoft_Main
 
             // 言語が変化しなければ
             if ( m_meas[target].sw == (int)LIBRARY_MODE.MEAS )
-                if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)STRUCT_OTHER.UNIT, &base_total.unit ) ) )                  return rtn;
+                if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.UNIT, &base_total.unit ) ) )                  return rtn;
 
-            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)STRUCT_OTHER.DOT  , &base_total.dot  ) ) )                  return rtn;
-            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)STRUCT_OTHER.LANGUAGE, &base_total.lang ) ) )                  return rtn;
+            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.DECIMAL  , &base_total.dot  ) ) )                  return rtn;
+            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.LANGUAGE, &base_total.lang ) ) )                  return rtn;
 
             *update = !Object.Equals( base_total  , m_meas[target].basee ); 
 
@@ -3621,7 +3621,7 @@ namespace SJ_FreeSoft_Main
         private void Set_Busy_Progress( bool mode )     // 4.3.2
         {
             m_user_control.r_progress = mode ;
-            m_share.Write_Status( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port , ( int )SHARE_INFO.PROGRESS , mode , 1 ); 
+            m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.PROGRESS , mode , 1 ); 
         }
 
         // 設定管理.
@@ -3637,7 +3637,7 @@ namespace SJ_FreeSoft_Main
             Check_Summoner();
 
            // 保存
-            m_config_app[( int )STRUCT_APP.APP_INDEX.SAVE] = m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE];     // 4.5.8
+            m_config_app[( int )ENUM_APP.CONFIG.BACK] = m_config_app[( int )ENUM_APP.CONFIG.MAIN];     // 4.5.8
 
             // 画面制御への展開.
             Set_Summoner();
@@ -3656,16 +3656,16 @@ namespace SJ_FreeSoft_Main
             Get_Summoner( );
 
             // 識別子設定
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].ident = IDENTIFICATION ;
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].ident = IDENTIFICATION ;
 
             // 比較
-            if ( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].Equals( m_config_app[( int )STRUCT_APP.APP_INDEX.SAVE] ) ) return ;
+            if ( m_config_app[( int )ENUM_APP.CONFIG.MAIN].Equals( m_config_app[( int )ENUM_APP.CONFIG.BACK] ) ) return ;
 
             // フォルダの作成.
             m_archive.Folder( ARCHIVE_FOLDER );
 
             // 設定の登録.
-            m_archive.Save_Manage( Get_App_Name() , m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE] );
+            m_archive.Save_Manage( Get_App_Name() , m_config_app[( int )ENUM_APP.CONFIG.MAIN] );
         }
 
         private void Set_Summoner()
@@ -3683,11 +3683,11 @@ namespace SJ_FreeSoft_Main
         private void Get_Summoner()
         {
             // Graph
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.bac_adc   = GRAPH_G.BAC_ADC_R.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.large     = GRAPH_G.LARGE_R.CHECKBOX.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.bac_adc   = GRAPH_G.BAC_ADC_R.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.large     = GRAPH_G.LARGE_R.CHECKBOX.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
 
             // Paper
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.paper     = PAPER_G.LETTER_R.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.paper     = PAPER_G.LETTER_R.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
         }
 
         private void Load_Summoner()
@@ -3695,13 +3695,13 @@ namespace SJ_FreeSoft_Main
             // 設定のインスタンス化
             Archive m_archive = new Archive();
 
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE] =  ( STRUCT_APP.SUMMONER_APP )m_archive.Load_Manage( Get_App_Name() , m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE] , typeof( STRUCT_APP.SUMMONER_APP ) ) ;
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN] =  ( STRUCT_APP.SUMMONER_APP )m_archive.Load_Manage( Get_App_Name() , m_config_app[( int )ENUM_APP.CONFIG.MAIN] , typeof( STRUCT_APP.SUMMONER_APP ) ) ;
         }
 
         private void Check_Summoner()           // 5.2.9
         {
             // Check
-            if ( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].ident == IDENTIFICATION )  return ;  
+            if ( m_config_app[( int )ENUM_APP.CONFIG.MAIN].ident == IDENTIFICATION )  return ;  
 
             Init_Summoner();
 
@@ -3716,28 +3716,28 @@ namespace SJ_FreeSoft_Main
             int     i;
             Locale m_locale = new Locale();
 
-            for ( i = 0 ; i < (int)STRUCT_APP.APP_INDEX.MAX_INDEX ; i++ ) m_config_app[i] = new STRUCT_APP.SUMMONER_APP();
+            for ( i = 0 ; i < (int)ENUM_APP.CONFIG.TOTAL ; i++ ) m_config_app[i] = new STRUCT_APP.SUMMONER_APP();
 
             int     lang = m_locale.Get_Locale_Language();
 
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a = lang;
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_r = lang;
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.zoom = 5;
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a = lang;
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_r = lang;
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.zoom = 5;
 
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_0  = 1.0 ;   m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_1  = 1.0 ; 
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_2  = 0.25 ;  m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_3  = 0.5 ; 
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_4  = 0.75 ;  m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_5  = 1.0 ;
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_6  = 1.25 ;  m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_7  = 1.5 ;
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_8  = 2.0 ;   m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_9  = 4.0 ;
-            m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_10 = 8.0 ;   m_config_app[(int)STRUCT_APP.APP_INDEX.ACTIVE].ratio.ratio_11 = 1.0 ;
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_0  = 1.0 ;   m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_1  = 1.0 ; 
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_2  = 0.25 ;  m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_3  = 0.5 ; 
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_4  = 0.75 ;  m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_5  = 1.0 ;
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_6  = 1.25 ;  m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_7  = 1.5 ;
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_8  = 2.0 ;   m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_9  = 4.0 ;
+            m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_10 = 8.0 ;   m_config_app[(int)ENUM_APP.CONFIG.MAIN].ratio.ratio_11 = 1.0 ;
 
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port      = -1 ;       // 通信ポートを未定義
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port      = -1 ;       // 通信ポートを未定義
 
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.comment   = false ;    // 5.2.8
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.comment   = false ;    // 5.2.8
 
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.unit     = -1;        // unitの初期化
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.unit     = -1;        // unitの初期化
 
-            m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.foot     = "Copyright (C)2023 Mivorio Corporation";
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.foot     = "Copyright (C)2023 Mivorio Corporation";
         }
 
         private string Get_App_Name()
@@ -3756,7 +3756,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         public void Sj_Port()
         {
-            m_sjdll.SJSetPort( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port );
+            m_sjdll.SJSetPort( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port );
         }
 
         public unsafe int Sj_Open( bool* status , bool* connect )
@@ -4280,7 +4280,7 @@ namespace SJ_FreeSoft_Main
         private int If_Error( int rtn , bool mess )
         {
             int  ret = 0;
-            string lang1 = DB_LANG_COL[m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].other.lang_a] ;      // 5.2.8
+            string lang1 = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
 
             if ( !Convert.ToBoolean( rtn ) ) return ret ;
 
@@ -4288,7 +4288,7 @@ namespace SJ_FreeSoft_Main
             // tables.
             if ( Check_Busy_Status( rtn ) )         // SJSTR_MEASNOW
             {
-                ret = (int)ERROR_CODE.BUSY ;
+                ret = (int)ENUM_APP.USB_RET.BUSY ;
 
                 if ( mess )
                     MessageBox.Show( m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.FILE_BUSY][lang1].ToString() + "[ " + rtn + " ]"  ,  m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang1].ToString(),
@@ -4299,7 +4299,7 @@ namespace SJ_FreeSoft_Main
             }
             else if ( Check_Warn_Status( rtn ) ) 
             {
-                ret = (int)ERROR_CODE.WARN ;
+                ret = (int)ENUM_APP.USB_RET.WARN ;
 
                 if ( mess )
                     MessageBox.Show( m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang1].ToString() + "[ " + rtn + " ]" ,  m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang1].ToString(),
@@ -4308,7 +4308,7 @@ namespace SJ_FreeSoft_Main
             }
             else
             {
-                ret = (int)ERROR_CODE.ABNORMAL;
+                ret = (int)ENUM_APP.USB_RET.FAILED;
 
                 if ( mess )
                 {
@@ -4826,7 +4826,7 @@ namespace SJ_FreeSoft_Main
                 }
                 else if ( !( status = Convert.ToBoolean( Get_Status_All(  &status1 ) ) ) ) {
         
-                    m_share.Write_Status( m_config_app[( int )STRUCT_APP.APP_INDEX.ACTIVE].main.port , status1 , false , 0 );
+                    m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , status1 , false , 0 );
  
                     busy = Convert.ToBoolean( status1 & (int)STATUS_INFO.IS_BUSY );
                     sleepProg = Convert.ToBoolean( status1 & (int)STATUS_INFO.PROGRESS );

@@ -405,4 +405,20 @@ namespace SJ_FreeSoft_Main
             for (int count = 0; count < COMMENT_NO; count++) this.COMMENT[count] = comment[count];
         }
     }
+
+    /// <summary>
+    /// Mode and type of the comment boxes (SJComment): checked on Enter and on leaving, free text.
+    /// </summary>
+    class ALL
+    {
+        public enum MODE
+        {
+            COMMENT = U_TextBoxCr.M_ENTER | U_TextBoxCr.M_LOST,
+        }
+
+        public enum TYPE
+        {
+            DOT = TEXTBOX_PREVIEW.TEXT_PRE_MODE.TEXT,
+        }
+    }
 }

@@ -64,30 +64,30 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private void Radio_Click_Cur_P(object sender, RoutedEventArgs e)
         {
-            // The index passed on is the CURVE_STAT value. It must equal the button's slot in
+            // The index passed on is the ENUM_SJ.CURVE_NO value. It must equal the button's slot in
             // CURVE, because SetCondition_Value checks slot n when curve == n.
-            Click_Event_All((int)(CURVE_STAT.P));
+            Click_Event_All((int)(ENUM_SJ.CURVE_NO.P));
         }
         /// <summary>
         /// 押下 プロファイル カーブ Ra
         /// </summary>
         private void Radio_Click_Cur_R(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CURVE_STAT.R));
+            Click_Event_All((int)(ENUM_SJ.CURVE_NO.R));
         }
         /// <summary>
         /// 押下 プロファイル カーブ DF
         /// </summary>
         private void Radio_Click_Cur_DF(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CURVE_STAT.DF));
+            Click_Event_All((int)(ENUM_SJ.CURVE_NO.DF));
         }
         /// <summary>
         /// 押下 プロファイル カーブ line Ra
         /// </summary>
         private void Radio_Click_Cur_R_MOT(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CURVE_STAT.R_MOT));
+            Click_Event_All((int)(ENUM_SJ.CURVE_NO.R_MOTIF));
         }
 
 

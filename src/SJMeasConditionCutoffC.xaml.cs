@@ -64,37 +64,37 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private void Radio_Click_Cutoff_C_008(object sender, RoutedEventArgs e)
         {
-            // The CUTOFF_C_STAT value must equal the button's slot, because the checked state is
+            // The ENUM_SJ.CUTOFF_C_NO value must equal the button's slot, because the checked state is
             // set by comparing slot n with cutoffc.
-            Click_Event_All((int)(CUTOFF_C_STAT.C_008));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_C_NO.C_0));
         }
         /// <summary>
         /// 押下 カットオフ 粗さ Pc 0.25
         /// </summary>
         private void Radio_Click_Cutoff_C_025(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CUTOFF_C_STAT.C_025));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_C_NO.C_1));
         }
         /// <summary>
         /// 押下 カットオフ 粗さ Pc 0.80
         /// </summary>
         private void Radio_Click_Cutoff_C_080(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CUTOFF_C_STAT.C_080));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_C_NO.C_2));
         }
         /// <summary>
         /// 押下 カットオフ 粗さ Pc 2.50
         /// </summary>
         private void Radio_Click_Cutoff_C_250(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CUTOFF_C_STAT.C_250));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_C_NO.C_3));
         }
         /// <summary>
         /// 押下 カットオフ 粗さ Pc 8.00
         /// </summary>
         private void Radio_Click_Cutoff_C_800(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CUTOFF_C_STAT.C_800));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_C_NO.C_4));
         }
 
 
@@ -148,7 +148,7 @@ namespace SJ_FreeSoft_Main
             // other curve, or for a non-zero inter, it is hidden but still takes up space.
             int curve = m_main.m_meas[i_targetMeas].eva.eva.curve;      // プロファイル カーブ
             int inter = m_main.m_meas[i_targetMeas].eva.eva.inter;      // カットオフ 等間隔評価 「使う」　「使わない」
-            bool is_flg = curve == (int)CURVE_STAT.P && inter == 0;  // 等間隔評価
+            bool is_flg = curve == (int)ENUM_SJ.CURVE_NO.P && inter == 0;  // 等間隔評価
 
             // プロファイル カーブ が Paであるか表示 「True：Pa」 「False：非Pa」
             CUTOFF_C_INTERVAL.Visibility = is_flg ? Visibility.Visible : Visibility.Hidden;

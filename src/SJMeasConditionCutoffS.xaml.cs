@@ -65,30 +65,30 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private void Radio_Click_Cutoff_S_025(object sender, RoutedEventArgs e)
         {
-            // The CUTOFF_S_STAT value must equal the button's slot in CUTOFF_S for the checked
+            // The ENUM_SJ.CUTOFF_S_NO value must equal the button's slot in CUTOFF_S for the checked
             // state to line up.
-            Click_Event_All((int)(CUTOFF_S_STAT.S_025));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_S_NO.S_0));
         }
         /// <summary>
         /// 押下 カットオフ 波長 λs 0.80
         /// </summary>
         private void Radio_Click_Cutoff_S_080(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CUTOFF_S_STAT.S_080));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_S_NO.S_1));
         }
         /// <summary>
         /// 押下 カットオフ 波長 λs 2.5
         /// </summary>
         private void Radio_Click_Cutoff_S_250(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CUTOFF_S_STAT.S_250));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_S_NO.S_2));
         }
         /// <summary>
         /// 押下 カットオフ 波長 λs 使わない
         /// </summary>
         private void Radio_Click_Cutoff_S_NON(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(CUTOFF_S_STAT.S_NON));
+            Click_Event_All((int)(ENUM_SJ.CUTOFF_S_NO.S_3));
         }
 
         //************************************

@@ -65,30 +65,30 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private void Radio_Click_Fil_2CR75(object sender, RoutedEventArgs e)
         {
-            // The SCL_FIL_TYPE value must equal the button's slot in FILTER for the checked state
+            // The ENUM_SJ.FILTER_NO value must equal the button's slot in FILTER for the checked state
             // to line up.
-            Click_Event_All((int)(SCL_FIL_TYPE.F_2CR75));
+            Click_Event_All((int)(ENUM_SJ.FILTER_NO.CR75));
         }
         /// <summary>
         /// 押下 フィルタ 2PC75%
         /// </summary>
         private void Radio_Click_Fil_2PC75(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(SCL_FIL_TYPE.F_2PC75));
+            Click_Event_All((int)(ENUM_SJ.FILTER_NO.PC75));
         }
         /// <summary>
         /// 押下 フィルタ ガウシアン
         /// </summary>
         private void Radio_Click_Fil_GAUSS(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(SCL_FIL_TYPE.F_GAUSS));
+            Click_Event_All((int)(ENUM_SJ.FILTER_NO.GAUSS));
         }
         /// <summary>
         /// 押下 フィルタ 使わない
         /// </summary>
         private void Radio_Click_Fil_NON(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)(SCL_FIL_TYPE.F_NON));
+            Click_Event_All((int)(ENUM_SJ.FILTER_NO.NON));
         }
 
         //************************************

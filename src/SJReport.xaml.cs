@@ -135,7 +135,7 @@ namespace SJ_FreeSoft_Main
 			
 			base.OnSourceInitialized(e);
 
-			Style.SourceInitialized(this,System.Convert.ToInt32(WindowStyles.WS_MINIMIZEBOX));
+			Style.SourceInitialized(this,System.Convert.ToInt32(SYSTEM.WS_MINIMIZEBOX));
 
 		}
 		
@@ -763,10 +763,10 @@ namespace SJ_FreeSoft_Main
 			fixed(double *p = &m_main.m_config_app[0].ratio.ratio_0)
 			{
 				if(temp==p[m_main.m_config_app[0].other.zoom]) return;
-				p[(int)ENUM_REPORT_PER.USER_ZOOM] = temp;
+				p[(int)ENUM_APP.PAPER_VIEW.FREE] = temp;
 			}
 
-			m_main.m_config_app[0].other.zoom = (int)ENUM_REPORT_PER.USER_ZOOM;
+			m_main.m_config_app[0].other.zoom = (int)ENUM_APP.PAPER_VIEW.FREE;
 			COMBOBOX_PAGE.SelectedIndex = m_main.m_config_app[0].other.zoom;
         }
 
@@ -880,7 +880,7 @@ namespace SJ_FreeSoft_Main
 		{
 			// Shadows the class constant MARGIN_RATIO_Y (115.5) inside this method only.
 			const double MARGIN_RATIO_Y = 57.75;
-			bool flag = (mode==(int)ENUM_CHART_AB.BAC);
+			bool flag = (mode==(int)ENUM_SJ.ANALYSIS_DATA_NO.BAC);
 			int target = Convert.ToInt32(m_main.m_user_control.r_target);
 			// The list is assumed to be non-empty, because the last element gives the X extent.
 			// Set_Adc_Bac calls this only after the list has been filled.
@@ -1152,7 +1152,7 @@ namespace SJ_FreeSoft_Main
 
 		void View_Select()
 		{
-			if(m_mode == (int)ENUM_REPORT_EVENT.EVENT_MOVE)
+			if(m_mode == (int)ENUM_APP.PRINT.PREVIEW)
 			{
 				WindowStyle = WindowStyle.SingleBorderWindow;
 			}
@@ -1168,13 +1168,13 @@ namespace SJ_FreeSoft_Main
 		/// </summary>
 		void Run_Event()
 		{
-			if(m_mode == (int)ENUM_REPORT_EVENT.EVENT_MOVE) return;
+			if(m_mode == (int)ENUM_APP.PRINT.PREVIEW) return;
 			
 			switch(m_mode)
 			{
-				case (int)ENUM_REPORT_EVENT.EVENT_PRINT :	Set_Print();
+				case (int)ENUM_APP.PRINT.PRINT :	Set_Print();
 															break;
-				case (int)ENUM_REPORT_EVENT.EVENT_EXPORT :	Report_Pdf();
+				case (int)ENUM_APP.PRINT.EXPORT :	Report_Pdf();
 															break;
 			}
 
@@ -1217,7 +1217,7 @@ namespace SJ_FreeSoft_Main
 		/// </summary>
 		void Init_Window(bool mode)
 		{
-			if(m_mode!=(int)ENUM_REPORT_EVENT.EVENT_MOVE) return;
+			if(m_mode!=(int)ENUM_APP.PRINT.PREVIEW) return;
 
 			if(mode)
 			{
@@ -1253,5 +1253,21 @@ namespace SJ_FreeSoft_Main
 			COMBOBOX_PAGE.DataContext    = m_data_c[(int)ENUM_COMBO.PAGE];
 			COMBOBOX_PRINTER.DataContext = m_data_c[(int)ENUM_COMBO.PRINTER];		
 		}
+	}
+
+	/// <summary>
+	/// U_TextBoxCr.m_mode of the report's chart-limit boxes: checked on Enter and on leaving.
+	/// </summary>
+	public enum ENUM_NUMERIC_MODE
+	{
+		VAL_POSU_USE = U_TextBoxCr.M_ENTER | U_TextBoxCr.M_LOST,
+	}
+
+	/// <summary>
+	/// U_TextBoxCr.m_type of the report's chart-limit boxes: a positive number.
+	/// </summary>
+	public enum ENUM_NUMERIC_TYPE
+	{
+		TYPE_REA = TEXTBOX_PREVIEW.TEXT_PRE_MODE.DOUBLE_P,
 	}
 }

@@ -18,6 +18,52 @@ namespace SJ_FreeSoft_Main
         public const int BUF_LEN_REPORT = 32;
         //TOTAL_LEN//
 
+        /// <summary>
+        /// Rows of the language table (LANGUAGE_DATA) that the main window names by use.
+        /// </summary>
+        public enum APP_STATIC_INDEX
+        {
+            SELECT_FOLDER = LANGUAGE_DATA.FOLDER,
+            OPEN_FILE = LANGUAGE_DATA.FILE_LOAD,
+            SAVE_FILE = LANGUAGE_DATA.FILE_SAVE,
+            FILE_OPERATION = LANGUAGE_DATA.MESS_FILE_OPERATION,
+            EVA_CONDITION = LANGUAGE_DATA.EVALUATION_CONDITION,
+            COMMENT_TITLE = LANGUAGE_DATA.COMMENT_0,
+            COMMENT_GENERAL = LANGUAGE_DATA.COMMENT_1,
+            COMMENT_SHAPE = LANGUAGE_DATA.COMMENT_2,
+            COMMENT_SURFACE = LANGUAGE_DATA.COMMENT_3,
+            OPTION = LANGUAGE_DATA.REPORT,
+            PRINT_PRINTER = LANGUAGE_DATA.PRINT_PRINT,
+            PRINT_PREVIEW = LANGUAGE_DATA.PRINT_PREVIEW,
+            PRINT_EXPORT = LANGUAGE_DATA.EXPORT,
+            PRINT_LANGUAGE = LANGUAGE_DATA.LANGUAGE,
+            PRINT_COMMENT = LANGUAGE_DATA.COMMENT,
+            PRINT_FIN = LANGUAGE_DATA.FINISH,
+            EVA_STANDARD = LANGUAGE_DATA.EVALUATION_STANDARD,
+            EVA_CURVE = LANGUAGE_DATA.EVALUATION_CURVE,
+            EVA_FILTER = LANGUAGE_DATA.EVALUATION_FILTER,
+            EVA_CUTOFFS = LANGUAGE_DATA.LAMUDA,
+            EVA_Z_INTERVAL = LANGUAGE_DATA.EVALUATION_INTERVAL,
+            EVA_W_BOUNDARY = LANGUAGE_DATA.MOTIF_BOUNDARY,
+            CURVE_MEAS_LEN = LANGUAGE_DATA.PRE_AFTER,
+            CURVE_SPEED = LANGUAGE_DATA.MEAS_SPEED,
+            CURVE_RANGE = LANGUAGE_DATA.RANGE,
+            EVA_MEAS_LEN = LANGUAGE_DATA.MEAS_LENGTH,
+            MEAS_EVA_LEN = LANGUAGE_DATA.EVA_LENGTH,
+            CURVE_RATIO = LANGUAGE_DATA.NONE,
+            FILE_BUSY = LANGUAGE_DATA.MESS_BUSY_FOR_CONTROLLER,
+            FILE_DISCONNECTION = LANGUAGE_DATA.MESS_CONNECT_ERR,
+            MAX_INDEX = LANGUAGE_DATA.TOTAL,
+        }
+
+        /// <summary>
+        /// Language columns of the language table (DB_LANG_COL), in ENUM_APP.LANGUAGE order.
+        /// </summary>
+        public enum APP_LANG_INDEX
+        {
+            LANG_MAX = ENUM_APP.LANGUAGE.TOTAL,
+        }
+
         public struct RECT
         {
             public double left;
@@ -167,5 +213,14 @@ namespace SJ_FreeSoft_Main
             public RECT comment_m;
             public RECT comment_r;
         };
+    }
+
+    /// <summary>
+    /// Text lengths: PATH is the Windows path length, VERSION the firmware version shown.
+    /// </summary>
+    public enum MAX_LEN
+    {
+        PATH = STRUCT_APP.BUF_LEN_FILE_PATH,
+        VERSION = StructDll.A_8011_CODE - 1,
     }
 }

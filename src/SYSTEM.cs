@@ -120,4 +120,64 @@ namespace SJ_FreeSoft_Main
             FAILED = 4
         }
     }//ENUM_APP
+
+    /// <summary>
+    /// Bits of m_update.change (the CONST_APP.UPDATE_* flags): what an update reads again.
+    /// </summary>
+    public enum STRUCT_CALLBACK
+    {
+        COND = CONST_APP.UPDATE_MEAS_COND | CONST_APP.UPDATE_MEAS_RESULT,
+        EVA = CONST_APP.UPDATE_MEAS_EVA,
+        PARA = CONST_APP.UPDATE_MEAS_ORG,
+        MAIN = CONST_APP.UPDATE_TOTAL,
+        ALL = CONST_APP.UPDATE_TOTAL,
+    }
+
+    /// <summary>
+    /// Bit numbers in the shared memory (Share.Write_Status type PROGRESS, Share.Clear_Action).
+    /// </summary>
+    public enum SHARE_INFO
+    {
+        PROGRESS = Share.TYPE_STATUS.PROGRESS,
+        FUNCTION = Share.TYPE_STATUS.FUNC,
+        WAIT = Share.TYPE_STATUS.WAIT,
+        PORT,
+        ACTION = Share.ACTION.MEAS,
+    }
+
+    /// <summary>
+    /// Masks on Share.Read_Action: START is the SHARE_INFO.ACTION bit.
+    /// </summary>
+    public enum ACTION_INFO
+    {
+        START = 1 << SHARE_INFO.ACTION,
+    }
+
+    /// <summary>
+    /// Style bits the main window clears (Window_Style.SourceInitialized).
+    /// </summary>
+    public enum WS
+    {
+        EX_STYLE = SYSTEM.WS_MAXIMIZEBOX,
+    }
+
+    /// <summary>
+    /// Column of SJReport.REPORT_NAME: normal, Large, BAC/ADC.
+    /// </summary>
+    public enum ENUM_REPORT_COMBO
+    {
+        COMBO_0 = 0,
+        COMBO_1,
+        COMBO_2,
+    }
+
+    /// <summary>
+    /// Index into SJReport.PARAM_TRJ: title, result, judge.
+    /// </summary>
+    public enum ENUM_CODE
+    {
+        CODE = 0,
+        RARA,
+        JUDGE,
+    }
 }

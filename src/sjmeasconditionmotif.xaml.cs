@@ -54,7 +54,7 @@ namespace SJ_FreeSoft_Main
         public int m_index = 0;
         private double m_value = 0;
         /// <summary>
-        /// The five slots are indexed by MOTIF_INDEX. Init_Control_Table leaves slots 0 and 4 null,
+        /// The five slots are indexed by ENUM_SJ.MOTIF_A_NO. Init_Control_Table leaves slots 0 and 4 null,
         /// so every loop over this array skips null entries.
         /// </summary>
         private U_RadioText[] MOTIF = new U_RadioText[5];
@@ -67,27 +67,27 @@ namespace SJ_FreeSoft_Main
         }
         private void Radio_Click_Motif_002(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)MOTIF_INDEX.MOTIF_002);
+            Click_Event_All((int)ENUM_SJ.MOTIF_A_NO.M_1);
         }
         private void Radio_Click_Motif_010(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)MOTIF_INDEX.MOTIF_010);
+            Click_Event_All((int)ENUM_SJ.MOTIF_A_NO.M_2);
         }
         private void Radio_Click_Motif_050(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)MOTIF_INDEX.MOTIF_050);
+            Click_Event_All((int)ENUM_SJ.MOTIF_A_NO.M_3);
         }
         private void Update_Motif_002(object sender, RoutedEventArgs e)
         {
-            Update_Event_All((int)MOTIF_INDEX.MOTIF_002);
+            Update_Event_All((int)ENUM_SJ.MOTIF_A_NO.M_1);
         }
         private void Update_Motif_010(object sender, RoutedEventArgs e)
         {
-            Update_Event_All((int)MOTIF_INDEX.MOTIF_010);
+            Update_Event_All((int)ENUM_SJ.MOTIF_A_NO.M_2);
         }
         private void Update_Motif_050(object sender, RoutedEventArgs e)
         {
-            Update_Event_All((int)MOTIF_INDEX.MOTIF_050);
+            Update_Event_All((int)ENUM_SJ.MOTIF_A_NO.M_3);
         }
         /// <summary>
         /// Only the item whose index equals the stored motif_a of the current target is checked;
@@ -266,7 +266,7 @@ namespace SJ_FreeSoft_Main
         }
         private void Init_Control_Table()
         {
-            // A position in this table is the MOTIF_INDEX value the handlers use to reach MOTIF,
+            // A position in this table is the ENUM_SJ.MOTIF_A_NO value the handlers use to reach MOTIF,
             // so the order must match that enum.
             U_RadioText[] work =
             {
@@ -346,6 +346,17 @@ namespace SJ_FreeSoft_Main
         private void SetAnyLength(int index)
         {
             MOTIF[index].TEXT.Set_Text(m_main.Get_Unit_Length(m_main.Get_Motif_Dim(index), false));
+        }
+    }
+
+    /// <summary>
+    /// Mode of the Any-length box of the motif panel: checked on Enter and on leaving.
+    /// </summary>
+    class SJMeasConditionText
+    {
+        public enum MODE_TYPE
+        {
+            ANY_LENGTH = U_TextBoxCr.M_ENTER | U_TextBoxCr.M_LOST,
         }
     }
 }

@@ -38,12 +38,12 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private int m_index = 0;
         /// <summary>
-        /// Slots follow RANGE_INDEX. Init_Control_Table fills them as AUTO, 360, 100, 25, and that
+        /// Slots follow ENUM_SJ.RANGE_NO. Init_Control_Table fills them as AUTO, 360, 100, 25, and that
         /// order must match the enum, because each id is compared with the stored range and with a
         /// mask bit.
         /// </summary>
         private System.Windows.Controls.RadioButton[] RANGE
-             = new System.Windows.Controls.RadioButton[(int)RANGE_INDEX.RANGE_INDEX_MAX];
+             = new System.Windows.Controls.RadioButton[(int)ENUM_SJ.RANGE_NO.TOTAL];
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         public SJMeasConditionRange()
@@ -53,19 +53,19 @@ namespace SJ_FreeSoft_Main
         }
         private void Radio_Click_Range_AUTO(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)RANGE_INDEX.RANGE_INDEX_AUTO);
+            Click_Event_All((int)ENUM_SJ.RANGE_NO.R_0);
         }
         private void Radio_Click_Range_360(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)RANGE_INDEX.RANGE_INDEX_360);
+            Click_Event_All((int)ENUM_SJ.RANGE_NO.R_1);
         }
         private void Radio_Click_Range_100(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)RANGE_INDEX.RANGE_INDEX_100);
+            Click_Event_All((int)ENUM_SJ.RANGE_NO.R_2);
         }
         private void Radio_Click_Range_25(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)RANGE_INDEX.RANGE_INDEX_25);
+            Click_Event_All((int)ENUM_SJ.RANGE_NO.R_3);
         }
         public void SetCondition_Mask()
         {
@@ -74,7 +74,7 @@ namespace SJ_FreeSoft_Main
             int id, n = Convert.ToInt32(m_main.m_user_control.r_target);
             int mask = m_main.m_meas[n].mask_m[0];
 
-            for (id = 0; id < (int)RANGE_INDEX.RANGE_INDEX_MAX; id++)
+            for (id = 0; id < (int)ENUM_SJ.RANGE_NO.TOTAL; id++)
             {
                 if (RANGE[id] != null)
                     RANGE[id].Visibility = Convert.ToBoolean(mask & (1 << id)) ? Visibility.Visible : Visibility.Hidden;
@@ -84,7 +84,7 @@ namespace SJ_FreeSoft_Main
         {
             int id, n = Convert.ToInt32(m_main.m_user_control.r_target);
 
-            for (id = 0; id < (int)RANGE_INDEX.RANGE_INDEX_MAX; id++)
+            for (id = 0; id < (int)ENUM_SJ.RANGE_NO.TOTAL; id++)
             {
                 if (RANGE[id] != null)
                     RANGE[id].IsChecked = Convert.ToBoolean(m_main.m_meas[n].cond.cond.range == id);
@@ -117,7 +117,7 @@ namespace SJ_FreeSoft_Main
             if (!Convert.ToBoolean(1 << m_index & mask))
                 return ret;
             // A nonzero result is returned as is, and the machine data is not cleared.
-            if (Convert.ToBoolean(ret = m_main.Sj_SetMeasCondition_I((int)CONDITION_INDEX.CONDITION_INDEX_RANGE, m_index)))
+            if (Convert.ToBoolean(ret = m_main.Sj_SetMeasCondition_I((int)ENUM_SJ.MEASURE_COND_NO.RANGE, m_index)))
                 return ret;
             // The old machine data is cleared only after the range was accepted.
             m_main.Machine_ClearData();
@@ -155,7 +155,7 @@ namespace SJ_FreeSoft_Main
             int unit = m_main.m_meas[n].basee.unit;
             string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
-            for (id = 0; id < (int)RANGE_INDEX.RANGE_INDEX_MAX; id++)
+            for (id = 0; id < (int)ENUM_SJ.RANGE_NO.TOTAL; id++)
             {
                 if (RANGE[id] == null)
                 {

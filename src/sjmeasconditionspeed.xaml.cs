@@ -33,11 +33,11 @@ namespace SJ_FreeSoft_Main
 
         private int m_index = 0;
         /// <summary>
-        /// Slots follow SPEED_INDEX. Init_Control_Table fills them as 25, 50, 75, 100, and
+        /// Slots follow ENUM_SJ.SPEED_NO. Init_Control_Table fills them as 25, 50, 75, 100, and
         /// SetCondition_Value relies on this order when it compares each id with the stored speed.
         /// </summary>
         private System.Windows.Controls.RadioButton[] SPEED
-             = new System.Windows.Controls.RadioButton[(int)SPEED_INDEX.SPEED_INDEX_MAX];
+             = new System.Windows.Controls.RadioButton[(int)ENUM_SJ.SPEED_NO.TOTAL];
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         public SJMeasConditionSpeed()
@@ -47,19 +47,19 @@ namespace SJ_FreeSoft_Main
         }
         private void Radio_Click_Speed_25(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)SPEED_INDEX.SPEED_INDEX_25);
+            Click_Event_All((int)ENUM_SJ.SPEED_NO.S_0);
         }
         private void Radio_Click_Speed_50(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)SPEED_INDEX.SPEED_INDEX_50);
+            Click_Event_All((int)ENUM_SJ.SPEED_NO.S_1);
         }
         private void Radio_Click_Speed_75(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)SPEED_INDEX.SPEED_INDEX_75);
+            Click_Event_All((int)ENUM_SJ.SPEED_NO.S_2);
         }
         private void Radio_Click_Speed_100(object sender, RoutedEventArgs e)
         {
-            Click_Event_All((int)SPEED_INDEX.SPEED_INDEX_100);
+            Click_Event_All((int)ENUM_SJ.SPEED_NO.S_3);
         }
         /// <summary>
         /// Only the button whose id equals the stored speed of the current target is checked.
@@ -68,7 +68,7 @@ namespace SJ_FreeSoft_Main
         {
             int id, n = Convert.ToInt32(m_main.m_user_control.r_target);
 
-            for (id = 0; id < (int)SPEED_INDEX.SPEED_INDEX_MAX; id++)
+            for (id = 0; id < (int)ENUM_SJ.SPEED_NO.TOTAL; id++)
             {
                 if (SPEED[id] != null)
                     SPEED[id].IsChecked = Convert.ToBoolean(m_main.m_meas[n].cond.cond.speed == id);
@@ -97,7 +97,7 @@ namespace SJ_FreeSoft_Main
             MEAS_SPEED_T.FontFamily = new FontFamily(font);
             SPEED_U_R.FontFamily = new FontFamily(font);
             // There is no null check, so every slot must be filled by Init_Control_Table, and
-            // SPEED_INDEX_MAX cannot exceed the four buttons.
+            // ENUM_SJ.SPEED_NO.TOTAL cannot exceed the four buttons.
             for (id = 0; id < SPEED.Length; id++)
                 SPEED[id].FontFamily = new FontFamily(font);
         }
@@ -111,7 +111,7 @@ namespace SJ_FreeSoft_Main
             int n = Convert.ToInt32(m_main.m_user_control.r_target);
             int unit = m_main.m_meas[n].basee.unit;
 
-            for (id = 0; id < (int)SPEED_INDEX.SPEED_INDEX_MAX; id++)
+            for (id = 0; id < (int)ENUM_SJ.SPEED_NO.TOTAL; id++)
             {
                 // Labels come straight from STR_SPEED for the current unit. Unlike the range
                 // panel, an empty entry gets no fallback text.
