@@ -3688,6 +3688,9 @@ namespace SJ_FreeSoft_Main
 
             // Paper
             m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.paper     = PAPER_G.LETTER_R.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
+
+            // Print
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.autoo     = PRINT_G.AUTO_PRINT_R.IsChecked == true ;
         }
 
         private void Load_Summoner()
@@ -4884,6 +4887,372 @@ namespace SJ_FreeSoft_Main
         {
              SetupTimerInterval_B( m_timer  );
              m_timer.Tick += new EventHandler(MyTimerMethod);
+        }
+            // 接続時に一回のみ読む本体の情報 : 単位スイッチ、マスク、移動範囲、管No、型式とシリアル
+        private unsafe int Machine_GetBaseCondition_One()           // 4.3.7
+        {
+            int     rtn;
+            int     target = 0;
+            int     value;
+
+            if ( Convert.ToBoolean( rtn = Sj_GetUnitSw( &value ) ) )       return rtn;
+            m_meas[target].sw = value;
+
+            for ( int i = 0 ; i < (int)ENUM_SJ.EVALUATION_MASK_NO.TOTAL ; i++ )
+            {
+                if ( Convert.ToBoolean( rtn = Sj_GetEvaCondition_B( i , &value ) ) )       return rtn;
+                m_meas[target].mask_e[i] = value;
+            }
+
+            for ( int i = 0 ; i < (int)ENUM_SJ.MEASURE_MASK_NO.TOTAL ; i++ )
+            {
+                if ( Convert.ToBoolean( rtn = Sj_GetMeasCondition_B( i , &value ) ) )       return rtn;
+                m_meas[target].mask_m[i] = value;
+            }
+
+            if ( Convert.ToBoolean( rtn = Sj_GetParameter_B( &value ) ) )       return rtn;
+            m_meas[target].mask_r = value;
+
+            StructDll.MEAS_TRAVERSE tra = new StructDll.MEAS_TRAVERSE();
+            if ( Convert.ToBoolean( rtn = Sj_GetEvaCondition_T( &tra ) ) )       return rtn;
+            m_meas[target].tra = tra;
+
+            fixed ( byte* info = m_meas[target].info )
+            {
+                if ( Convert.ToBoolean( rtn = Sj_GetParameter_I( info ) ) )       return rtn;
+            }
+
+            // 型式 → バージョン表示、シリアル → 筐体の識別
+            CSTRING code = new CSTRING();
+            CSTRING serial = new CSTRING();
+            if ( Convert.ToBoolean( rtn = Sj_GetCodeSerial( code , serial ) ) )       return rtn;
+
+            long ser_code;
+            m_major[target].ver = code.str;
+            m_meas[target].ser_code = long.TryParse( serial.str , out ser_code ) ? ser_code : 0 ;
+
+            return rtn;
+        }
+
+        // 条件 (主) : 共通、測定条件、評価条件、パラメータを本体から
+        public unsafe int Machine_GetMeasCondition_Sj_M()
+        {
+            int     rtn;
+            int     target = 0;
+
+            if ( m_meas[target].sw == (int)LIBRARY_MODE.MEAS )
+                fixed ( int* unit = &m_meas[target].basee.unit )
+                    if ( Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.UNIT , unit ) ) )     return rtn;
+
+            fixed ( int* dot = &m_meas[target].basee.dot )
+                if ( Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.DECIMAL , dot ) ) )      return rtn;
+            fixed ( int* lang = &m_meas[target].basee.lang )
+                if ( Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.LANGUAGE , lang ) ) )    return rtn;
+
+            fixed ( StructDll.MEAS_COND_G_A* cond = &m_meas[target].cond )
+                if ( Convert.ToBoolean( rtn = Sj_GetMeasCondition_G( cond ) ) )      return rtn;
+            fixed ( StructDll.MEAS_EVA_G_A* eva = &m_meas[target].eva )
+                if ( Convert.ToBoolean( rtn = Sj_GetEvaCondition_G( eva ) ) )      return rtn;
+            fixed ( StructDll.MEAS_PARA_G_A* para = &m_meas[target].para )
+                if ( Convert.ToBoolean( rtn = Sj_GetParameter_A( para ) ) )      return rtn;
+
+            return rtn;
+        }
+
+        // 条件 (副) : 測定日付、接続中の筐体のシリアル
+        public int Machine_GetMeasCondition_Sj_S()
+        {
+            int     rtn;
+            int     target = 0;
+
+            if ( Convert.ToBoolean( rtn = Machine_GetMeasDate() ) )      return rtn;
+
+            if ( Convert.ToBoolean( m_other.ser_code ) )     m_meas[target].ser_code = m_other.ser_code ;
+
+            return rtn;
+        }
+
+        // 条件の書込み : 本体と違う条件のみ. *update = 書き込んだ
+        private unsafe int Machine_SetMeasCondition_Sj_S_All( bool* update )
+        {
+            int     rtn;
+            int     target = 0;
+            bool    cond , eva , para;
+
+            *update = false;
+
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Cond( &cond ) ) )       return rtn;
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Eva( &eva ) ) )         return rtn;
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Para( &para ) ) )       return rtn;
+
+            if ( cond )
+                fixed ( StructDll.MEAS_COND_G_A* value = &m_meas[target].cond )
+                    if ( Convert.ToBoolean( rtn = Sj_SetMeasCondition_G( value ) ) )      return rtn;
+            if ( eva )
+                fixed ( StructDll.MEAS_EVA_G_A* value = &m_meas[target].eva )
+                    if ( Convert.ToBoolean( rtn = Sj_SetEvaCondition_G( value ) ) )      return rtn;
+            if ( para )
+                fixed ( StructDll.MEAS_PARA_G_A* value = &m_meas[target].para )
+                    if ( Convert.ToBoolean( rtn = Sj_SetParameter_A( value ) ) )      return rtn;
+
+            *update = cond || eva || para;
+
+            return rtn;
+        }
+
+        // 日付 : 本体と比べる
+        private unsafe int Machine_Compare_Date( bool* update , StructDll.MEAS_DATE* datee )
+        {
+            int     rtn;
+            int     target = 0;
+
+            if ( Convert.ToBoolean( rtn = Sj_GetMeasDate( datee ) ) )      return rtn;
+
+            fixed ( StructDll.MEAS_DATE* source = &m_meas[target].datee )
+            {
+                *update = Compare_Struct( (byte*)datee , (byte*)source , sizeof( StructDll.MEAS_DATE ) );
+            }
+
+            return rtn;
+        }
+
+        private unsafe int Machine_GetMeasDate()
+        {
+            int     target = 0;
+
+            fixed ( StructDll.MEAS_DATE* datee = &m_meas[target].datee )
+            {
+                return Sj_GetMeasDate( datee );
+            }
+        }
+
+        private unsafe int Machine_SetMeasDate()
+        {
+            int     target = 0;
+
+            fixed ( StructDll.MEAS_DATE* datee = &m_meas[target].datee )
+            {
+                return Sj_SetMeasDate( datee );
+            }
+        }
+
+        /// <summary>
+        /// 測定データの受信 (Meas_Step 3) : the original data of the new measurement. *prof false
+        /// means not finished, so the step is tried again on the next tick.
+        /// </summary>
+        private unsafe int Get_Meas_Org( bool* prof )
+        {
+            int     rtn;
+            int     offset = 0;
+            int     target = 0;
+
+            *prof = false;
+
+            Init_Progress( m_major[target].meas_no , 0 );
+            rtn = Machine_GetMeasOrg_All( &offset );
+            End_Progress();
+
+            if ( Convert.ToBoolean( rtn ) )      return rtn;
+
+            *prof = true;
+
+            return rtn;
+        }
+
+        /// <summary>
+        /// 舞台裏処理 : reads what m_update.change asks for, in the CONST_APP.UPDATE_* order:
+        /// conditions, results, profile data, original data.
+        /// </summary>
+        private unsafe int Get_Update_Data( STRUCT_SAVE.PROGRESS_VALUE* prog )
+        {
+            int     rtn = 0;
+            int     change = m_update.change;
+            int     offset = (*prog).offset;
+
+            Init_Progress( (*prog).size_w + (*prog).size_r , offset );
+
+            while ( true )
+            {
+                if ( Convert.ToBoolean( change & CONST_APP.UPDATE_MEAS_COND ) )
+                    if ( Convert.ToBoolean( rtn = Machine_GetMeasCondition_All() ) )      break;
+
+                if ( Convert.ToBoolean( change & CONST_APP.UPDATE_MEAS_RESULT ) )
+                    if ( Convert.ToBoolean( rtn = Machine_GetParaResult_All( &offset ) ) )      break;
+
+                if ( Convert.ToBoolean( change & CONST_APP.UPDATE_MEAS_EVA ) )
+                    if ( Convert.ToBoolean( rtn = Machine_GetMeasData_All( &offset ) ) )      break;
+
+                if ( Convert.ToBoolean( change & CONST_APP.UPDATE_MEAS_ORG ) )
+                    if ( Convert.ToBoolean( rtn = Machine_GetMeasOrg_All( &offset ) ) )      break;
+
+                break;
+            }
+
+            (*prog).offset = offset;
+            End_Progress();
+
+            return rtn;
+        }
+
+        /// <summary>
+        /// One parameter's result and judge from the instrument into slot 0. The text comes as the
+        /// memory card writes it ("name;value;unit"), so it takes the same form here.
+        /// </summary>
+        private unsafe int GetParaResultStrSpot( int index , int* offset )
+        {
+            int     rtn;
+            int     target = 0;
+            int     judge;
+            CSTRING str = new CSTRING();
+
+            if ( Convert.ToBoolean( rtn = Sj_GetParaResult_R( &index , str ) ) )      return rtn;
+            if ( Convert.ToBoolean( rtn = Sj_GetParaResult_J( &index , &judge ) ) )      return rtn;
+
+            string code = Adjust_Space( str.str ?? "" , CONST_SJ.SE_S , 3 );
+            code = Change_Parameter_Unit( code , target );
+
+            m_result[target].main_s[index] = Change_Parameter_Name( index , code , target );
+            m_result[target].main_j[index] = judge;
+
+            return rtn;
+        }
+
+        // 表示用の結果 : 表示する (enable) パラメータを一行ずつ
+        private unsafe string ChainParaResultSel( int target )
+        {
+            StringBuilder sb = new StringBuilder();
+
+            for ( int i = 0 ; i < 58 ; i++ )
+            {
+                if ( !Convert.ToBoolean( m_meas[target].para.para.enable[i] ) )     continue;
+
+                sb.Append( ChainParaResult( m_result[target].main_s[i] , m_result[target].main_j[i] ) );
+
+                int i1;
+                if ( ( i1 = GetCutIndex( i ) ) == -1 || m_result[target].cut_s[i1] == null )     continue;
+
+                for ( int i2 = 0 ; i2 < m_result[target].cut_s[i1].Length ; i2++ )
+                    sb.Append( ChainParaResult( m_result[target].cut_s[i1][i2] , m_result[target].cut_j[i1] == null ? 0 : m_result[target].cut_j[i1][i2] ) );
+            }
+
+            return sb.ToString();
+        }
+
+        // 演算不可 : 表示するパラメータの結果が無い、又は演算不可
+        private unsafe bool Check_Result_Noc_Calc()
+        {
+            int     target = 0;
+
+            for ( int i = 0 ; i < 58 ; i++ )
+            {
+                if ( !Convert.ToBoolean( m_meas[target].para.para.enable[i] ) )     continue;
+
+                string code = m_result[target].main_s[i];
+                if ( string.IsNullOrEmpty( code ) || code.IndexOf( CONST_SJ.NON_CALC ) != -1 )     return true;
+            }
+
+            return false;
+        }
+
+        // T_K : 先頭選択 (表示するパラメータ)
+        public unsafe void Create_MeasCondition_Sel( int target )
+        {
+            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].sel[i] = m_meas[target].para.para.enable[i];
+        }
+
+        // T_K : 末尾選択 (判定するパラメータ)
+        private unsafe void Set_Cut_Cond( int target )
+        {
+            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].cut[i] = m_meas[target].para.para.judge.judge[i];
+        }
+
+        private unsafe void Sel_Clear( int target )
+        {
+            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].sel[i] = 0;
+        }
+
+        private unsafe void Cut_Clear( int target )
+        {
+            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].cut[i] = 0;
+        }
+
+        // T_K
+        private unsafe void Judge_Clear( int target , int index )
+        {
+            // 筐体
+            m_result[target].main_j[index] = 0;
+
+            int i1;
+            if  ( ( i1 = GetCutIndex( index ) ) == -1  )     return ;
+
+            // カット
+            m_result[target].cut_j[i1] = new int[STRUCT_SAVE.CUT_ALL];
+        }
+
+        /// <summary>
+        /// 入力値の変換 : true rejects the text (not a number).
+        /// </summary>
+        public unsafe bool Get_Update_Event( string text , double* value )
+        {
+            return !double.TryParse( text , out *value );
+        }
+
+        public bool Get_Update_Event( string text , out double value )
+        {
+            return !double.TryParse( text , out value );
+        }
+
+        /// <summary>
+        /// 規格曲線のパラメータ : the standard's table holds, for each curve, a row of
+        /// STND_CURV_PARAMETER_MAX parameter numbers (1-based, 0 = none) that the standard sets
+        /// with that curve; they join the selection of slot 0.
+        /// </summary>
+        private unsafe void Pre_SetParameter( byte* table )
+        {
+            int     target = 0;
+            int     curve = m_meas[target].eva.eva.curve;
+
+            for ( int i = 0 ; i < StructDll.STND_CURV_PARAMETER_MAX ; i++ )
+            {
+                int set = table[curve * StructDll.STND_CURV_PARAMETER_MAX + i];
+                if ( set == 0 || set > 58 )     continue;
+
+                m_popular[target].sel[set - 1] = 1;
+            }
+        }
+
+        // エクスポート : CSV
+        public unsafe void Export_Text_All()
+        {
+            CSTRING file = new CSTRING();
+
+            file.str = m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.csv;
+
+            fixed ( int* filter = &m_config_app[( int )ENUM_APP.CONFIG.MAIN].filter.csv )
+            {
+                if ( Set_File( "csv" , file , filter ) )      return;
+            }
+
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.csv = file.str;
+
+            if ( Set_Write_T( file.str , Export_Text_Make() ) )     Error_Message();
+        }
+
+        // エクスポート : PDF (レポート)
+        private unsafe void Export_Pdf_All()
+        {
+            CSTRING file = new CSTRING();
+
+            file.str = m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.pdf;
+
+            fixed ( int* filter = &m_config_app[( int )ENUM_APP.CONFIG.MAIN].filter.pdf )
+            {
+                if ( Set_File( "pdf" , file , filter ) )      return;
+            }
+
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.pdf = file.str;
+
+            Print( (int)CATEGORY.EXPORT );
         }
     }
 }

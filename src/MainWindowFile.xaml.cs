@@ -160,6 +160,123 @@ namespace SJ_FreeSoft_Main {
     }
 
     //---------------------------------------------------------------------------------------//
+    // ファイル保存(PC) : GUID, DATA_NO (judges and counts), MEAS_TOTAL, the result texts, then
+    // the profile, ADC, BAC and original data of slot 0.
+    //---------------------------------------------------------------------------------------//
+    private unsafe void Set_Hd_File_All() {
+      int t = 0;
+      CSTRING file = new CSTRING();
+      file.str = m_main.m_config_app[0].file.hd;
+      fixed (int* filter = &m_main.m_config_app[0].filter.arc) {
+        if (m_main.Set_File(CONST_APP.WILD_DB, file, filter)) return;
+      }
+      m_main.m_config_app[0].file.hd = file.str;
+
+      DATA_NO no = new DATA_NO();
+      byte* cut_j = no.rdc;
+      for (int i = 0; i < 58; i++) no.main[i] = (byte)m_main.m_result[t].main_j[i];
+      for (int i = 0; i < STRUCT_SAVE.CUT_NUM; i++)
+        for (int j = 0; j < STRUCT_SAVE.CUT_ALL; j++)
+          cut_j[i * STRUCT_SAVE.CUT_ALL + j] = (byte)(m_main.m_result[t].cut_j[i] == null ? 0 : m_main.m_result[t].cut_j[i][j]);
+      no.eva = m_main.m_data[t].eva.Length;
+      no.adc = m_main.m_data[t].adc.Length;
+      no.bac = m_main.m_data[t].bac.Length;
+      no.org = m_main.m_org[t].Count;
+
+      System.IO.MemoryStream stream = new System.IO.MemoryStream();
+      System.IO.BinaryWriter bw = new System.IO.BinaryWriter(stream, System.Text.Encoding.UTF8);
+      for (int i = 0; i < GUIDD.Length; i++) bw.Write(GUIDD[i]);
+      bw.Write(Get_Bytes((byte*)&no, sizeof(DATA_NO)));
+      fixed (STRUCT_SAVE.MEAS_TOTAL* meas = &m_main.m_meas[t]) bw.Write(Get_Bytes((byte*)meas, sizeof(STRUCT_SAVE.MEAS_TOTAL)));
+      for (int i = 0; i < 58; i++) bw.Write(m_main.m_result[t].main_s[i] ?? "");
+      for (int i = 0; i < STRUCT_SAVE.CUT_NUM; i++)
+        for (int j = 0; j < STRUCT_SAVE.CUT_ALL; j++) bw.Write(m_main.m_result[t].cut_s[i][j] ?? "");
+      foreach (float v in m_main.m_data[t].eva) bw.Write(v);
+      foreach (float v in m_main.m_data[t].adc) bw.Write(v);
+      foreach (float v in m_main.m_data[t].bac) bw.Write(v);
+      foreach (float v in m_main.m_org[t]) bw.Write(v);
+      bw.Flush();
+
+      m_main.Set_Write_B(file.str, stream.ToArray());
+    }
+
+    //---------------------------------------------------------------------------------------//
+    // ファイル読込(PC) : nonzero when cancelled or the file is not one of ours. The file's
+    // measurement goes to slot 0 and is marked as local data for Recalc.
+    //---------------------------------------------------------------------------------------//
+    private unsafe int Get_Hd_File_All() {
+      int t = 0;
+      bool error;
+      CSTRING file = new CSTRING();
+      file.str = m_main.m_config_app[0].file.hd;
+      fixed (int* filter = &m_main.m_config_app[0].filter.arc) {
+        if (m_main.Get_File(CONST_APP.WILD_DB, file, filter)) return 1;
+      }
+      m_main.m_config_app[0].file.hd = file.str;
+
+      byte[] data = m_main.Get_Read_B(file.str, &error);
+      if (error || data == null) return 1;
+
+      try {
+        System.IO.BinaryReader br = new System.IO.BinaryReader(new System.IO.MemoryStream(data), System.Text.Encoding.UTF8);
+        for (int i = 0; i < GUIDD.Length; i++) if (br.ReadUInt32() != GUIDD[i]) return 1;
+
+        DATA_NO no = new DATA_NO();
+        Set_Bytes((byte*)&no, br.ReadBytes(sizeof(DATA_NO)), sizeof(DATA_NO));
+        STRUCT_SAVE.MEAS_TOTAL meas = new STRUCT_SAVE.MEAS_TOTAL();
+        Set_Bytes((byte*)&meas, br.ReadBytes(sizeof(STRUCT_SAVE.MEAS_TOTAL)), sizeof(STRUCT_SAVE.MEAS_TOTAL));
+
+        string[] main_s = new string[58];
+        for (int i = 0; i < 58; i++) main_s[i] = br.ReadString();
+        string[][] cut_s = new string[STRUCT_SAVE.CUT_NUM][];
+        for (int i = 0; i < STRUCT_SAVE.CUT_NUM; i++) {
+          cut_s[i] = new string[STRUCT_SAVE.CUT_ALL];
+          for (int j = 0; j < STRUCT_SAVE.CUT_ALL; j++) cut_s[i][j] = br.ReadString();
+        }
+        float[] eva = Read_Floats(br, no.eva), adc = Read_Floats(br, no.adc), bac = Read_Floats(br, no.bac), org = Read_Floats(br, no.org);
+
+        m_main.m_meas[t] = meas;
+        m_main.Init_Result(t);
+        m_main.m_result[t].main_s = main_s;
+        m_main.m_result[t].cut_s = cut_s;
+        byte* cut_j = no.rdc;
+        for (int i = 0; i < 58; i++) m_main.m_result[t].main_j[i] = no.main[i];
+        for (int i = 0; i < STRUCT_SAVE.CUT_NUM; i++) {
+          m_main.m_result[t].cut_j[i] = new int[STRUCT_SAVE.CUT_ALL];
+          for (int j = 0; j < STRUCT_SAVE.CUT_ALL; j++) m_main.m_result[t].cut_j[i][j] = cut_j[i * STRUCT_SAVE.CUT_ALL + j];
+        }
+        m_main.m_data[t].eva = eva;
+        m_main.m_data[t].adc = adc;
+        m_main.m_data[t].bac = bac;
+        m_main.m_org[t].Clear();
+        m_main.m_org[t].AddRange(org);
+      } catch {
+        return 1;
+      }
+
+      m_main.Set_File_Name_Sj(file.str);
+      return 0;
+    }
+
+    private unsafe byte[] Get_Bytes(byte* p, int size) {
+      byte[] bytes = new byte[size];
+      for (int i = 0; i < size; i++) bytes[i] = p[i];
+      return bytes;
+    }
+
+    /// <summary>A short read (a cut file) throws, which the load takes as a bad file.</summary>
+    private unsafe void Set_Bytes(byte* p, byte[] bytes, int size) {
+      if (bytes.Length < size) throw new System.IO.EndOfStreamException();
+      for (int i = 0; i < size; i++) p[i] = bytes[i];
+    }
+
+    private float[] Read_Floats(System.IO.BinaryReader br, int count) {
+      float[] values = new float[count];
+      for (int i = 0; i < count; i++) values[i] = br.ReadSingle();
+      return values;
+    }
+
+    //---------------------------------------------------------------------------------------//
     // 初期化(MainWindowFile)
     //---------------------------------------------------------------------------------------//
     private void Init_Pre() {

@@ -55,6 +55,7 @@ namespace SJ_FreeSoft_Main
 		private CONST_PA m_pa = new CONST_PA();
 
 		private int[] m_cut_count = new int[5];
+		private GCHandle m_cut_pin;
 
 
 		private int m_mode = 0;
@@ -1051,6 +1052,115 @@ namespace SJ_FreeSoft_Main
 			}
 
 			++(*num);
+		}
+
+		/// <summary>
+		/// Returns true (bad) unless the .rcb head reads "MECD".
+		/// </summary>
+		private unsafe bool Check_Sd_Card_Cond(RCB_TOTAL* rcb)
+		{
+			bool error;
+			string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
+
+			if (error = Sd_Card_Cond_Code(rcb->head))
+			{
+				System.Windows.MessageBox.Show(Get_Error_Code(m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_TEXT_DATA][lang].ToString(), (int)ERROR_CARD.RCB_COND), m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_HEAD][lang].ToString(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Question);
+			}
+
+			return error;
+		}
+
+		/// <summary>
+		/// Returns true (bad) unless the .sja head reads "MEDT".
+		/// </summary>
+		private unsafe bool Check_Sd_Card_Org(MEAS_SJA* org)
+		{
+			bool error;
+			string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
+
+			if (error = Sd_Card_Org_Code(org->head))
+			{
+				System.Windows.MessageBox.Show(Get_Error_Code(m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_TEXT_DATA][lang].ToString(), (int)ERROR_CARD.SJA_DATA), m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_HEAD][lang].ToString(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Question);
+			}
+
+			return error;
+		}
+
+		/// <summary>
+		/// The original data (no values, at most the data area) and the date go to slot 1.
+		/// </summary>
+		private unsafe void Set_Sd_Card_Org(MEAS_SJA* org)
+		{
+			int meas = 1;
+			int no = Math.Min(Math.Max((int)org->no, 0), SJA_DATA_AREA);
+
+			m_main.m_org[meas].Clear();
+
+			for (int i = 0; i < no; ++i)
+			{
+				m_main.m_org[meas].Add(org->dataa[i]);
+			}
+
+			fixed (StructDll.MEAS_DATE* datee = &m_main.m_meas[meas].datee)
+			{
+				for (int i = 0; i < StructDll.MEAS_DATE_NO; ++i)
+				{
+					datee->data[i] = org->datee[i];
+				}
+			}
+		}
+
+		/// <summary>
+		/// Slot 1 is complete: its derived conditions and result text are made from what was read,
+		/// as a file load does for slot 0.
+		/// </summary>
+		private void Make_Other()
+		{
+			int meas = 1;
+
+			m_main.Create_Meas_Condition_All(meas);
+			m_main.Pre_MeasResult(meas);
+		}
+
+		/// <summary>
+		/// The parameter index whose name (any of its forms) is name, or -1.
+		/// </summary>
+		private int Search_Parameter(string name)
+		{
+			for (int i = 0; i < 58; ++i)
+			{
+				for (int j = 0; j < m_pa.PARAMETER_COL; ++j)
+				{
+					if (Convert.ToBoolean(m_pa.PARAMETER[i, j].Length) && m_pa.PARAMETER[i, j] == name)
+					{
+						return i;
+					}
+				}
+			}
+
+			return -1;
+		}
+
+		/// <summary>
+		/// The occurrence counter of a cut group; the counters stay pinned, so the pointer stays
+		/// valid.
+		/// </summary>
+		private unsafe int* Get_pos(int cut)
+		{
+			if (!m_cut_pin.IsAllocated)
+			{
+				m_cut_pin = GCHandle.Alloc(m_cut_count, GCHandleType.Pinned);
+			}
+
+			return (int*)m_cut_pin.AddrOfPinnedObject() + cut;
+		}
+
+		private unsafe void Set_Result_Judge_Main(int index, int judge, string res)
+		{
+			int meas = 1;
+
+			m_main.m_result[meas].main_j[index] = judge;
+			m_main.m_result[meas].main_s[index] = res;
 		}
 
 		private void Set_Result_Judge_Cut(int cut, int index, int judge, string res)

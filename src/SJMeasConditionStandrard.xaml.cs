@@ -100,7 +100,7 @@ namespace SJ_FreeSoft_Main
         // 外部からのアクセス
         // *****************************************************************************
         // マスク設定セット関数
-        public void SetCondition_Mask()
+        public unsafe void SetCondition_Mask()
         {
             int i;
 
@@ -193,7 +193,7 @@ namespace SJ_FreeSoft_Main
         // *****************************************************************************
         // プログラムステージ
         // *****************************************************************************
-        private int SetEvaCondition()
+        private unsafe int SetEvaCondition()
         {
             // This returns 0 when the chosen standard's bit is clear in entry 0's mask. Otherwise
             // it returns whatever Sj_SetEvaCondition_I returns.

@@ -1174,6 +1174,151 @@ namespace SJ_FreeSoft_Main
 		}
 		#endregion
 		#region ===============================================================================================p-privateメソッド===============================================================================================
+		//機能：マスク (本体に無いパラメータは選べない)
+		public unsafe void SetParameter_Mask()
+		{
+			for(int i = 0; i < 58; i++)
+				PARAM[i].IsEnabled = Convert.ToBoolean(m_main.m_meas[0].info[i]);
+		}
+		//機能：書込み中は列を止める
+		private void Set_Parameter_E_Ready(bool onoff)
+		{
+			for(int i = 0; i < 58; i++)
+				PARAM[i].ENABLE.IsEnabled = onoff;
+		}
+		private void Set_Parameter_J_Ready(bool onoff)
+		{
+			for(int i = 0; i < 58; i++)
+				PARAM[i].JUDGE.IsEnabled = onoff;
+		}
+		//機能：全設定/全クリア (本体にあるパラメータ)
+		private unsafe int SetParameter_E_Core(bool onoff)
+		{
+			int ret = 0;
+			//_
+			for(int i = 0; i < 58; i++)
+			{
+				if(!Convert.ToBoolean(m_main.m_meas[0].info[i]))
+					continue;
+				//_
+				if(Convert.ToBoolean(ret = Set_Enable(i, onoff)))
+					return ret;
+			}
+			return ret;
+		}
+		private unsafe int SetParameter_J_Core(bool onoff)
+		{
+			int ret = 0;
+			//_
+			for(int i = 0; i < 58; i++)
+			{
+				if(!Convert.ToBoolean(m_main.m_meas[0].info[i]))
+					continue;
+				//_
+				if(Convert.ToBoolean(ret = Set_Judge(i, onoff, m_main.m_meas[0].para.para.judge.down[i], m_main.m_meas[0].para.para.judge.up[i])))
+					return ret;
+			}
+			return ret;
+		}
+		//機能：一行 (m_index, m_onoff)
+		private int SetParameter_E()
+		{
+			return Set_Enable(m_index, m_onoff);
+		}
+		private unsafe int SetParameter_J()
+		{
+			return Set_Judge(m_index, m_onoff, m_main.m_meas[0].para.para.judge.down[m_index], m_main.m_meas[0].para.para.judge.up[m_index]);
+		}
+		//機能：一行の下限 (m_dir true) / 上限 (m_value は本体の単位)
+		private unsafe int SetParameter_DU()
+		{
+			bool onoff = Convert.ToBoolean(m_main.m_meas[0].para.para.judge.judge[m_index]);
+			float down = m_dir ? (float)m_value : m_main.m_meas[0].para.para.judge.down[m_index];
+			float up = m_dir ? m_main.m_meas[0].para.para.judge.up[m_index] : (float)m_value;
+			//_
+			return Set_Judge(m_index, onoff, down, up);
+		}
+		private unsafe int Set_Enable(int index, bool onoff)
+		{
+			int ret;
+			//_
+			if(Convert.ToBoolean(ret = m_main.Sj_SetParameter_E(Convert.ToInt32(onoff), index)))
+				return ret;
+			//_
+			m_main.m_meas[0].para.para.enable[index] = Convert.ToByte(onoff);
+			return ret;
+		}
+		private unsafe int Set_Judge(int index, bool onoff, float down, float up)
+		{
+			int ret;
+			StructDll.MEAS_JUDGE judge = new StructDll.MEAS_JUDGE();
+			//_
+			judge.enable = Convert.ToInt32(onoff);
+			judge.max = up;
+			judge.min = down;
+			if(Convert.ToBoolean(ret = m_main.Sj_SetParameter_J(index, &judge)))
+				return ret;
+			//_
+			m_main.m_meas[0].para.para.judge.judge[index] = Convert.ToByte(onoff);
+			m_main.m_meas[0].para.para.judge.down[index] = down;
+			m_main.m_meas[0].para.para.judge.up[index] = up;
+			return ret;
+		}
+		//機能：一行の表示 (有効、判定、下限/上限を表示の単位で)
+		private unsafe void SetParameter_Other_Core(int index)
+		{
+			int target = Convert.ToInt32(m_main.m_user_control.r_target);
+			int unit = m_main.m_meas[target].basee.unit;
+			double ratio = m_main.Get_Unit_Ratio(index, unit);
+			string digit = m_main.Get_Digit(index, unit);
+			//_
+			m_tol[index] = new float[] { m_main.m_meas[target].para.para.judge.down[index], m_main.m_meas[target].para.para.judge.up[index] };
+			//_
+			PARAM[index].ENABLE.IsChecked = Convert.ToBoolean(m_main.m_meas[target].para.para.enable[index]);
+			PARAM[index].JUDGE.IsChecked = Convert.ToBoolean(m_main.m_meas[target].para.para.judge.judge[index]);
+			PARAM[index].DOWN.Set_Text((m_tol[index][0] * ratio).ToString(digit));
+			PARAM[index].UP.Set_Text((m_tol[index][1] * ratio).ToString(digit));
+		}
+		private void SetParameter_Other_Core_Init()
+		{
+			for(int i = 0; i < 58; i++)
+				SetParameter_Other_Core(i);
+			//_
+			Clear_Change();
+		}
+		//機能：単位 (下限/上限の欄に、その種類の単位)
+		private void SetParameter_Unit()
+		{
+			int target = Convert.ToInt32(m_main.m_user_control.r_target);
+			int unit = m_main.m_meas[target].basee.unit;
+			int gost = Convert.ToInt32(new Locale().Get_Gost());
+			//						D							N							P							S							M							G
+			string[] str = { m_main.UNIT_STR_UM[gost, unit], m_main.UNIT_STR_UM[gost, unit], m_main.UNIT_STR_UM[gost, unit], m_main.UNIT_STR_MMS[gost, unit], m_main.UNIT_STR_MM[gost, unit], "%" };
+			//_
+			for(int i = 0; i < 58; i++)
+				PARAM[i].DOWN.ToolTip = PARAM[i].UP.ToolTip = str[m_pa.TYPE_INDEX[i]];
+		}
+		//機能：クリック true : 無視 (本体に無い、又は変化なし)
+		private unsafe bool Check_Click_Event(int index, out bool onoff, bool mode)
+		{
+			onoff = ((mode ? PARAM[index].JUDGE : PARAM[index].ENABLE).IsChecked == true);
+			//_
+			if(!Convert.ToBoolean(m_main.m_meas[0].info[index]))
+				return true;
+			//_
+			byte now = mode ? m_main.m_meas[0].para.para.judge.judge[index] : m_main.m_meas[0].para.para.enable[index];
+			return onoff == Convert.ToBoolean(now);
+		}
+		//機能：数値 true : 拒否 (変化なし). value は表示の単位から本体の単位へ
+		private bool Check_Click_Event_DU(int index, bool dir, ref double value)
+		{
+			int target = 0;
+			int unit = m_main.m_meas[target].basee.unit;
+			//_
+			value = value / m_main.Get_Unit_Ratio(index, unit);
+			//_
+			return (float)value == (dir ? m_tol[index][0] : m_tol[index][1]);
+		}
 		private void Run_All()
 		{
 			// When the timer check returns true, the run is left to Timer_Event on a later tick
@@ -1460,7 +1605,7 @@ namespace SJ_FreeSoft_Main
 				if(Get_Click_Event_DU(index, dir, out value))
 					break;
 				//★数値管理
-				if(Check_Click_Event_DU(index, dir, out value))
+				if(Check_Click_Event_DU(index, dir, ref value))
 					break;
 				//_
 				Set_Click_Event_DU(index, dir, value);

@@ -920,6 +920,57 @@ namespace SJ_FreeSoft_Main
 		}
 
 		/// <summary>
+		/// Fills the comment rows, the condition rows (titles and values in the report language)
+		/// and one row per shown parameter result, cut results after their parameter, up to the
+		/// rows the layout holds.
+		/// </summary>
+		unsafe void Set_Text_All()
+		{
+			int i,j,cut;
+			int count = 0;
+			int lang = m_main.m_config_app[0].other.lang_r;
+			int target = Convert.ToInt32(m_main.m_user_control.r_target);
+			int rows = REPORT_ELEM_MODE[Get_Option()];
+
+			string[] comment_t = { m_main.m_config_app[0].comment_t.str0, m_main.m_config_app[0].comment_t.str1, m_main.m_config_app[0].comment_t.str2, m_main.m_config_app[0].comment_t.str3 };
+			string[] comment_r = { m_main.m_config_app[0].comment_r.str0, m_main.m_config_app[0].comment_r.str1, m_main.m_config_app[0].comment_r.str2, m_main.m_config_app[0].comment_r.str3 };
+
+			for(i=0; i<LABEL_C_T.Length; i++)
+			{
+				((TextField)_flexReport.Fields[LABEL_C_T[i]]).Text = comment_t[i];
+				((TextField)_flexReport.Fields[LABEL_C_R[i]]).Text = comment_r[i];
+			}
+
+			// Standard, Profile, Ls, N, L, Filter
+			string[] cond_t = { m_main.Get_Title_Standard(lang), m_main.Get_Title_Curve(lang), m_main.Get_Title_Cutoffs(lang), m_main.Get_Title_Interval(lang,true,false), m_main.Get_Title_Cutoffc(lang,true), m_main.Get_Title_Filter(lang) };
+			string[] cond_r = { m_main.Get_Eva_Standard(lang), m_main.Get_Eva_Curve(), m_main.Get_Eva_Cutoffs(lang), m_main.Get_Eva_Interval(), m_main.Get_Eva_Cutoffc(lang), m_main.Get_Eva_Filter(lang) };
+
+			for(i=0; i<LABEL_O_T.Length; i++)
+			{
+				((TextField)_flexReport.Fields[LABEL_O_T[i]]).Text = cond_t[i];
+				((TextField)_flexReport.Fields[LABEL_O_R[i]]).Text = cond_r[i];
+			}
+
+			if(!m_main.m_spot[target].enable) return;
+
+			for(i=0; i<58 && count<rows; i++)
+			{
+				if(!Convert.ToBoolean(m_main.m_meas[target].para.para.enable[i])) continue;
+
+				if(Set_Text(i,m_main.m_result[target].main_j[i],m_main.m_result[target].main_s[i],&count)) return;
+
+				if((cut = m_main.GetCutIndex(i)) == -1 || m_main.m_result[target].cut_s[cut] == null) continue;
+
+				for(j=0; j<m_main.m_result[target].cut_s[cut].Length && count<rows; j++)
+				{
+					if(string.IsNullOrEmpty(m_main.m_result[target].cut_s[cut][j])) continue;
+
+					if(Set_Text(i,m_main.m_result[target].cut_j[cut] == null ? 0 : m_main.m_result[target].cut_j[cut][j],m_main.m_result[target].cut_s[cut][j],&count)) return;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Writes one parameter row. The row number is *count, which is pre-incremented and
 		/// formatted with two digits, for example 7 gives "…Param_07". A null code writes nothing
 		/// and does not use up a row. Once more than REPORT_ELEM_TOTAL rows exist the method

@@ -87,7 +87,7 @@ namespace SJ_FreeSoft_Main
         {
             for (int i = 0; i < (int)TYPE.TOTAL; i++)
             {
-                m_memoryMappedFile[i] = MemoryMappedFile.CreateOrOpen(GUID[i] + UNIQ[i], DATA_LEN[i] * CHANEL_NO);
+                m_memoryMappedFile[i] = MemoryMappedFile.CreateOrOpen(GUID + UNIQ[i], DATA_LEN[i] * CHANEL_NO);
                 m_accessor[i] = m_memoryMappedFile[i].CreateViewAccessor();
             }
         }
@@ -101,6 +101,17 @@ namespace SJ_FreeSoft_Main
         /// A port of -1 means no port. Zeroing all three slots is how readers see that the port has
         /// closed.
         /// </summary>
+        unsafe public void Open_Port(int port)
+        {
+            if (port == (-1)) return;
+
+            Data_Base base_b = new Data_Base();
+            base_b.connect = true;
+            string name = port == 0 ? "Bluetooth" : "COM" + port;
+            for (int i = 0; i < name.Length && i < BUF_LEN_FILE_PATH - 1; i++) base_b.name[i] = name[i];
+            m_accessor[(int)TYPE.BASE].Write<Data_Base>(port * SIZE[(int)TYPE.BASE], ref base_b);
+        }
+
         unsafe public void Close_Port(int port)
         {
             if (port == (-1)) return;

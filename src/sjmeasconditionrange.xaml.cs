@@ -67,7 +67,7 @@ namespace SJ_FreeSoft_Main
         {
             Click_Event_All((int)ENUM_SJ.RANGE_NO.R_3);
         }
-        public void SetCondition_Mask()
+        public unsafe void SetCondition_Mask()
         {
             // Bit id of mask_m shows button id. Example: mask 5 (binary 0101) shows slots 0 and 2
             // and hides 1 and 3. Hidden keeps their layout space.
@@ -105,7 +105,7 @@ namespace SJ_FreeSoft_Main
             Init_Language_M();
             Init_Language_S();
         }
-        public int SetMeasCondition()
+        public unsafe int SetMeasCondition()
         {
             int ret = 0;
             int n = Convert.ToInt32(m_main.m_user_control.r_target);

@@ -271,6 +271,16 @@ namespace SJ_FreeSoft_Main
 	// Windowの最小化・最大化ボタンとサイズ変更枠を消す
 	internal class Window_Style
 	{
+		/// <summary>
+		/// 外す枠のスタイル : TOP leaves only the close box (SYSTEM.WS_CLOSE, as the dialogs use).
+		/// </summary>
+		public class STYLE_MODE
+		{
+			public readonly int TOP = SYSTEM.WS_CLOSE;
+		}
+
+		public readonly STYLE_MODE MODE = new STYLE_MODE();
+
 		[DllImport("user32.dll")]
 		private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
 
