@@ -1,5 +1,8 @@
 using System.Windows;
 
+// Themes/Generic.xaml holds the default style of C_ParamTop.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
+
 namespace SJ_FreeSoft_Main
 {
     /// <summary>

@@ -3,9 +3,11 @@
 // with command | 0x8000, the reply layout of StructDll, and error 30 for an unknown command. It keeps
 // what is written (conditions, parameters, judging, date, original data) and hands it back; a
 // measurement start moves the status through measuring and calculating to done and leaves a short
-// profile and result values; its memory card holds one folder with two files.
+// profile and result texts ("name;value;unit"); its memory card holds one folder with two files
+// (result text, .rcb conditions and .sja original data, in the layout the memory panel reads).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace SJ_FreeSoft_Main.Stubs
@@ -43,9 +45,12 @@ namespace SJ_FreeSoft_Main.Stubs
             var files = new List<KeyValuePair<string, byte[][]>>();
             for (int f = 1; f <= 2; f++)
             {
-                byte[] res = Encoding.ASCII.GetBytes("Mode;ALL\nPitch;0.5;um\nSpeed;0.5;mm/s\nRa;" + (0.1 * f).ToString("0.000") + ";um\n// CalcData\n// ADCData\n// BACData\n");
+                byte[] res = Encoding.ASCII.GetBytes("Mode;ALL\nPitch;0.5;um\nSpeed;0.5;mm/s\n// CalcResult\nRa;" + (0.1 * f).ToString("0.000", CultureInfo.InvariantCulture)
+                    + ";um\n// CalcData\nX;Z\num;um\n0.1\n0.2\n// ADCData\n10\n// BACData\n50\n// R-Motif Data\n");
                 byte[] rcb = new byte[1948]; Encoding.ASCII.GetBytes("MECD").CopyTo(rcb, 0);
                 byte[] sja = new byte[75048]; Encoding.ASCII.GetBytes("MEDT").CopyTo(sja, 0);
+                for (int i = 0; i < 3; i++) PutF(sja, 12 + i * 4, 0.1f * (i + 1));   // dataa
+                Put16(sja, 60020, 3);                                                  // no
                 files.Add(new KeyValuePair<string, byte[][]>("FILE-" + f, new[] { res, rcb, sja }));
             }
             m_card.Add(new KeyValuePair<string, List<KeyValuePair<string, byte[][]>>>("FOL-1", files));
@@ -143,7 +148,7 @@ namespace SJ_FreeSoft_Main.Stubs
             ra /= eva.Length;
             for (int i = 0; i < m_result.Length; i++)
             {
-                m_result[i] = (ra * (i + 1)).ToString("0.000");
+                m_result[i] = "P" + (i + 1) + ";" + (ra * (i + 1)).ToString("0.000", CultureInfo.InvariantCulture) + ";um";
                 float up = BitConverter.ToSingle(Para, PARA_UP + i * 4), down = BitConverter.ToSingle(Para, PARA_DOWN + i * 4);
                 m_judge[i] = Para[PARA_JUDGE + i] == 0 ? (byte)0 : ra * (i + 1) > up ? (byte)3 : ra * (i + 1) < down ? (byte)2 : (byte)1;
             }

@@ -134,7 +134,7 @@ namespace SJ_FreeSoft_Main.Tests
             item[0] = 0;
             var text = new CSTRING();
             Assert.Equal(0, m_dll.SJGetParaResult_R(item, text));
-            Assert.Matches(@"^\d+\.\d{3}$", text.str);
+            Assert.Matches(@"^P1;\d+\.\d{3};um$", text.str);
             int ans;
             Assert.Equal(0, m_dll.SJGetParaResult_J(item, &ans));
             Assert.Equal((int)ENUM_SJ.PARARESULT_JUDGE_NO.OK, ans);
