@@ -526,19 +526,18 @@ namespace SJ_FreeSoft_Main
 
         unsafe public int SJGetStatus(int* value)
         {
-            int rc;
-            StructDll.C_2440 stat_b = new StructDll.C_2440();
-
-            Set_Head_L(&stat_b.head, 0x2440, sizeof(StructDll.C_2440));
-            if (Convert.ToBoolean(rc = WriteRead((byte*)&stat_b)))
-                return rc;
-
-            StructDll.A_2440* stat_a = (StructDll.A_2440*)GetData(false, &rc);
-            *value = (ushort)(*stat_a).ans;
-            return rc;
+            int meas;
+            return Get_Status(value, &meas);
         }
 
         unsafe public int SJGetMeasStartStatus(int* value)
+        {
+            int status;
+            return Get_Status(&status, value);
+        }
+
+        /// <summary>0x2440 : the status word and the measurement-start state.</summary>
+        unsafe private int Get_Status(int* value, int* meas)
         {
             int rc;
             StructDll.C_2440 stat_b = new StructDll.C_2440();
@@ -548,7 +547,8 @@ namespace SJ_FreeSoft_Main
                 return rc;
 
             StructDll.A_2440* stat_a = (StructDll.A_2440*)GetData(false, &rc);
-            *value = (*stat_a).meas;
+            *value = (ushort)(*stat_a).ans;
+            *meas = (*stat_a).meas;
             return rc;
         }
 

@@ -20,7 +20,7 @@ namespace SJ_FreeSoft_Main.Stubs
         private const int PARA_SIZE = 1888, PARA_UP = 92, PARA_DOWN = 324, PARA_RULE = 556, PARA_JUDGE = 557, PARA_ENABLE = 616;
         private static readonly int[] EVA_OFFSET = { 32, 33, 34, 37, 36, 38, -1, 35, 39 };
         private static readonly int[] COND_OFFSET = { 12, 14 };
-        private static readonly int[] EVA_OPTIONS = { 8, 4, 4, 5, 4, 11, 0, 3, 3 };
+        private static readonly int[] EVA_OPTIONS = { 8, 6, 4, 5, 4, 11, 0, 2, 4 };
 
         public readonly byte[] Cond = new byte[16];
         public readonly byte[] Eva = new byte[44];
@@ -154,6 +154,8 @@ namespace SJ_FreeSoft_Main.Stubs
             }
             Org.Clear();
             for (int i = 0; i < 250; i++) Org.Add(eva[i]);
+            Array.Clear(Date, 0, Date.Length);
+            Encoding.ASCII.GetBytes(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)).CopyTo(Date, 0);
             Status = MEASURING; m_steps = 2;
         }
 
