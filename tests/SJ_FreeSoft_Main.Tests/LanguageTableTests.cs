@@ -1,0 +1,31 @@
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Xml;
+using Xunit;
+
+namespace SJ_FreeSoft_Main.Tests
+{
+    /// <summary>The language table every caption comes from, read the way MainWindow.Load_DataTable reads it.</summary>
+    public class LanguageTableTests
+    {
+        [Fact]
+        public void Every_Row_Of_Language_Data_Has_Text_In_Every_Column()
+        {
+            var dt = new DataTable();
+            using (var read = new StreamReader(Path.Combine(System.AppContext.BaseDirectory, "..", "..", "..", "..", "..", "src", "Language_app.xml"), Encoding.Unicode))
+            using (var xml = XmlReader.Create(read, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
+                dt.ReadXml(xml);
+
+            Assert.Equal("Id", dt.Columns[0].ColumnName);
+            Assert.Equal(26, dt.Columns.Count);
+            for (int i = 0; i < (int)LANGUAGE_DATA.TOTAL; i++)
+            {
+                DataRow[] row = dt.Select("Id='" + i + "'");
+                Assert.Single(row);
+                for (int j = 1; j < dt.Columns.Count; j++) Assert.NotEqual("", row[0][j].ToString());
+            }
+            Assert.Equal("メモリーカード", dt.Select("Id='" + (int)LANGUAGE_DATA.MEMORY + "'")[0]["Japanese"]);
+        }
+    }
+}
