@@ -3477,14 +3477,25 @@ namespace SJ_FreeSoft_Main
 
             STRUCT_SAVE.BASE_TOTAL    base_total = new STRUCT_SAVE.BASE_TOTAL();
 
-            // 言語が変化しなければ
-            if ( m_meas[target].sw == (int)LIBRARY_MODE.MEAS )
-                if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.UNIT, &base_total.unit ) ) )                  return rtn;
-
-            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.DECIMAL  , &base_total.dot  ) ) )                  return rtn;
-            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.LANGUAGE, &base_total.lang ) ) )                  return rtn;
+            if (  Convert.ToBoolean( rtn = Machine_GetBase( &base_total ) ) )                  return rtn;
 
             *update = !Object.Equals( base_total  , m_meas[target].basee ); 
+
+            return rtn;
+        }
+
+        // 共通 : 単位、小数点、言語を本体から
+        private unsafe int Machine_GetBase( STRUCT_SAVE.BASE_TOTAL* base_total )
+        {
+            int     rtn;
+            int     target = 0;
+
+            // 言語が変化しなければ
+            if ( m_meas[target].sw == (int)LIBRARY_MODE.MEAS )
+                if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.UNIT, &(*base_total).unit ) ) )                  return rtn;
+
+            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.DECIMAL  , &(*base_total).dot  ) ) )                  return rtn;
+            if (  Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.LANGUAGE, &(*base_total).lang ) ) )                  return rtn;
 
             return rtn;
         }
@@ -4940,14 +4951,8 @@ namespace SJ_FreeSoft_Main
             int     rtn;
             int     target = 0;
 
-            if ( m_meas[target].sw == (int)LIBRARY_MODE.MEAS )
-                fixed ( int* unit = &m_meas[target].basee.unit )
-                    if ( Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.UNIT , unit ) ) )     return rtn;
-
-            fixed ( int* dot = &m_meas[target].basee.dot )
-                if ( Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.DECIMAL , dot ) ) )      return rtn;
-            fixed ( int* lang = &m_meas[target].basee.lang )
-                if ( Convert.ToBoolean( rtn = Sj_GetOther( (int)ENUM_SJ.OTHER_NO.LANGUAGE , lang ) ) )    return rtn;
+            fixed ( STRUCT_SAVE.BASE_TOTAL* basee = &m_meas[target].basee )
+                if ( Convert.ToBoolean( rtn = Machine_GetBase( basee ) ) )      return rtn;
 
             fixed ( StructDll.MEAS_COND_G_A* cond = &m_meas[target].cond )
                 if ( Convert.ToBoolean( rtn = Sj_GetMeasCondition_G( cond ) ) )      return rtn;
@@ -5037,8 +5042,8 @@ namespace SJ_FreeSoft_Main
         }
 
         /// <summary>
-        /// 測定データの受信 (Meas_Step 3) : the original data of the new measurement. *prof false
-        /// means not finished, so the step is tried again on the next tick.
+        /// 測定データの受信 (Meas_Step 3) : the original data of the new measurement. *prof is true
+        /// once it has been read.
         /// </summary>
         private unsafe int Get_Meas_Org( bool* prof )
         {
@@ -5046,15 +5051,11 @@ namespace SJ_FreeSoft_Main
             int     offset = 0;
             int     target = 0;
 
-            *prof = false;
-
             Init_Progress( m_major[target].meas_no , 0 );
             rtn = Machine_GetMeasOrg_All( &offset );
             End_Progress();
 
-            if ( Convert.ToBoolean( rtn ) )      return rtn;
-
-            *prof = true;
+            *prof = !Convert.ToBoolean( rtn );
 
             return rtn;
         }
@@ -5194,7 +5195,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         public unsafe bool Get_Update_Event( string text , double* value )
         {
-            return !double.TryParse( text , out *value );
+            return Get_Update_Event( text , out *value );
         }
 
         public bool Get_Update_Event( string text , out double value )
@@ -5221,38 +5222,72 @@ namespace SJ_FreeSoft_Main
             }
         }
 
-        // エクスポート : CSV
-        public unsafe void Export_Text_All()
+        /// <summary>
+        /// 条件画面のマスク : bit i of the target's mask shows button i; hidden ones keep their
+        /// space. eva selects mask_e (EVALUATION_COND_NO item) or mask_m (MEASURE_COND_NO item).
+        /// </summary>
+        public unsafe void Set_Condition_Mask( UIElement[] button , int item , bool eva )
         {
-            CSTRING file = new CSTRING();
+            int     target = Convert.ToInt32( m_user_control.r_target );
+            int     mask = eva ? m_meas[target].mask_e[item] : m_meas[target].mask_m[item] ;
 
-            file.str = m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.csv;
+            for ( int i = 0 ; i < button.Length ; i++ )
+                if ( button[i] != null )  button[i].Visibility = Convert.ToBoolean( mask & ( 1 << i ) ) ? Visibility.Visible : Visibility.Hidden ;
+        }
 
-            fixed ( int* filter = &m_config_app[( int )ENUM_APP.CONFIG.MAIN].filter.csv )
-            {
-                if ( Set_File( "csv" , file , filter ) )      return;
-            }
+        /// <summary>
+        /// 条件 1項目の送信 : 0 without sending when the chosen button's bit is clear in the
+        /// instrument's mask, otherwise what the instrument answers.
+        /// </summary>
+        public unsafe int Sj_SetEvaCondition_Mask( int item , int index )
+        {
+            int     target = 0;
 
-            m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.csv = file.str;
+            if ( !Convert.ToBoolean( ( 1 << index ) & m_meas[target].mask_e[item] ) )   return 0;
 
-            if ( Set_Write_T( file.str , Export_Text_Make() ) )     Error_Message();
+            return Sj_SetEvaCondition_I( item , index );
+        }
+
+        public unsafe int Sj_SetMeasCondition_Mask( int item , int index )
+        {
+            int     target = 0;
+
+            if ( !Convert.ToBoolean( ( 1 << index ) & m_meas[target].mask_m[item] ) )   return 0;
+
+            return Sj_SetMeasCondition_I( item , index );
+        }
+
+        // エクスポート : CSV
+        public void Export_Text_All()
+        {
+            if ( Set_File_Config( CONST_APP.WILD_TEXT , ref m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.csv , ref m_config_app[( int )ENUM_APP.CONFIG.MAIN].filter.csv ) )      return;
+
+            if ( Set_Write_T( m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.csv , Export_Text_Make() ) )     Error_Message();
         }
 
         // エクスポート : PDF (レポート)
-        private unsafe void Export_Pdf_All()
+        private void Export_Pdf_All()
+        {
+            if ( Set_File_Config( CONST_APP.WILD_PDF , ref m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.pdf , ref m_config_app[( int )ENUM_APP.CONFIG.MAIN].filter.pdf ) )      return;
+
+            Print( (int)CATEGORY.EXPORT );
+        }
+
+        // 保存先の選択 : the dialog starts at path and keeps the choice there; true = cancelled
+        private unsafe bool Set_File_Config( string wild , ref string path , ref int filter )
         {
             CSTRING file = new CSTRING();
 
-            file.str = m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.pdf;
+            file.str = path;
 
-            fixed ( int* filter = &m_config_app[( int )ENUM_APP.CONFIG.MAIN].filter.pdf )
+            fixed ( int* index = &filter )
             {
-                if ( Set_File( "pdf" , file , filter ) )      return;
+                if ( Set_File( wild , file , index ) )      return true;
             }
 
-            m_config_app[( int )ENUM_APP.CONFIG.MAIN].file.pdf = file.str;
+            path = file.str;
 
-            Print( (int)CATEGORY.EXPORT );
+            return false;
         }
     }
 }

@@ -260,14 +260,14 @@ namespace SJ_FreeSoft_Main {
 
     private unsafe byte[] Get_Bytes(byte* p, int size) {
       byte[] bytes = new byte[size];
-      for (int i = 0; i < size; i++) bytes[i] = p[i];
+      System.Runtime.InteropServices.Marshal.Copy((IntPtr)p, bytes, 0, size);
       return bytes;
     }
 
     /// <summary>A short read (a cut file) throws, which the load takes as a bad file.</summary>
     private unsafe void Set_Bytes(byte* p, byte[] bytes, int size) {
       if (bytes.Length < size) throw new System.IO.EndOfStreamException();
-      for (int i = 0; i < size; i++) p[i] = bytes[i];
+      System.Runtime.InteropServices.Marshal.Copy(bytes, 0, (IntPtr)p, size);
     }
 
     private float[] Read_Floats(System.IO.BinaryReader br, int count) {

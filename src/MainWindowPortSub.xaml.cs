@@ -23,7 +23,6 @@ namespace SJ_FreeSoft_Main
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
         private BluetoothPortInfo m_ble = new BluetoothPortInfo();
         private List<PORT_ITEM> m_list = new List<PORT_ITEM>();
-        private bool m_open = false;
         private bool m_busy = false;
 
         public MainWindowPortSub()
@@ -42,7 +41,7 @@ namespace SJ_FreeSoft_Main
         /// <summary>接続していない間、見つかったポートで一覧を作り直す</summary>
         public void Refresh_Combo()
         {
-            if (m_open) return;
+            if (m_main.m_user_control.r_connect) return;
 
             List<PORT_ITEM> list = new List<PORT_ITEM>();
             if (m_ble.Check_Pairing()) list.Add(new PORT_ITEM() { Port = BLE_PORT, Name = BLE_NAME });
@@ -81,7 +80,6 @@ namespace SJ_FreeSoft_Main
         /// <summary>接続できた : 接続中はポートを変えられない</summary>
         public bool Open_Combo()
         {
-            m_open = true;
             PORT_R.IsEnabled = false;
             STATUS_T.Text = "";
             return false;
@@ -90,7 +88,6 @@ namespace SJ_FreeSoft_Main
         /// <summary>切断 : 再探索に戻す</summary>
         public void Close_Combo()
         {
-            m_open = false;
             PORT_R.IsEnabled = true;
             STATUS_T.Text = "";
         }

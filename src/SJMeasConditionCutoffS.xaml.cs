@@ -115,27 +115,18 @@ namespace SJ_FreeSoft_Main
         }
 
         /// <summary>マスク設定 : bit i of the mask shows button i; hidden ones keep their space.</summary>
-        public unsafe void SetCondition_Mask()
+        public void SetCondition_Mask()
         {
-            int t = Convert.ToInt32(m_main.m_user_control.r_target);
-            int msk = m_main.m_meas[t].mask_e[(int)ENUM_SJ.EVALUATION_MASK_NO.CUTOFF_S];
-
-            for (int i = 0; i < CUTOFF_S.Length; i++)
-                if (CUTOFF_S[i] != null) CUTOFF_S[i].Visibility = Convert.ToBoolean(msk & (1 << i)) ? Visibility.Visible : Visibility.Hidden;
+            m_main.Set_Condition_Mask(CUTOFF_S, (int)ENUM_SJ.EVALUATION_COND_NO.CUTOFF_S, true);
         }
 
         /// <summary>
         /// 送信 : 0 without sending when the chosen button's bit is clear in the mask, otherwise
         /// what the instrument answers.
         /// </summary>
-        private unsafe int SetEvaCondition()
+        private int SetEvaCondition()
         {
-            int t = 0;
-            int msk = m_main.m_meas[t].mask_e[(int)ENUM_SJ.EVALUATION_MASK_NO.CUTOFF_S];
-
-            if (!Convert.ToBoolean((1 << m_index) & msk)) return 0;
-
-            return m_main.Sj_SetEvaCondition_I((int)ENUM_SJ.EVALUATION_COND_NO.CUTOFF_S, m_index);
+            return m_main.Sj_SetEvaCondition_Mask((int)ENUM_SJ.EVALUATION_COND_NO.CUTOFF_S, m_index);
         }
 
         //************************************

@@ -121,27 +121,18 @@ namespace SJ_FreeSoft_Main
         }
 
         /// <summary>Interval 마스크 설정 : bit i of the mask shows button i; hidden ones keep their space.</summary>
-        public unsafe void SetCondition_Mask()
+        public void SetCondition_Mask()
         {
-            int t = Convert.ToInt32(m_main.m_user_control.r_target);
-            int msk = m_main.m_meas[t].mask_e[(int)ENUM_SJ.EVALUATION_MASK_NO.INTER];
-
-            for (int i = 0; i < INTERVAL.Length; i++)
-                if (INTERVAL[i] != null) INTERVAL[i].Visibility = Convert.ToBoolean(msk & (1 << i)) ? Visibility.Visible : Visibility.Hidden;
+            m_main.Set_Condition_Mask(INTERVAL, (int)ENUM_SJ.EVALUATION_COND_NO.INTER, true);
         }
 
         /// <summary>
         /// Interval 지정 값 송신 : 0 without sending when the chosen button's bit is clear in the
         /// mask, otherwise what the instrument answers.
         /// </summary>
-        private unsafe int SetEvaCondition_Index()
+        private int SetEvaCondition_Index()
         {
-            int t = 0;
-            int msk = m_main.m_meas[t].mask_e[(int)ENUM_SJ.EVALUATION_MASK_NO.INTER];
-
-            if (!Convert.ToBoolean((1 << m_index) & msk)) return 0;
-
-            return m_main.Sj_SetEvaCondition_I((int)ENUM_SJ.EVALUATION_COND_NO.INTER, m_index);
+            return m_main.Sj_SetEvaCondition_Mask((int)ENUM_SJ.EVALUATION_COND_NO.INTER, m_index);
         }
 
         /// <summary>Interval Any Length 송신 : the checked value, kept within the traverse limits.</summary>

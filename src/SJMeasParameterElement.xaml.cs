@@ -1192,22 +1192,17 @@ namespace SJ_FreeSoft_Main
 				PARAM[i].JUDGE.IsEnabled = onoff;
 		}
 		//機能：全設定/全クリア (本体にあるパラメータ)
-		private unsafe int SetParameter_E_Core(bool onoff)
+		private int SetParameter_E_Core(bool onoff)
 		{
-			int ret = 0;
-			//_
-			for(int i = 0; i < 58; i++)
-			{
-				if(!Convert.ToBoolean(m_main.m_meas[0].info[i]))
-					continue;
-				//_
-				if(Convert.ToBoolean(ret = Set_Enable(i, onoff)))
-					return ret;
-			}
-			return ret;
+			return SetParameter_Info(i => Set_Enable(i, onoff));
 		}
 		private unsafe int SetParameter_J_Core(bool onoff)
 		{
+			return SetParameter_Info(i => Set_Judge(i, onoff, m_main.m_meas[0].para.para.judge.down[i], m_main.m_meas[0].para.para.judge.up[i]));
+		}
+		//機能：本体にあるパラメータごとに set、最初のエラーで止める
+		private unsafe int SetParameter_Info(Func<int, int> set)
+		{
 			int ret = 0;
 			//_
 			for(int i = 0; i < 58; i++)
@@ -1215,7 +1210,7 @@ namespace SJ_FreeSoft_Main
 				if(!Convert.ToBoolean(m_main.m_meas[0].info[i]))
 					continue;
 				//_
-				if(Convert.ToBoolean(ret = Set_Judge(i, onoff, m_main.m_meas[0].para.para.judge.down[i], m_main.m_meas[0].para.para.judge.up[i])))
+				if(Convert.ToBoolean(ret = set(i)))
 					return ret;
 			}
 			return ret;

@@ -479,8 +479,10 @@ namespace SJ_FreeSoft_Main
             return sum;
         }
 
-        /// <summary>受信バッファ (ヘッダー込み、最大フレーム長)</summary>
+        /// <summary>受信バッファ (ヘッダー込み、最大フレーム長)、ゼロで始まる</summary>
         private static readonly IntPtr m_recv = Marshal.AllocHGlobal(0x10000);
+        /// <summary>受信バッファに前回の応答が残るバイト数</summary>
+        private static int m_recv_len = 0x10000;
         /// <summary>測定データの読み出し位置 (SJGetMeasData_No でクリア)</summary>
         private int m_meas_no = 0;
 
@@ -495,8 +497,9 @@ namespace SJ_FreeSoft_Main
             byte[] data = m_if == (int)PORT.RS ? m_rs.m_data_all : m_if == (int)PORT.BLE ? m_ble.m_data_all : null;
             int len = data == null ? 0 : Math.Min(data.Length, 0x10000);
 
-            for (int i = 0; i < 0x10000; i++) p[i] = 0;
+            for (int i = len; i < m_recv_len; i++) p[i] = 0;
             if (len > 0) Marshal.Copy(data, 0, m_recv, len);
+            m_recv_len = len;
 
             *rc = mode ? (*(StructDll.HEAD_G*)p).head3.error : (*(StructDll.HEAD_L*)p).head2.error;
             return p;

@@ -75,27 +75,18 @@ namespace SJ_FreeSoft_Main
             }
         }
         /// <summary>マスク設定 : bit i of the mask shows button i; hidden ones keep their space.</summary>
-        public unsafe void SetCondition_Mask()
+        public void SetCondition_Mask()
         {
-            int t = Convert.ToInt32(m_main.m_user_control.r_target);
-            int msk = m_main.m_meas[t].mask_m[(int)ENUM_SJ.MEASURE_MASK_NO.SPEED];
-
-            for (int i = 0; i < SPEED.Length; i++)
-                if (SPEED[i] != null) SPEED[i].Visibility = Convert.ToBoolean(msk & (1 << i)) ? Visibility.Visible : Visibility.Hidden;
+            m_main.Set_Condition_Mask(SPEED, (int)ENUM_SJ.MEASURE_COND_NO.SPEED, false);
         }
 
         /// <summary>
         /// 送信 : 0 without sending when the chosen button's bit is clear in the mask, otherwise
         /// what the instrument answers.
         /// </summary>
-        private unsafe int SetMeasCondition()
+        private int SetMeasCondition()
         {
-            int t = 0;
-            int msk = m_main.m_meas[t].mask_m[(int)ENUM_SJ.MEASURE_MASK_NO.SPEED];
-
-            if (!Convert.ToBoolean((1 << m_index) & msk)) return 0;
-
-            return m_main.Sj_SetMeasCondition_I((int)ENUM_SJ.MEASURE_COND_NO.SPEED, m_index);
+            return m_main.Sj_SetMeasCondition_Mask((int)ENUM_SJ.MEASURE_COND_NO.SPEED, m_index);
         }
 
         public int SetMeasCondition_All()

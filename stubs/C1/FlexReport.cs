@@ -246,6 +246,7 @@ namespace C1.WPF.FlexViewer
         private double m_zoom = 1.0;
         private FlexViewerZoomMode m_mode = FlexViewerZoomMode.Custom;
         private readonly TextBlock m_text = new TextBlock { Margin = new Thickness(24) };
+        private bool m_pending;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -285,13 +286,17 @@ namespace C1.WPF.FlexViewer
             if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(name));
         }
 
+        /// <summary>A rebuild sets hundreds of fields; the text is shown once, after them.</summary>
         private void Report_Changed(object sender, EventArgs e)
         {
+            if (m_pending) return;
+            m_pending = true;
             Dispatcher.BeginInvoke(new Action(Show));
         }
 
         private void Show()
         {
+            m_pending = false;
             var report = m_source as C1FlexReport;
             m_text.Text = report == null ? "" : string.Join("\n", report.Lines().Take(400));
         }
