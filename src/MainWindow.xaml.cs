@@ -1110,7 +1110,7 @@ namespace SJ_FreeSoft_Main
             return path.Substring( 0 , len );
         }
 
-        private void    Error_Message()
+        public void    Error_Message()
         {
             string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;  // 5.2.8
 
@@ -4964,13 +4964,11 @@ namespace SJ_FreeSoft_Main
             return rtn;
         }
 
-        // 条件 (副) : 測定日付、接続中の筐体のシリアル
+        // 条件 (副) : 接続中の筐体のシリアル. 測定日付は原データと共に読む (Machine_GetMeasOrg_All)
         public int Machine_GetMeasCondition_Sj_S()
         {
-            int     rtn;
+            int     rtn = 0;
             int     target = 0;
-
-            if ( Convert.ToBoolean( rtn = Machine_GetMeasDate() ) )      return rtn;
 
             if ( Convert.ToBoolean( m_other.ser_code ) )     m_meas[target].ser_code = m_other.ser_code ;
 
@@ -5043,26 +5041,28 @@ namespace SJ_FreeSoft_Main
 
         /// <summary>
         /// 測定データの受信 (Meas_Step 3) : the original data of the new measurement. *prof is true
-        /// once it has been read.
+        /// when this call read it, i.e. the instrument's measurement date has changed.
         /// </summary>
         private unsafe int Get_Meas_Org( bool* prof )
         {
             int     rtn;
             int     offset = 0;
             int     target = 0;
+            StructDll.MEAS_DATE datee = m_meas[target].datee;
 
             Init_Progress( m_major[target].meas_no , 0 );
             rtn = Machine_GetMeasOrg_All( &offset );
             End_Progress();
 
-            *prof = !Convert.ToBoolean( rtn );
+            fixed ( StructDll.MEAS_DATE* source = &m_meas[target].datee )
+                *prof = Compare_Struct( (byte*)&datee , (byte*)source , sizeof( StructDll.MEAS_DATE ) );
 
             return rtn;
         }
 
         /// <summary>
         /// 舞台裏処理 : reads what m_update.change asks for, in the CONST_APP.UPDATE_* order:
-        /// conditions, results, profile data, original data.
+        /// base, conditions, results, profile data, original data.
         /// </summary>
         private unsafe int Get_Update_Data( STRUCT_SAVE.PROGRESS_VALUE* prog )
         {
@@ -5074,6 +5074,10 @@ namespace SJ_FreeSoft_Main
 
             while ( true )
             {
+                if ( Convert.ToBoolean( change & CONST_APP.UPDATE_BASE ) )
+                    fixed ( STRUCT_SAVE.BASE_TOTAL* basee = &m_meas[0].basee )
+                        if ( Convert.ToBoolean( rtn = Machine_GetBase( basee ) ) )      break;
+
                 if ( Convert.ToBoolean( change & CONST_APP.UPDATE_MEAS_COND ) )
                     if ( Convert.ToBoolean( rtn = Machine_GetMeasCondition_All() ) )      break;
 
