@@ -197,7 +197,7 @@ namespace SJ_FreeSoft_Main {
       foreach (float v in m_main.m_org[t]) bw.Write(v);
       bw.Flush();
 
-      m_main.Set_Write_B(file.str, stream.ToArray());
+      if (m_main.Set_Write_B(file.str, stream.ToArray())) m_main.Error_Message();
     }
 
     //---------------------------------------------------------------------------------------//
