@@ -1,9 +1,9 @@
 // Stand-in for the ComponentOne WPF report library (C1.WPF.FlexReport, C1.WPF.FlexViewer,
 // C1.WPF.Document), which no registry serves. It holds the members SJReport uses: a report is
-// loaded by name from a plain XML layout (<Reports><Report Name PaperSize Orientation Rows>
+// loaded by name from a plain XML layout (<Reports><Report Name PaperSize Orientation>
 // with TextField, ImageField and FlexChartField elements; Count="n" adds the fields Name01..Namen),
-// keeps what the program sets (texts, pictures, chart axes, data rows), counts its pages on
-// Render, writes its texts and data rows to a PDF file on Export, and prints them through WPF.
+// keeps what the program sets (texts, pictures, chart axes, data rows), writes its texts, a line
+// for each chart, to a PDF file on Export, and prints them through WPF.
 // A Windows install with the real library replaces this assembly.
 using System;
 using System.Collections;
@@ -25,12 +25,11 @@ using C1.WPF.Document.Export;
 namespace C1.WPF.FlexReport
 {
     public enum OrientationEnum { Portrait, Landscape }
-    public enum BusyStateEnum { Ready = 0, Rendering = 1 }
+    public enum BusyStateEnum { Ready = 0 }
 
     public class Font
     {
         public string Name { get; set; } = "Segoe UI";
-        public double Size { get; set; } = 10;
     }
 
     public abstract class Field
@@ -82,9 +81,11 @@ namespace C1.WPF.FlexReport
         public ChartHeader Header { get; } = new ChartHeader();
         /// <summary>The data source the chart draws.</summary>
         public string DataSource { get; internal set; }
+        /// <summary>One line: its name, the records of its data source and the axes' value range.</summary>
         internal override string Line()
         {
-            return Convert.ToString(Header.Content, CultureInfo.InvariantCulture) + " [" + AxisX.Min + " .. " + AxisX.Max + "] x [" + AxisY.Min + " .. " + AxisY.Max + "]";
+            return Name + " " + Convert.ToString(Header.Content, CultureInfo.InvariantCulture) + ": " + Owner.Records(DataSource)
+                + " records, [" + AxisX.Min + " .. " + AxisX.Max + "] x [" + AxisY.Min + " .. " + AxisY.Max + "]";
         }
     }
 
@@ -94,7 +95,6 @@ namespace C1.WPF.FlexReport
         internal void Add(Field field) { m_list.Add(field); }
         /// <summary>The field of that name, or null.</summary>
         public Field this[string name] { get { return m_list.FirstOrDefault(f => f.Name == name); } }
-        public int Count { get { return m_list.Count; } }
         public IEnumerator<Field> GetEnumerator() { return m_list.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return m_list.GetEnumerator(); }
     }
@@ -103,7 +103,6 @@ namespace C1.WPF.FlexReport
     {
         internal C1FlexReport Owner;
         private object m_recordset;
-        public string Name { get; internal set; }
         /// <summary>The rows: any enumerable of objects, whose public properties are the columns.</summary>
         public object Recordset { get { return m_recordset; } set { m_recordset = value; if (Owner != null) Owner.OnChanged(); } }
     }
@@ -112,8 +111,6 @@ namespace C1.WPF.FlexReport
     {
         public PageMediaSizeName PaperSize { get; set; } = PageMediaSizeName.ISOA4;
         public OrientationEnum Orientation { get; set; }
-        /// <summary>Parameter rows that fit on one page.</summary>
-        public int Rows { get; set; } = 48;
     }
 
     public class C1FlexReport
@@ -124,7 +121,8 @@ namespace C1.WPF.FlexReport
         public FieldCollection Fields { get; private set; } = new FieldCollection();
         public ReportLayout Layout { get; private set; } = new ReportLayout();
         public string DataSourceName { get; set; }
-        public int PageCount { get; private set; }
+        /// <summary>The pages Print and Export produce from the report's lines.</summary>
+        public int PageCount { get { return (Lines().Count + PdfFilter.LINES_PAGE - 1) / PdfFilter.LINES_PAGE; } }
         public BusyStateEnum BusyState { get { return BusyStateEnum.Ready; } }
 
         internal event EventHandler Changed;
@@ -137,7 +135,7 @@ namespace C1.WPF.FlexReport
             {
                 string name = DataSourceName ?? "";
                 DataSource source;
-                if (!m_sources.TryGetValue(name, out source)) m_sources[name] = source = new DataSource { Name = name, Owner = this };
+                if (!m_sources.TryGetValue(name, out source)) m_sources[name] = source = new DataSource { Owner = this };
                 return source;
             }
         }
@@ -155,7 +153,6 @@ namespace C1.WPF.FlexReport
             {
                 PaperSize = (PageMediaSizeName)Enum.Parse(typeof(PageMediaSizeName), (string)report.Attribute("PaperSize") ?? "ISOA4"),
                 Orientation = (OrientationEnum)Enum.Parse(typeof(OrientationEnum), (string)report.Attribute("Orientation") ?? "Portrait"),
-                Rows = (int?)report.Attribute("Rows") ?? 48,
             };
             foreach (XElement e in report.Elements())
             {
@@ -176,14 +173,17 @@ namespace C1.WPF.FlexReport
             OnChanged();
         }
 
-        /// <summary>Counts the pages: the parameter rows filled, Layout.Rows to a page.</summary>
-        public void Render()
+        /// <summary>Nothing to lay out ahead: the pages follow the lines (PageCount).</summary>
+        public void Render() { }
+
+        /// <summary>The rows of the named data source.</summary>
+        internal int Records(string name)
         {
-            int rows = Fields.OfType<TextField>().Count(f => f.Name.StartsWith("LabelCtl_T_Param_") && f.Text.Length > 0);
-            PageCount = Math.Max(1, (rows + Layout.Rows - 1) / Math.Max(1, Layout.Rows));
+            DataSource source;
+            return name != null && m_sources.TryGetValue(name, out source) && source.Recordset is IEnumerable ? ((IEnumerable)source.Recordset).Cast<object>().Count() : 0;
         }
 
-        /// <summary>The report's texts, then the rows of each chart's data source.</summary>
+        /// <summary>The report's visible texts, one line a field.</summary>
         public List<string> Lines()
         {
             var lines = new List<string> { ReportName ?? "" };
@@ -192,11 +192,6 @@ namespace C1.WPF.FlexReport
                 if (!f.Visible) continue;
                 string text = f.Line();
                 if (text.Length > 0) lines.Add(text);
-                var chart = f as FlexChartField;
-                DataSource source;
-                if (chart == null || chart.DataSource == null || !m_sources.TryGetValue(chart.DataSource, out source) || !(source.Recordset is IEnumerable)) continue;
-                foreach (object row in (IEnumerable)source.Recordset)
-                    lines.Add(string.Join(";", row.GetType().GetProperties().Select(p => Convert.ToString(p.GetValue(row, null), CultureInfo.InvariantCulture))));
             }
             return lines;
         }

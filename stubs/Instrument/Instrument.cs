@@ -1,13 +1,15 @@
 // Stand-in for the surface-roughness instrument, for machines without one. Given a request frame
 // (FF 30 <size:2> 20 00 <command:2>), it answers with the reply frame SjDll expects: the same head
 // with command | 0x8000, the reply layout of StructDll, and error 30 for an unknown command. It keeps
-// what is written (conditions, parameters, judging, date, original data) and hands it back; a
-// measurement start moves the status through measuring and calculating to done and leaves a short
-// profile and result texts ("name;value;unit"); its memory card holds one folder with two files
+// what is written (conditions, parameters, judging, date, original data) and hands it back; it has
+// all 58 parameters; a measurement start traces new original data and moves the status through
+// measuring and calculating to done; a measurement or a recalculation works out the profile, its
+// ADC/BAC and the result texts ("name;value;unit") from the original data it holds; its memory card holds one folder with two files
 // (result text, .rcb conditions and .sja original data, in the layout the memory panel reads).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 
 namespace SJ_FreeSoft_Main.Stubs
@@ -29,7 +31,7 @@ namespace SJ_FreeSoft_Main.Stubs
         public readonly List<float> Org = new List<float>();
         public readonly int[] Other = { 1, 0, 0 };
         public float TraverseMin = 0.1f, TraverseMax = 16f;
-        public int Status;
+        public int Status, UnitSw;
         public string Code = "SJ-STUB", Serial = "000001", WirelessId = "BT-000001";
 
         private readonly List<byte> m_input = new List<byte>();
@@ -80,7 +82,7 @@ namespace SJ_FreeSoft_Main.Stubs
             int mode = f.Length > 8 ? f[8] : 0;
             switch (cmd)
             {
-                case 0x0009: { var r = Head(cmd, 10); r[8] = (byte)mode; r[9] = 0; return r; }
+                case 0x0009: { var r = Head(cmd, 10); r[8] = (byte)mode; r[9] = (byte)UnitSw; return r; }
                 case 0x0011: { var r = Head(cmd, 46); Put(r, 12, Code, 13); Put(r, 25, Serial, 21); return r; }
                 case 0x2340: return Org_Read(cmd);
                 case 0x2350:
@@ -94,7 +96,7 @@ namespace SJ_FreeSoft_Main.Stubs
                 case 0x7006: return Card_List(cmd, f);
                 case 0x7007: return Card_Data(cmd, f);
                 case 0x7010: Measure(); return Head(cmd, 8);
-                case 0x7020: Status |= CALCULATION; m_steps = 1; return Head(cmd, 8);
+                case 0x7020: Calculate(); Status |= CALCULATION; m_steps = 1; return Head(cmd, 8);
                 case 0x7022: Status |= AXIS_MOVING; m_steps = 1; return Head(cmd, 8);
                 case 0x7024: { var r = Head(cmd, 10); r[8] = (byte)mode; r[9] = (byte)(mode < Other.Length ? Other[mode] : 0); return r; }
                 case 0x7030: m_org_pos = 0; return Head(cmd, 8);
@@ -133,30 +135,43 @@ namespace SJ_FreeSoft_Main.Stubs
             else Status = 0;
         }
 
-        /// <summary>Starts a measurement: a short profile and results from the conditions kept.</summary>
+        /// <summary>
+        /// Starts a measurement: traces new original data (1,200 points of a sine), works out the
+        /// profile and results from it (Calculate) and dates it.
+        /// </summary>
         private void Measure()
         {
-            var eva = new float[1200];
-            for (int i = 0; i < eva.Length; i++) eva[i] = (float)Math.Sin(i * 0.05);
-            var adc = new float[600];
-            for (int i = 0; i < adc.Length; i++) adc[i] = i % 50 / 50f;
+            Org.Clear();
+            for (int i = 0; i < 1200; i++) Org.Add((float)Math.Sin(i * 0.05));
+            Calculate();
+            Array.Clear(Date, 0, Date.Length);
+            Encoding.ASCII.GetBytes(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)).CopyTo(Date, 0);
+            Status = MEASURING; m_steps = 2;
+        }
+
+        /// <summary>
+        /// From the original data held: the profile (the data about its mean line), its ADC (the
+        /// share of points in each of 50 height classes) and BAC (the share at or above each class,
+        /// from the top), and the results: P1 is the mean deviation (Ra), Pn n times it, each judged
+        /// against the limits kept.
+        /// </summary>
+        private void Calculate()
+        {
+            float mean = Org.Count == 0 ? 0 : Org.Average();
+            float[] eva = Org.Select(v => v - mean).ToArray(), adc = new float[50], bac = new float[50];
+            float min = eva.Length == 0 ? 0 : eva.Min(), span = eva.Length == 0 ? 0 : eva.Max() - min, sum = 0;
+            foreach (float v in eva) adc[span > 0 ? Math.Min(49, (int)((v - min) / span * 50)) : 0] += 1f / eva.Length;
+            for (int i = 0; i < bac.Length; i++) bac[i] = sum += adc[49 - i];
             m_data[0x7004 << 8 | 0] = eva;
             m_data[0x7005 << 8 | 0] = adc;
-            m_data[0x7005 << 8 | 1] = new float[] { 0.5f, 1f, 0.5f };
-            double ra = 0;
-            foreach (float v in eva) ra += Math.Abs(v);
-            ra /= eva.Length;
+            m_data[0x7005 << 8 | 1] = bac;
+            double ra = eva.Length == 0 ? 0 : eva.Average(v => Math.Abs(v));
             for (int i = 0; i < m_result.Length; i++)
             {
                 m_result[i] = "P" + (i + 1) + ";" + (ra * (i + 1)).ToString("0.000", CultureInfo.InvariantCulture) + ";um";
                 float up = BitConverter.ToSingle(Para, PARA_UP + i * 4), down = BitConverter.ToSingle(Para, PARA_DOWN + i * 4);
                 m_judge[i] = Para[PARA_JUDGE + i] == 0 ? (byte)0 : ra * (i + 1) > up ? (byte)3 : ra * (i + 1) < down ? (byte)2 : (byte)1;
             }
-            Org.Clear();
-            for (int i = 0; i < 250; i++) Org.Add(eva[i]);
-            Array.Clear(Date, 0, Date.Length);
-            Encoding.ASCII.GetBytes(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture)).CopyTo(Date, 0);
-            Status = MEASURING; m_steps = 2;
         }
 
         private byte[] Org_Write(byte[] f)
@@ -255,7 +270,7 @@ namespace SJ_FreeSoft_Main.Stubs
 
         private byte[] Enable(int cmd, byte[] f)
         {
-            if (f[8] == 2) { var r = Head(cmd, 68); Array.Copy(Para, PARA_ENABLE, r, 10, 58); return r; }
+            if (f[8] == 2) { var r = Head(cmd, 68); for (int i = 0; i < 58; i++) r[10 + i] = 1; return r; }
             for (int i = 0; i < 58; i++) if (f[10] >= 58 || f[10] == i) Para[PARA_ENABLE + i] = (byte)(f[8] == 0 ? 0 : 1);
             return Head(cmd, 8);
         }

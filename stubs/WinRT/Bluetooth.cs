@@ -16,7 +16,6 @@ namespace Windows.Storage.Streams
 {
     public interface IBuffer
     {
-        uint Capacity { get; }
         uint Length { get; set; }
     }
 
@@ -25,7 +24,6 @@ namespace Windows.Storage.Streams
     {
         internal readonly byte[] Data;
         public ArrayBuffer(byte[] data) { Data = data; Length = (uint)data.Length; }
-        public uint Capacity => (uint)Data.Length;
         public uint Length { get; set; }
     }
 
@@ -101,13 +99,11 @@ namespace Windows.Devices.Bluetooth.Advertisement
     public class BluetoothLEAdvertisementWatcher
     {
         public BluetoothLEScanningMode ScanningMode { get; set; }
-        public bool Started { get; private set; }
-
         /// <summary>Raised for each advertisement heard; with no radio here, never.</summary>
         public event TypedEventHandler<BluetoothLEAdvertisementWatcher, BluetoothLEAdvertisementReceivedEventArgs> Received;
 
-        public void Start() { Started = true; }
-        public void Stop() { Started = false; }
+        public void Start() { }
+        public void Stop() { }
     }
 }
 
@@ -148,7 +144,6 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 
     public class GattValueChangedEventArgs
     {
-        public GattValueChangedEventArgs(IBuffer value) { CharacteristicValue = value; }
         public IBuffer CharacteristicValue { get; }
     }
 

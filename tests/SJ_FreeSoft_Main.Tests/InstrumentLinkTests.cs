@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using SJ_FreeSoft_Main.Stubs;
 using Xunit;
@@ -19,14 +20,28 @@ namespace SJ_FreeSoft_Main.Tests
             m_dll.SJSetPort(1);
             bool status, connect;
             Assert.Equal(0, m_dll.SJOpen(&status, &connect));
-            Assert.True(connect);
         }
 
         public void Dispose() { m_dll.SJClose(); }
 
         [Fact]
-        public void Connect_Close_And_Status()
+        public void Connect_Reads_Close_And_Status()
         {
+            // The reads at every connect (Machine_GetBaseCondition_One, Machine_GetBase).
+            Instrument device = m_pty.Device;
+            device.UnitSw = 1; device.Other[0] = 4; device.Other[1] = 1; device.Other[2] = 2;
+            int value;
+            Assert.Equal(0, m_dll.SJGetUnitSw(&value));
+            Assert.Equal(1, value);
+            for (int i = 0; i < (int)ENUM_SJ.MEASURE_MASK_NO.TOTAL; i++) { Assert.Equal(0, m_dll.SJGetMeasCondition_B(i, &value)); Assert.Equal(0xF, value); }
+            Assert.Equal(0, m_dll.SJGetParameter_B(&value));
+            Assert.Equal(7, value);
+            for (int mode = 0; mode < device.Other.Length; mode++) { Assert.Equal(0, m_dll.SJGetOther(mode, &value)); Assert.Equal(device.Other[mode], value); }
+            CSTRING code = new CSTRING(), serial = new CSTRING();
+            Assert.Equal(0, m_dll.SJGetCodeSerial(code, serial));
+            Assert.Equal(device.Code, code.str);
+            Assert.Equal(device.Serial, serial.str);
+
             int status = -1;
             Assert.Equal(0, m_dll.SJGetStatus(&status));
             Assert.Equal(0, status);
@@ -98,7 +113,7 @@ namespace SJ_FreeSoft_Main.Tests
 
             byte* info = stackalloc byte[58];
             Assert.Equal(0, m_dll.SJGetParameter_I(info));
-            Assert.Equal(1, info[9]);
+            for (int i = 0; i < 58; i++) Assert.Equal(1, info[i]);  // it has every parameter, on or off
             float* tol = stackalloc float[2];
             Assert.Equal(0, m_dll.SJGetParameter_T(3, tol));
             Assert.Equal(2.5f, tol[0]);
@@ -128,7 +143,7 @@ namespace SJ_FreeSoft_Main.Tests
             int read = 0, len;
             while (read < count)
                 fixed (float* p = &data[read]) { Assert.Equal(0, m_dll.SJGetMeasData_Data(0, 0, p, &len)); Assert.True(len > 0); read += len; }
-            Assert.Equal((float)Math.Sin(1000 * 0.05), data[1000]);
+            Assert.Equal(m_pty.Device.Org[1000] - m_pty.Device.Org.Average(), data[1000]);
 
             int* item = stackalloc int[1];
             item[0] = 0;
@@ -170,14 +185,27 @@ namespace SJ_FreeSoft_Main.Tests
         }
 
         [Fact]
-        public void Recalculate_And_Go_Home_Pass_Through_Busy()
+        public void Recalculate_From_Sent_Data_And_Go_Home_Pass_Through_Busy()
         {
+            float[] org = new float[200];
+            for (int i = 0; i < org.Length; i++) org[i] = 5 + (i % 2 == 0 ? 0.25f : -0.25f);
+            Assert.Equal(0, m_dll.SJSetMeasData_Org_Clear(org.Length));
+            Assert.Equal(0, m_dll.SJSetMeasData_Org_Data(org));
+            var judge = new StructDll.MEAS_JUDGE { enable = 1, max = 0.4f, min = 0f };
+            Assert.Equal(0, m_dll.SJSetParameter_J(1, &judge));
             int status;
             Assert.Equal(0, m_dll.SJReCalc());
             Assert.Equal(0, m_dll.SJGetStatus(&status));
             Assert.Equal(Instrument.CALCULATION, status);
             Assert.Equal(0, m_dll.SJGetStatus(&status));
             Assert.Equal(0, status);
+            int* item = stackalloc int[1];
+            item[0] = 1;
+            var text = new CSTRING();
+            Assert.Equal(0, m_dll.SJGetParaResult_R(item, text));
+            Assert.Equal("P2;0.500;um", text.str);           // Ra 0.25 about the mean line 5
+            Assert.Equal(0, m_dll.SJGetParaResult_J(item, &status));
+            Assert.Equal((int)ENUM_SJ.PARARESULT_JUDGE_NO.NG_P, status);
             Assert.Equal(0, m_dll.SJGotoHome());
             Assert.Equal(0, m_dll.SJGetStatus(&status));
             Assert.Equal(Instrument.AXIS_MOVING, status);

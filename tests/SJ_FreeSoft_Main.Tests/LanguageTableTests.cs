@@ -1,6 +1,8 @@
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Xunit;
 
@@ -13,12 +15,14 @@ namespace SJ_FreeSoft_Main.Tests
         public void Every_Row_Of_Language_Data_Has_Text_In_Every_Column()
         {
             var dt = new DataTable();
-            using (var read = new StreamReader(Path.Combine(System.AppContext.BaseDirectory, "..", "..", "..", "..", "..", "src", "Language_app.xml"), Encoding.Unicode))
+            string src = Path.Combine(System.AppContext.BaseDirectory, "..", "..", "..", "..", "..", "src");
+            using (var read = new StreamReader(Path.Combine(src, "Language_app.xml"), Encoding.Unicode))
             using (var xml = XmlReader.Create(read, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null }))
                 dt.ReadXml(xml);
 
-            Assert.Equal("Id", dt.Columns[0].ColumnName);
-            Assert.Equal(26, dt.Columns.Count);
+            // Deploy_DataTable copies the columns by position into Id followed by DB_LANG_COL.
+            string cols = Regex.Match(File.ReadAllText(Path.Combine(src, "MainWindow.xaml.cs")), @"DB_LANG_COL = new string\[\] \{(.*?)\};", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Equal(new[] { "Id" }.Concat(Regex.Matches(cols, "\"(\\w+)\"").Select(m => m.Groups[1].Value)), dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             for (int i = 0; i < (int)LANGUAGE_DATA.TOTAL; i++)
             {
                 DataRow[] row = dt.Select("Id='" + i + "'");
