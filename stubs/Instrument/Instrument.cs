@@ -4,8 +4,9 @@
 // what is written (conditions, parameters, judging, date, original data) and hands it back; it has
 // all 58 parameters; a measurement start traces new original data and moves the status through
 // measuring and calculating to done; a measurement or a recalculation works out the profile, its
-// ADC/BAC and the result texts ("name;value;unit") from the original data it holds; its memory card holds one folder with two files
-// (result text, .rcb conditions and .sja original data, in the layout the memory panel reads).
+// ADC/BAC and the result texts ("name;value;unit") from the original data it holds; its memory
+// card holds one folder with two files (result text, .rcb conditions and .sja original data, in
+// the layout the memory panel reads).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
