@@ -23,9 +23,15 @@ namespace SJ_FreeSoft_Main
         {
             int _Read_Size = System.Runtime.InteropServices.Marshal.SizeOf(structt);
             System.IntPtr _Temp_Pointer_Send = System.Runtime.InteropServices.Marshal.AllocHGlobal(_Read_Size);
-            System.Runtime.InteropServices.Marshal.StructureToPtr(structt, _Temp_Pointer_Send, false);
-            Save(path, _Temp_Pointer_Send, _Read_Size);
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(_Temp_Pointer_Send);
+            try
+            {
+                System.Runtime.InteropServices.Marshal.StructureToPtr(structt, _Temp_Pointer_Send, false);
+                Save(path, _Temp_Pointer_Send, _Read_Size);
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(_Temp_Pointer_Send);
+            }
         }
         public object Load_Manage(string path, object structt, System.Type type)
         {
@@ -58,9 +64,10 @@ namespace SJ_FreeSoft_Main
             System.Runtime.InteropServices.Marshal.Copy(buff, _Send_Buff, 0, size);
             // FileMode.Create truncates an existing file, so the old contents are replaced
             // entirely.
-            System.IO.FileStream fsDumpStream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-            fsDumpStream.Write(_Send_Buff, 0, size);
-            fsDumpStream.Close();
+            using (System.IO.FileStream fsDumpStream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write))
+            {
+                fsDumpStream.Write(_Send_Buff, 0, size);
+            }
         }
         public bool Load(string path, System.IntPtr buff, int size)
         {

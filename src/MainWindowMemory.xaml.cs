@@ -305,7 +305,7 @@ namespace SJ_FreeSoft_Main
 
 			if (m_main.m_user_control.r_busy_sj_s)
 			{
-				return error;
+				return true;
 			}
 
 			if (error = Convert.ToBoolean(Get_Sd_Card_All(card.m_index, card.m_file)))
@@ -487,7 +487,7 @@ namespace SJ_FreeSoft_Main
 			bool error;
 			string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
-			if (error = Convert.ToBoolean(code.IndexOf(PITCH) == -1))
+			if (error = Convert.ToBoolean(code.IndexOf(PITCH) == -1 || code.IndexOf(SPEED) == -1))
 			{
 				System.Windows.MessageBox.Show(Get_Error_Code(m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_TEXT_UNIT][lang].ToString(), (int)ERROR_CARD.TEXT_UNIT), m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_HEAD][lang].ToString(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Question);
 			}
@@ -891,12 +891,13 @@ namespace SJ_FreeSoft_Main
 
 			/* Speed */
 			start = code.IndexOf(SPEED);
-			// The value lies between the first ';' after "Speed;" and the next newline.
+			// The value lies between the first ';' after "Speed;" and the next newline, or the end
+			// of the text when Speed is the last line.
 			name = code.Substring(start);
 
 			end = name.IndexOf(";") + 1;
 			start = name.IndexOf('\n');
-			name = name.Substring(end, start - end);
+			name = name.Substring(end, (start == -1 ? name.Length : start) - end);
 
 			// dot is 1 when the Speed value contains a comma, and 0 otherwise.
 			m_main.m_meas[meas].basee.dot = Convert.ToInt32(!(name.IndexOf((",")) == -1));

@@ -94,7 +94,7 @@ namespace SJ_FreeSoft_Main
 
         unsafe public void Fin()
         {
-            for (int i = 0; i < (int)TYPE.TOTAL; i++) m_accessor[i].Dispose();
+            for (int i = 0; i < (int)TYPE.TOTAL; i++) { m_accessor[i].Dispose(); m_memoryMappedFile[i].Dispose(); }
         }
 
         /// <summary>

@@ -227,7 +227,7 @@ namespace SJ_FreeSoft_Main
 				{
 					// A mismatch means the folder or file at the remembered position changed on
 					// the card, so the choice is rejected rather than returning a different file.
-					if (find != FOLDER_G.FOLDER_R.SelectedItem.ToString() || ffile != FILE_G.FILE_R.SelectedItem.ToString())
+					if (find != FOLDER_G.FOLDER_R.SelectedItem?.ToString() || ffile != FILE_G.FILE_R.SelectedItem?.ToString())
 					{
 						// メモリーカードへのアクセスが出来ない
 						MessageBox.Show(m_main.m_dt.Rows[111][lang].ToString(), m_main.m_dt.Rows[104][lang].ToString(), MessageBoxButton.OK, MessageBoxImage.Question);
