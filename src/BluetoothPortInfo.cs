@@ -108,9 +108,11 @@ namespace SJ_FreeSoft_Main
 			// 名称退避
 			string name;
 			// 単一の管理ができるクラスを作成
-			ManagementClass mc = new ManagementClass(ENTRY_NAME);
+			using (ManagementClass mc = new ManagementClass(ENTRY_NAME))
+			using (ManagementObjectCollection moc = mc.GetInstances())
 			// 各エントリーから登録されている情報を探索する
-			foreach (ManagementObject mo in mc.GetInstances())
+			foreach (ManagementObject mo in moc)
+			using (mo)
 			{
 				// ハードウェアのアドレスが得られた場合
 				if (ans != null) ans.str = (string)mo.GetPropertyValue(PROPERTY_ID);
@@ -124,7 +126,7 @@ namespace SJ_FreeSoft_Main
 		}
 
 		/// <summary> 検索ループの終了フラグ </summary>
-		private bool m_end = false;
+		private volatile bool m_end = false;
 
 		/// <summary> ペアリング情報 whileで0.5秒毎に更新する </summary>
 		private bool m_pos = false;

@@ -15,7 +15,7 @@ namespace SJ_FreeSoft_Main {
     private const int WAIT = 500;
 
     private List<VCPDeviceList> gVCPDeviceList = new List<VCPDeviceList>();
-    private bool m_end = false;
+    private volatile bool m_end = false;
     private List<VCPDevice> m_list = new List<VCPDevice>();
     #endregion
 
@@ -71,9 +71,10 @@ namespace SJ_FreeSoft_Main {
       Regex reg1 = new Regex("(COM[1-9][0-9]?[0-9]?)");
       Regex reg2 = new Regex("VID_0FE7");
 
-      ManagementClass mcPnPEntity = new ManagementClass("Win32_PnPEntity");
-      ManagementObjectCollection manageObjCol = mcPnPEntity.GetInstances();
-      foreach (var manageObj in manageObjCol) {
+      using (ManagementClass mcPnPEntity = new ManagementClass("Win32_PnPEntity"))
+      using (ManagementObjectCollection manageObjCol = mcPnPEntity.GetInstances())
+      foreach (var manageObj in manageObjCol)
+      using (manageObj) {
         object name = manageObj.GetPropertyValue("Name");
         if (name == null) continue;
         object deviceID = manageObj.GetPropertyValue("PNPDeviceID");
@@ -90,7 +91,6 @@ namespace SJ_FreeSoft_Main {
         }
       }
       
-      manageObjCol.Dispose();
       return _Devices;
     }
     #endregion
