@@ -306,19 +306,20 @@ namespace SJ_FreeSoft_Main
 			C1PrintOptions po = new C1PrintOptions();
             po.PrintJobName = "SJ_FreeSoft";
 
-            LocalPrintServer local_server = new LocalPrintServer();
-            
-            try
-            {
-                po.PrintQueue = local_server.GetPrintQueue(m_main.m_config_app[0].other.printer);
-			}
-			catch
+			using (LocalPrintServer local_server = new LocalPrintServer())
 			{
-				flag = true;
-			}
+				try
+				{
+					po.PrintQueue = local_server.GetPrintQueue(m_main.m_config_app[0].other.printer);
+				}
+				catch
+				{
+					flag = true;
+				}
 
-			if(flag) Report_Print_Dlg();
-			else	 Report_Print_Flex(po);
+				if(flag) Report_Print_Dlg();
+				else	 Report_Print_Flex(po);
+			}
 		}
 
 		void Report_Print_Dlg()
@@ -475,12 +476,13 @@ namespace SJ_FreeSoft_Main
 			int option = Get_Option();
 			
 			Assembly assembly = Assembly.GetExecutingAssembly();
-			Stream s = assembly.GetManifestResourceStream(FLXR);
-			
-			// REPORT_NAME is indexed [paper, option]. paper comes from Get_Chart_Paper and must be
-			// 0 or 1, and option from Get_Option must be 0 to 2. A value outside these ranges
-			// throws IndexOutOfRangeException.
-			_flexReport.Load(s, REPORT_NAME[paper,option]);
+			using (Stream s = assembly.GetManifestResourceStream(FLXR))
+			{
+				// REPORT_NAME is indexed [paper, option]. paper comes from Get_Chart_Paper and must
+				// be 0 or 1, and option from Get_Option must be 0 to 2. A value outside these ranges
+				// throws IndexOutOfRangeException.
+				_flexReport.Load(s, REPORT_NAME[paper,option]);
+			}
 			fv.DocumentSource = _flexReport;
 		}
 		
@@ -542,10 +544,11 @@ namespace SJ_FreeSoft_Main
 			else
 			{
 				Assembly assembly = Assembly.GetExecutingAssembly();
-				Stream s = assembly.GetManifestResourceStream(MIVORIO);
-				BinaryReader br = new BinaryReader(s);
-
-				Note1Field.Picture = br.ReadBytes((int)s.Length);
+				using (Stream s = assembly.GetManifestResourceStream(MIVORIO))
+				using (BinaryReader br = new BinaryReader(s))
+				{
+					Note1Field.Picture = br.ReadBytes((int)s.Length);
+				}
 			}
 
 			TextField Note2Field = (TextField)_flexReport.Fields[LABEL_BOTTOM];

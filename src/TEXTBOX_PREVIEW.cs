@@ -72,7 +72,7 @@ namespace SJ_FreeSoft_Main
                     break;
             }
 
-            Set_Text(text, buff.Text, caret);
+            Set_Text(text, buff.Text, caret + val.Length);
 
             return rc;
         }
@@ -144,7 +144,7 @@ namespace SJ_FreeSoft_Main
         private void Set_Text(TextBox text, string code, int caret)
         {
             text.Text = code;
-            text.CaretIndex = caret + code.Length;
+            text.CaretIndex = caret;
         }
 
         private string Check_Code_Select(TextBox text)
