@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
-using System.Reflection;            // 3.1.2
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows;
@@ -23,22 +23,22 @@ namespace SJ_FreeSoft_Main
         const string    FLOAT_FORMAT        = "F";
         const double    MARGIN              = 10.0;
         const string    FATAL_TITLE         = "Force Application Termination!";
-        const string    ENCODE              = "UTF-8";                              // 3.1.2
-        const string    LANG_FILE_NAME      = "Language";                           // 3.1.2
-        const string    LANG_FILE_EXT       = "xml";                                // 3.1.2
-        const string    ID                  = "Id";                                 // 3.1.2
-        const string    CHANGE_PARAM_AQ_D   = "D";                                  // 3.1.3
-        const string    CHANGE_PARAM_C_B    = "d";                                  // 3.1.3
-        const string    CHANGE_PARAM_C_C    = "δ";                                  // 3.1.3
-        const string    CHANGE_PARAM_AQ_S   = "S";                                  // 3.1.3
-        const string    CHANGE_PARAM_AQ_s   = "s";                                  // 3.1.3
-        const int       TIME_OUT_WAIT       = 5000;                                 // 3.2.0
-        const string    ARCHIVE_FOLDER      = (@"C:\MivorioApp\SJ_FreeSoft");      // 3.2.0
-        const string    ARCHIVE_FOLDER_PATH = (@"C:\MivorioApp\SJ_FreeSoft\");     // 3.2.0
-        const string    ARCHIVE_FOLDER_EXT  = ".sjf";                               // 3.2.0
-        const int       IDENTIFICATION      = (10)  ;                               // 3.2.5
+        const string    ENCODE              = "UTF-8";
+        const string    LANG_FILE_NAME      = "Language";
+        const string    LANG_FILE_EXT       = "xml";
+        const string    ID                  = "Id";
+        const string    CHANGE_PARAM_AQ_D   = "D";
+        const string    CHANGE_PARAM_C_B    = "d";
+        const string    CHANGE_PARAM_C_C    = "δ";
+        const string    CHANGE_PARAM_AQ_S   = "S";
+        const string    CHANGE_PARAM_AQ_s   = "s";
+        const int       TIME_OUT_WAIT       = 5000;
+        const string    ARCHIVE_FOLDER      = (@"C:\MivorioApp\SJ_FreeSoft");
+        const string    ARCHIVE_FOLDER_PATH = (@"C:\MivorioApp\SJ_FreeSoft\");
+        const string    ARCHIVE_FOLDER_EXT  = ".sjf";
+        const int       IDENTIFICATION      = (10)  ;
 
-        private   CONST_PA          m_pa                = new CONST_PA();           // 4.3.0
+        private   CONST_PA          m_pa                = new CONST_PA();
 
         private enum CATEGORY { PRINT = 0, PREVIEW = 1, EXPORT = 2, LANGUAGE = 3, COMMENT = 4 }
 
@@ -55,10 +55,10 @@ namespace SJ_FreeSoft_Main
         private Share               m_share = new Share();
 
         // from SJ-Library the common(AppDomain)
-        private double[]  m_display_base_height   = new double[3];      // 4.1.1
-        private double[]  m_display_real_height   = new double[3];      // 4.1.1
+        private double[]  m_display_base_height   = new double[3];
+        private double[]  m_display_real_height   = new double[3];
 
-        public  string[]   FONT_FAMILY = new string[] {                 // 4.1.1
+        public  string[]   FONT_FAMILY = new string[] {
             "Meiryo UI",            // Japanese
             "Meiryo UI",            // English
             "Meiryo UI",            // German
@@ -82,37 +82,37 @@ namespace SJ_FreeSoft_Main
             "Meiryo UI",            // Finnish
             "Leelawadee",           // Thai
             "Meiryo UI",            // Marais
-            "Meiryo UI",            // 4.5.5
-            "Meiryo UI",            // 4.5.5
+            "Meiryo UI",            // Indonesian
+            "Meiryo UI",            // Vietnamese
         };
 
         private int     TIMER_INTERVAL_P   = 100;
 
-        private int[]   TIMER_INTERVAL_R = new int[] {                  // 4.1.1
+        private int[]   TIMER_INTERVAL_R = new int[] {
 
             500,
             100
         };
 
-        private int     TIMER_INTERVAL_S   = 500;                       // 4.2.3
-        private int     TIMER_INTERVAL_B   = 500;                       // 4.2.3
+        private int     TIMER_INTERVAL_S   = 500;
+        private int     TIMER_INTERVAL_B   = 500;
 
-        private System.Windows.Threading.DispatcherTimer m_timer_r = new System.Windows.Threading.DispatcherTimer();    // 3.5.1
-        private System.Windows.Threading.DispatcherTimer m_timer_p = new System.Windows.Threading.DispatcherTimer();    // 3.5.1
-        private System.Windows.Threading.DispatcherTimer m_timer_s = new System.Windows.Threading.DispatcherTimer();    // 4.2.3
+        private System.Windows.Threading.DispatcherTimer m_timer_r = new System.Windows.Threading.DispatcherTimer();
+        private System.Windows.Threading.DispatcherTimer m_timer_p = new System.Windows.Threading.DispatcherTimer();
+        private System.Windows.Threading.DispatcherTimer m_timer_s = new System.Windows.Threading.DispatcherTimer();
         private System.Windows.Threading.DispatcherTimer m_timer   = new System.Windows.Threading.DispatcherTimer();
 
-        public  double[]  UNIT_RATIO = new double[] {                   // 4.2.5
+        public  double[]  UNIT_RATIO = new double[] {
              1.0,       // MM
             25.4        // INCH
         };
 
-        public  double[]  PREFIX_RATIO = new double[] {                 // 4.2.6
+        public  double[]  PREFIX_RATIO = new double[] {
              1.0,
           1000.0
         };
 
-        public  string[ , ] UNIT_STR_UM = new string[ , ] {             // 4.2.6
+        public  string[ , ] UNIT_STR_UM = new string[ , ] {
             {
                 "μm",
                 "μin",
@@ -123,7 +123,7 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  string[ , ] UNIT_STR_MM = new string[ , ] {             // 4.2.6
+        public  string[ , ] UNIT_STR_MM = new string[ , ] {
             {
                 "mm",
                 "in",
@@ -134,7 +134,7 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  string[ , ] UNIT_STR_CM = new string[ , ] {             // 4.3.1
+        public  string[ , ] UNIT_STR_CM = new string[ , ] {
             {
                 "/cm",
                 "/in",
@@ -145,12 +145,12 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  string[] UNIT_STR_E = new string[] {                    // 4.3.1
+        public  string[] UNIT_STR_E = new string[] {
                 "/E",
                 "/in",
         };
 
-        public  string[ , ] UNIT_STR_MMS = new string[ , ] {            // 4.2.6
+        public  string[ , ] UNIT_STR_MMS = new string[ , ] {
             {
                 "mm/s",
                 "in/s",
@@ -161,7 +161,7 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  string[] UNIT_STR_ALL = new string[] {                  // 4.3.1
+        public  string[] UNIT_STR_ALL = new string[] {
             "um",
             "uin",
             "MKM",
@@ -170,7 +170,7 @@ namespace SJ_FreeSoft_Main
             "cm",
             "CM"
         };
-        public  string[ , ] UNIT_STR_WCHAR = new string[ , ] {          // 4.3.1
+        public  string[ , ] UNIT_STR_WCHAR = new string[ , ] {
             {
                  "um",
                 "uin",
@@ -181,22 +181,22 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  string[]   EXPORT_SEPA = new string[] {                 // 4.2.6
+        public  string[]   EXPORT_SEPA = new string[] {
             ",",
             ";"
         };
 
-        public  string[]   UNIT_DIGIT_EXP_X = new string[] {            // 4.2.8
+        public  string[]   UNIT_DIGIT_EXP_X = new string[] {
             "F4",           // MM
             "F7"            // INCH
         };
 
-        public  string[]   UNIT_DIGIT_EXP_Z = new string[] {            // 4.2.8
+        public  string[]   UNIT_DIGIT_EXP_Z = new string[] {
             "F4",           // MM
             "F4"            // INCH
         };
 
-        public  string[ , ] UNIT_DIGIT_MM = new string[ , ] {           // 4.2.5
+        public  string[ , ] UNIT_DIGIT_MM = new string[ , ] {
             {
                 "F2",       // MM
                 "F4"        // INCH
@@ -207,38 +207,38 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  int[] ROUDUP_INT_MOT = new int[] {                      // 4.3.6
+        public  int[] ROUDUP_INT_MOT = new int[] {
             2,      // MM
             4       // INCH
         };
 
-        public  int ROUDUP_CHART_X = 4;                                 // 4.1.1
+        public  int ROUDUP_CHART_X = 4;
 
-        public  string[] UNIT_DIGIT_UM = new string[] {                 // 4.3.8
+        public  string[] UNIT_DIGIT_UM = new string[] {
             "F1",       // um
             "F3"        // uin
         };
 
-        public double[]    MARGIN_DIGIT_VAL = new double[] {            // 4.3.8
+        public double[]    MARGIN_DIGIT_VAL = new double[] {
              0.05,      // um
              0.0005     // uin
         };
 
-        public  string  UNIT_DIGIT_PER = "F1";                          // 4.3.7
-        public double   MARGIN_DIGIT_PER = 0.05;                        // 4.3.7
-        public  string  STR_PER = "%";                                  // 4.3.7
+        public  string  UNIT_DIGIT_PER = "F1";
+        public double   MARGIN_DIGIT_PER = 0.05;
+        public  string  STR_PER = "%";
 
-        public  string[] DIGIT_CODE = new string[] {                    // 4.3.1
+        public  string[] DIGIT_CODE = new string[] {
             ".",
             ",",
         };
 
-        public  System.Windows.Media.Color[] TARGET_COLOR = new System.Windows.Media.Color[] {      // 4.3.3
+        public  System.Windows.Media.Color[] TARGET_COLOR = new System.Windows.Media.Color[] {
             System.Windows.Media.Color.FromArgb( 255 , 000 , 000 , 000 ) ,      // Single    (Black)
             System.Windows.Media.Color.FromArgb( 255 , 000 , 000 , 255 ) ,      // Intergral (Blue)
         };
 
-        public  string[] STR_CURVE = new string[] {                     // 4.5.5
+        public  string[] STR_CURVE = new string[] {
             "P" ,
             "R" ,
             "DF" ,
@@ -247,14 +247,14 @@ namespace SJ_FreeSoft_Main
             "W" ,
         };
 
-        public  string[] STR_FILTER = new string[] {                    // 4.5.5
+        public  string[] STR_FILTER = new string[] {
             "2CR75" ,
             "PC75" ,
             "GAUSS" ,
             "" ,
         };
 
-        public  string[ , ] STR_CUTOFF_S = new string[ , ] {           // 4.5.5
+        public  string[ , ] STR_CUTOFF_S = new string[ , ] {
             {
                 "2.5",
                 "100"
@@ -277,7 +277,7 @@ namespace SJ_FreeSoft_Main
             } ,
         };
 
-        public  string[,] STR_CUTOFF_C = new string[,] {                // 4.5.5
+        public  string[,] STR_CUTOFF_C = new string[,] {
             {
                 "0.08",
                 "0.003"
@@ -304,7 +304,7 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  string[,] STR_MOTIF = new string[,] {                   // 4.5.5
+        public  string[,] STR_MOTIF = new string[,] {
             {
                 "",
                 ""
@@ -327,7 +327,7 @@ namespace SJ_FreeSoft_Main
             } ,
         };
 
-        public  string[,] STR_SPEED = new string[,] {                   // 4.5.5
+        public  string[,] STR_SPEED = new string[,] {
             {
                 "0.25",
                 "0.01"
@@ -346,7 +346,7 @@ namespace SJ_FreeSoft_Main
             } ,
         };
 
-        public  string[,] STR_RANGE = new string[,] {                   // 4.5.5
+        public  string[,] STR_RANGE = new string[,] {
             {
                 "" ,
                 ""
@@ -365,7 +365,7 @@ namespace SJ_FreeSoft_Main
             }
         };
 
-        public  string[] STR_PARARESULT_JUDGE = new string[] {          // 5.1.2
+        public  string[] STR_PARARESULT_JUDGE = new string[] {
             "GO",
             "-NG",
             "+NG",
@@ -374,7 +374,7 @@ namespace SJ_FreeSoft_Main
         public  DataTable   m_dt = new DataTable();
         String DATABASE_NAME = "app";
         DataSet m_ds = new DataSet("SJ_FreeSoft");
-        public  string[]    DB_LANG_COL = new string[] {                // 5.1.1
+        public  string[]    DB_LANG_COL = new string[] {
             "Japanese"  ,       // JAPANESE
             "English"   ,       // ENGLISH
             "German"    ,       // GERMAN
@@ -398,27 +398,27 @@ namespace SJ_FreeSoft_Main
             "Finnish"   ,       // FINNISH
             "Thai"      ,       // THAI
             "Marais"    ,       // MARAISO
-            "Indonesian" ,      // 4.5.5 INDONESIANO
-            "Vietnamese"        // 4.5.5 VIETNAMESE
+            "Indonesian" ,      // INDONESIAN
+            "Vietnamese"        // VIETNAMESE
         };
 
-        private string[] CHANGE_PARAM_AQ_C = new string[]               // 5.1.3
+        private string[] CHANGE_PARAM_AQ_C = new string[]
         {
             CHANGE_PARAM_C_B,
             "Δ",
         };                      
 
-        public  int[]  INT_PAPER_DIR = new int[] {                      // 5.1.8
+        public  int[]  INT_PAPER_DIR = new int[] {
             0 ,     // PORTRAIT
             1 ,     // LANDSCAPE
         };
 
-        public  int[]  INT_PAPER_MEDIA = new int[] {                    // 5.1.8
+        public  int[]  INT_PAPER_MEDIA = new int[] {
             0 ,     // LETTER
             1 ,     // A4
         };
 
-        public  int[]  INT_PAPER_VIEW = new int[] {                     // 5.5.5
+        public  int[]  INT_PAPER_VIEW = new int[] {
             0 ,     // 10%
             1 ,     // 25%
             2 ,     // 50%
@@ -433,7 +433,7 @@ namespace SJ_FreeSoft_Main
            11 ,     // SMART
         };
 
-        private int[] CUT_PARAM = new int[] {                           // 6.3.4
+        private int[] CUT_PARAM = new int[] {
             21 ,
             20 ,
             19 ,
@@ -443,13 +443,13 @@ namespace SJ_FreeSoft_Main
 
         private SjDll m_sjdll = new SjDll();
 
-        private int  m_mode = 0;                                        // 14 Print
+        private int  m_mode = 0;                                        // Print
 
-        public int[] SJ_STATUS_BUSY = new int[] {                       // 15
+        public int[] SJ_STATUS_BUSY = new int[] {
             11 ,
         };
 
-        public int[] SJ_STATUS_WARN = new int[] {                       // 15
+        public int[] SJ_STATUS_WARN = new int[] {
                    3 ,      // SJSTR_CODEERROR
                    4 ,      // SJSTR_CALNAMEERROR
                    5 ,      // SJSTR_REFNAMEERROR
@@ -496,7 +496,7 @@ namespace SJ_FreeSoft_Main
                  191 ,      // SJSTR_FILETRANFERERROR2
         };
 
-        private int[] MEMORY_CARD_INDEX = new int[] {                   // 15
+        private int[] MEMORY_CARD_INDEX = new int[] {
             3 ,
             1 ,
             2 ,
@@ -505,7 +505,7 @@ namespace SJ_FreeSoft_Main
 
         private float[]  PITCH = new float[] { 0.0005f , 0.0015f , 0.005f };
 
-        private int m_card_count = 0;               // 15
+        private int m_card_count = 0;
 
         // Main Window
         public USER_CONTROL m_user_control = new USER_CONTROL();
@@ -575,7 +575,7 @@ namespace SJ_FreeSoft_Main
             return UNIT_STR_MMS[ Convert.ToInt32( m_Locale.Get_Gost() ) , unit ];
         }
 
-        public string Get_Gost_C_Length( int unit )         // 4.3.1
+        public string Get_Gost_C_Length( int unit )
         {
             Locale m_Locale = new Locale();
 
@@ -589,7 +589,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         public double Get_Unit_Ratio( int index , int unit )
         {
-            bool unitg = Convert.ToBoolean( unit );     // 4.5.3
+            bool unitg = Convert.ToBoolean( unit );
 
             double[] ratio = new double[] {
                 0.0 ,       // STRUCT_PARAM.TYPE_INDEX_D
@@ -600,7 +600,6 @@ namespace SJ_FreeSoft_Main
                 1.0 ,       // STRUCT_PARAM.TYPE_INDEX_G
             };
 
-             // 4.5.8
             ratio[0] = ( unitg ? 1000 : 1.0 ) / UNIT_RATIO[unit];
             ratio[1] = 1.0 / UNIT_RATIO[unit];
             ratio[2] = unitg ? UNIT_RATIO[unit] / MARGIN : UNIT_RATIO[unit];
@@ -608,7 +607,7 @@ namespace SJ_FreeSoft_Main
             return  ratio[m_pa.TYPE_INDEX[index]];
         }
 
-        public string Get_Digit( int index , int unit )                                 // 4.5.6
+        public string Get_Digit( int index , int unit )
         {
              //                      D       N                   P       S       M       G
              //                      0.1     0.1 / 0.1 / 0.X     0.01    1       0.0001  0.01 / 0.01 / 0.X
@@ -626,7 +625,7 @@ namespace SJ_FreeSoft_Main
         public double FloatToDouble( float value )
         {
             double  double_value = value;
-            string  str_value = value.ToString( FLOAT_FORMAT + "7" ); // 3.2.3
+            string  str_value = value.ToString( FLOAT_FORMAT + "7" );
 
             Double.TryParse( str_value , out double_value );
 
@@ -638,7 +637,7 @@ namespace SJ_FreeSoft_Main
         /// first with 4 spaces and the others with 1, and removes one trailing space from the
         /// result.
         /// </summary>
-        public string Adjust_Space( string code , char sepa , int del )              // 5.4.2
+        public string Adjust_Space( string code , char sepa , int del )
         {
             int i ;
 
@@ -653,14 +652,14 @@ namespace SJ_FreeSoft_Main
                 code_d = Delete_Space( code1[i] );
                 if ( code_d.Length == 0 )       continue;
 
-                sb.Append( Add_Space( code_d , ( i == 0 ? 4 : 1  ) ) );               // 4.3.2
+                sb.Append( Add_Space( code_d , ( i == 0 ? 4 : 1  ) ) );
             }
 
             code_d = sb.ToString();
 
             if ( !Convert.ToBoolean( code_d.Length ) )          return code_d ;
 
-            if ( code_d.Substring( code_d.Length - 1 , 1 ) == " " )    // 4.2.1
+            if ( code_d.Substring( code_d.Length - 1 , 1 ) == " " )
                 code_d = code_d.Substring( 0 , code_d.Length - 1 );
 
             return ( code_d );
@@ -673,14 +672,14 @@ namespace SJ_FreeSoft_Main
         {
             if ( !Convert.ToBoolean( str.Length )  )        return str ;
 
-            while ( str.Substring( 0 , 1 ) == " " )         // 4.2.1
+            while ( str.Substring( 0 , 1 ) == " " )
             {
                 if ( !Convert.ToBoolean( ( str = str.Substring( 1 , str.Length - 1 ) ).Length ) )     return str ;   
             }
 
             if ( !Convert.ToBoolean( str.Length )  )        return str ;
 
-            while ( str.Substring( str.Length - 1 , 1 ) == " " )      // 4.2.1
+            while ( str.Substring( str.Length - 1 , 1 ) == " " )
             {
                 if ( !Convert.ToBoolean( ( str = str.Substring( 0 , str.Length - 1 ) ).Length ) )      return str ;   
             }
@@ -690,9 +689,9 @@ namespace SJ_FreeSoft_Main
             return ( str );
         }
 
-        public string Add_Space( string str , int no )                  // 4.3.1
+        public string Add_Space( string str , int no )
         {
-            for ( int  i = 0 ; i < no ; i++ )       str = str.Insert( str.Length , " " );       // 4.2.1
+            for ( int  i = 0 ; i < no ; i++ )       str = str.Insert( str.Length , " " );
 
             return ( str );
         }
@@ -701,27 +700,27 @@ namespace SJ_FreeSoft_Main
         /// Example: 0.25 gives 2. When dot is not the current culture's decimal mark, the result is
         /// 0.
         /// </summary>
-        public int Get_Decimal_Length( double val , string dot )        // 4.5.3
+        public int Get_Decimal_Length( double val , string dot )
         {
             int length = 0;
 
             // limit the digit.
-            string value  = val.ToString( "F16" ).TrimEnd( new char[]{ '0' } ); // 3.4.8 / 4.2.1
+            string value  = val.ToString( "F16" ).TrimEnd( new char[]{ '0' } );
 
-            int index = value.IndexOf( dot );                           // 4.5.3
+            int index = value.IndexOf( dot );
 
             if ( index != -1 ) length = ( value.Substring( index + 1 ) ).Length;
 
             return length;
         }
-        public string Get_Axis_Format_Z( int no )                       // 4.3.1
+        public string Get_Axis_Format_Z( int no )
         {
-            string  dot = ".";                                          // 4.5.0
+            string  dot = ".";
             StringBuilder sb = new StringBuilder();
 
             // Make format
             sb.Append( "0" );
-            if ( Convert.ToBoolean( no ) )          // 4.2.2
+            if ( Convert.ToBoolean( no ) )
             {
                 sb.Append( dot );
                 for ( int i = 0 ; i < no ; i++ )    sb.Append( "0" );
@@ -729,12 +728,12 @@ namespace SJ_FreeSoft_Main
  
             return sb.ToString();
         }
-        public string Get_Axis_Format_F( double value , int no )        // 4.3.1
+        public string Get_Axis_Format_F( double value , int no )
         {
             return value.ToString( "F" + no.ToString() );
         }
 
-        public double Get_Restriction_Value( double value , string code )            // 4.3.6
+        public double Get_Restriction_Value( double value , string code )
         {
             string value_str = value.ToString( code );
             double ans = 0;
@@ -761,25 +760,25 @@ namespace SJ_FreeSoft_Main
             return  work_num / base_num;
         }
 
-        public void Init_Display_Main()         // 4.1.1
+        public void Init_Display_Main()
         {
             m_display_base_height[(int)DISPLAY_INDEX.MAIN] 
             = m_display_real_height[(int)DISPLAY_INDEX.MAIN] = Height ;
         }
 
-        public void Init_Display_Cond()         // 4.1.1
+        public void Init_Display_Cond()
         {
             if ( m_meas_cond != null )  m_display_base_height[(int)DISPLAY_INDEX.COND] 
             = m_display_real_height[(int)DISPLAY_INDEX.COND] = m_meas_cond.Height ;
         }
 
-        public void Init_Display_Para()         // 4.1.1
+        public void Init_Display_Para()
         {
             if ( m_meas_para != null )  m_display_base_height[(int)DISPLAY_INDEX.PARA] 
             = m_display_real_height[(int)DISPLAY_INDEX.PARA] = m_meas_para.Height ;
         }
 
-        private unsafe void Check_Display_All()                         // 4.1.1
+        private unsafe void Check_Display_All()
         {
             double  height = Height;
             double  ans;
@@ -805,7 +804,7 @@ namespace SJ_FreeSoft_Main
         /// between it keeps the last real height. Returns true when nothing changed, so the caller
         /// writes a height only on a change.
         /// </summary>
-        private unsafe bool Check_Display( double height , int index , double* ans )        // 4.1.1
+        private unsafe bool Check_Display( double height , int index , double* ans )
         {
             double  display_height = SystemParameters.WorkArea.Height;
  
@@ -820,34 +819,31 @@ namespace SJ_FreeSoft_Main
 
             return rtn;
         }
-        // 3.1.2
         public int Fatal_Multiple()
         {
             MessageBox.Show( "A fatal error has occurred. Multiple processes cannot be used at the same time." , FATAL_TITLE ,
                              MessageBoxButton.OK,
-                             MessageBoxImage.Error );   // 3.1.1     // 3.2.0
+                             MessageBoxImage.Error );
             Application.Current.Shutdown();
 
             return -(int)EXIT_CODE.MULTIPLE ;
         }
 
-        // 3.1.2
         public int Fatal_Timeout()
         {
             MessageBox.Show("The electrical component is in an abnormal condition.!", FATAL_TITLE,
                              MessageBoxButton.OK,
-                             MessageBoxImage.Error);   // 3.1.1     // 3.2.0
+                             MessageBoxImage.Error);
             Application.Current.Shutdown();
 
             return -(int)EXIT_CODE.TIMEOUT;
         }
 
-        // 3.2.0
         public int Fatal_Filesize()
         {
             MessageBox.Show("The file is abnormal.!", FATAL_TITLE,
                              MessageBoxButton.OK,
-                             MessageBoxImage.Error);   // 3.1.1     // 3.2.0
+                             MessageBoxImage.Error);
             Application.Current.Shutdown();
 
             return -(int)EXIT_CODE.FILESIZE;
@@ -857,13 +853,13 @@ namespace SJ_FreeSoft_Main
         /// Returns true when the dialog is cancelled. If setting the start path throws, the dialog
         /// is retried with no start path; the chosen path is cut to MAX_LEN.PATH - 1.
         /// </summary>
-        public bool Load_FolderDialog( CSTRING code )            // 4.1.0
+        public bool Load_FolderDialog( CSTRING code )
         {
             System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog();
-            string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;   // 5.2.8
+            string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;
             string  str0 = code.str;
 
-            dialog.Description = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.SELECT_FOLDER][lang].ToString();        // 5.1.9
+            dialog.Description = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.SELECT_FOLDER][lang].ToString();
             dialog.ShowNewFolderButton = false;
 
             while ( true )
@@ -874,7 +870,7 @@ namespace SJ_FreeSoft_Main
 
                     if ( dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK )  return true ;
                 }
-                catch       // 4.1.0
+                catch
                 {
                     str0 = null;
                     continue;
@@ -892,15 +888,15 @@ namespace SJ_FreeSoft_Main
         /// Returns true on cancel. The filter index is written back even on cancel. A bad start
         /// path is retried with none.
         /// </summary>
-        public unsafe bool Load_FileDialog(CSTRING code, string filter, int* index)                       // 4.1.0
+        public unsafe bool Load_FileDialog(CSTRING code, string filter, int* index)
         {
             bool ans;
 
             OpenFileDialog dialog = new OpenFileDialog();
-            string lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a];    // 5.2.8
+            string lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a];
             string str0 = code.str;
 
-            dialog.Title = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.OPEN_FILE][lang].ToString();         // 5.1.9
+            dialog.Title = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.OPEN_FILE][lang].ToString();
             dialog.Filter = filter;
             dialog.FilterIndex = *index;
 
@@ -913,7 +909,7 @@ namespace SJ_FreeSoft_Main
 
                     if ( ans = !(bool)dialog.ShowDialog() ) break ;
                 }
-                catch       // 4.1.0
+                catch
                 {
                     str0 = null;
                     continue;
@@ -932,15 +928,15 @@ namespace SJ_FreeSoft_Main
         /// <summary>
         /// Same rules as Load_FileDialog, using the save dialog.
         /// </summary>
-        public unsafe bool Save_FileDialog(CSTRING code, string filter, int* index)                       // 3.1.3     // 4.1.0
+        public unsafe bool Save_FileDialog(CSTRING code, string filter, int* index)
         {
             bool ans;
 
             SaveFileDialog dialog = new SaveFileDialog();
-            string lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;    //  5.2.8
+            string lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;
             string str0 = code.str;
 
-            dialog.Title = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.SAVE_FILE][lang].ToString();      // 5.1.9
+            dialog.Title = m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.SAVE_FILE][lang].ToString();
             dialog.Filter = filter;
             dialog.FilterIndex = *index;
 
@@ -953,7 +949,7 @@ namespace SJ_FreeSoft_Main
 
                     if ( ans = !(bool)dialog.ShowDialog() ) break ;
                 }
-                catch       // 4.1.0
+                catch
                 {
                     str0 = null;
                     continue;
@@ -969,7 +965,7 @@ namespace SJ_FreeSoft_Main
             return ans;
         }
 
-        public bool Get_Folder( string wild ,  CSTRING code )                 // 3.1.3
+        public bool Get_Folder( string wild ,  CSTRING code )
         {
             // Object Instance
             bool        rtn;
@@ -983,7 +979,7 @@ namespace SJ_FreeSoft_Main
             return false;
         }
 
-        public unsafe bool Get_File( string wild ,  CSTRING code , int* index )                 // 3.1.3
+        public unsafe bool Get_File( string wild ,  CSTRING code , int* index )
         {
             // Object Instance
             bool        rtn;
@@ -1002,7 +998,7 @@ namespace SJ_FreeSoft_Main
         /// Returns true on failure and shows the file error; the reader is not closed when
         /// ReadToEnd throws.
         /// </summary>
-        public bool Get_Read_T(  string code , CSTRING ans )                     // 3.1.3
+        public bool Get_Read_T(  string code , CSTRING ans )
         {
             bool    rtn = false;
 
@@ -1042,7 +1038,7 @@ namespace SJ_FreeSoft_Main
             }
         }
 
-        public unsafe bool Set_File( string wild ,  CSTRING code , int* index )                 // 3.1.3   // 4.1.0
+        public unsafe bool Set_File( string wild ,  CSTRING code , int* index )
         {
             // Object Instance
             bool        rtn;
@@ -1060,7 +1056,7 @@ namespace SJ_FreeSoft_Main
         /// <summary>
         /// Returns true on failure without a message, unlike the read helpers.
         /// </summary>
-        public bool Set_Write_T(  string code , string[] code1 )                 // 3.1.3
+        public bool Set_Write_T(  string code , string[] code1 )
         {
             bool    rtn  = false;
 
@@ -1102,7 +1098,7 @@ namespace SJ_FreeSoft_Main
         /// Cuts the path to MAX_LEN.PATH - 1 characters, keeping room for a terminator in
         /// fixed-size buffers.
         /// </summary>
-        private string Limit_Path( string path )            // 4.1.0
+        private string Limit_Path( string path )
         {
             int     file_max = (int)MAX_LEN.PATH - 1 ;
             int     len = path.Length < file_max ? path.Length : file_max ;
@@ -1112,9 +1108,9 @@ namespace SJ_FreeSoft_Main
 
         public void    Error_Message()
         {
-            string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;  // 5.2.8
+            string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
-            MessageBox.Show( m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.FILE_OPERATION][lang].ToString() + "(TXT)"  ,  // 5.1.9
+            MessageBox.Show( m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.FILE_OPERATION][lang].ToString() + "(TXT)"  ,
                 m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang].ToString() ,
             MessageBoxButton.OK , MessageBoxImage.Question );
         }
@@ -1126,7 +1122,7 @@ namespace SJ_FreeSoft_Main
         }
 
         // 画面各所から呼ばれる
-        public void Change_Locale( int target )     // 4.5.6
+        public void Change_Locale( int target )
         {
              Locale m_locale = new Locale();
 
@@ -1140,7 +1136,7 @@ namespace SJ_FreeSoft_Main
         /// <summary>
         /// Busy flags include measuring; the stylus flag is shown only when idle.
         /// </summary>
-        public void Set_Status( bool busy , bool meas , bool after , bool stylus )  // 4.1.0
+        public void Set_Status( bool busy , bool meas , bool after , bool stylus )
         {
             m_user_control.r_busy_sj_s  = busy || meas;
             m_user_control.r_busy_sj_m  = busy || meas || after ;
@@ -1180,24 +1176,24 @@ namespace SJ_FreeSoft_Main
         {
             int     target = Convert.ToInt32( m_user_control.r_target );
 
-            Change_Locale( target );           // 2.1.0
+            Change_Locale( target );
 
             View_Update_Result_C();
             View_Update_Result_R( true );
         }
 
-        public void Set_If_All()                                            // 4.2.4
+        public void Set_If_All()
         {
             Set_If( false ) ;
         }
 
-        public void Spot_Value()                                            // 4.4.0
+        public void Spot_Value()
         {
             m_other.step                    = 0;
             m_other.update = m_other.open = m_other.after = false;
         }
 
-        public unsafe int Update_Reload_Main( int value , int index_m , int index_s , int index_c )              // 4.4.0
+        public unsafe int Update_Reload_Main( int value , int index_m , int index_s , int index_c )
         {
             int       rtn;
             STRUCT_SAVE.PROGRESS_VALUE    prog = new STRUCT_SAVE.PROGRESS_VALUE();
@@ -1215,13 +1211,13 @@ namespace SJ_FreeSoft_Main
 
 
         // 画面（+ メモリカード）のみ.
-        public unsafe int Update_Reload_Trans_All( bool mode )                  // 3.2.7
+        public unsafe int Update_Reload_Trans_All( bool mode )
         {
             int     rtn = 0;
 
             int     target = 0 ;
             STRUCT_SAVE.PROGRESS_VALUE    prog = new STRUCT_SAVE.PROGRESS_VALUE();
-            bool    always = false;     // 4.3.5
+            bool    always = false;
 
             // For Machine_SetMeasCondition_Sj_S_All
             int     value1 = 68 ;
@@ -1235,14 +1231,13 @@ namespace SJ_FreeSoft_Main
             // This loop runs only once; each break ends the sequence at the first failing step.
             while( true )
             {
-                // 3.2.7
                 if ( mode && Convert.ToBoolean( rtn = Update_Reload_Trans( &always , &prog ) ) )   break;  
   
                 // When nothing was transferred and the results are not missing, nothing is
                 // recalculated or reloaded.
-                if ( !always && !Check_Non_Result_Param() )  break;     // 4.3.5
+                if ( !always && !Check_Non_Result_Param() )  break;
 
-                if ( Convert.ToBoolean( rtn = Machine_Recalc() ) )  break;          // 4.3.5
+                if ( Convert.ToBoolean( rtn = Machine_Recalc() ) )  break;
 
                 if ( Convert.ToBoolean( rtn = Update_Reload( &prog ) ) )    break;
  
@@ -1267,15 +1262,15 @@ namespace SJ_FreeSoft_Main
             m_spot[target].result = ChainParaResultSel( target );
         }
 
-        // 解析条件を、本体より再取得する場合に必要.   // 5.1.3
-        private string ChainParaResult( string code , int judge )               // 5.1.2
+        // 解析条件を、本体より再取得する場合に必要.
+        private string ChainParaResult( string code , int judge )
          {
             string  rtn = "" ;
 
             if ( code == null )                 return rtn;
             if ( !Convert.ToBoolean( code.Length) )   return rtn;
 
-            string str1 = Convert.ToBoolean( judge ) ? " " + STR_PARARESULT_JUDGE[judge - 1] : ""  ;         // 5.1.8
+            string str1 = Convert.ToBoolean( judge ) ? " " + STR_PARARESULT_JUDGE[judge - 1] : ""  ;
             
             rtn = ( code + str1 + "\n" );
 
@@ -1285,22 +1280,22 @@ namespace SJ_FreeSoft_Main
         /// <summary>
         /// The explicit == true matters because IsChecked is nullable.
         /// </summary>
-        public bool Get_Chart_Paper()       // 5.1.8
+        public bool Get_Chart_Paper()
         {
             return  PAPER_G.LETTER_R.IsChecked == true;       // 相当な注意が必要。下位と書くとtrueが返ってくる。
         }
 
-        public bool Get_Chart_Large()       // 5.1.8
+        public bool Get_Chart_Large()
         {
             return  GRAPH_G.LARGE_R.CHECKBOX.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
         }
 
-        public bool Get_Chart_BacAdc()      // 5.1.8
+        public bool Get_Chart_BacAdc()
         {
             return GRAPH_G.BAC_ADC_R.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
         }
  
-        public void Init_Comment()          // 5.2.8
+        public void Init_Comment()
         {   
             string  lang = DB_LANG_COL[m_config_app[(int)ENUM_APP.CONFIG.MAIN].other.lang_r] ;
 
@@ -1311,7 +1306,7 @@ namespace SJ_FreeSoft_Main
         }
  
          // 複数のパラメータの計算結果として...
-        public int GetCutIndex( int index)          // 6.3.4
+        public int GetCutIndex( int index)
         {
             for( int i = 0 ; i < CUT_PARAM.Length ; i++ )
             {
@@ -1326,20 +1321,20 @@ namespace SJ_FreeSoft_Main
         /// cached copy, and reloads only when something differs. A condition change reloads with
         /// mask 127 and a full memory read; a base-only change uses 101 and START alone.
         /// </summary>
-        public unsafe int Check_Change_Base_All()              // 4.4.0
+        public unsafe int Check_Change_Base_All()
         {
             int rtn;
 
             bool base_mode;
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Base( &base_mode ) ) )       return rtn;        // 5.0.0追記
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Base( &base_mode ) ) )       return rtn;
 
             bool cond;
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Condition( &cond ) ) )       return rtn;        // 3.2.2 rtn →　5.0.0 rtnに修正
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Condition( &cond ) ) )       return rtn;
 
-            if ( !( base_mode | cond )  )       return rtn;        // 5.0.0追記
+            if ( !( base_mode | cond )  )       return rtn;
 
-            int    value = cond ? 127 : 101 ;          // 4.3.7
-            int index_s  = cond ? ( (int)MEMORY_CARD_READ.START | (int)MEMORY_CARD_READ.NORMAL ) : (int)MEMORY_CARD_READ.START ;         // 4.3.7
+            int    value = cond ? 127 : 101 ;
+            int index_s  = cond ? ( (int)MEMORY_CARD_READ.START | (int)MEMORY_CARD_READ.NORMAL ) : (int)MEMORY_CARD_READ.START ;
 
             if ( Convert.ToBoolean( rtn = Update_Reload_Main(  value , ( 0 - 1 ) , index_s , ( 0 - 1 ) ) ) )   return rtn;
 
@@ -1350,28 +1345,28 @@ namespace SJ_FreeSoft_Main
        /// Each state setter publishes the flag for this port, so other instances can avoid the
        /// instrument while it is set.
        /// </summary>
-       public void Set_Wait_App( bool mode )              // 4.2.8
+       public void Set_Wait_App( bool mode )
        {
             // Set Value
             m_user_control.r_wait_app = mode ;
             m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.WAIT , mode , 1 );
        }
 
-       public void Set_Busy_App( bool mode )              // 4.2.8
+       public void Set_Busy_App( bool mode )
        {
             // Set Value
             m_user_control.r_busy_app = mode ;
             m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.PORT , mode , 1 );
        }
 
-       public void Set_Busy_Func( bool mode )              // 3.2.7
+       public void Set_Busy_Func( bool mode )
        {
             // Set Value
             m_other.busy = mode ;
             m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.FUNCTION , mode , 1 );
        }
 
-       public void Start_Syncro()                                       // 4.2.4
+       public void Start_Syncro()
        {
             // 再起動
             m_timer_s.Stop();
@@ -1384,22 +1379,22 @@ namespace SJ_FreeSoft_Main
        }
 
         // 同期
-       public int Check_Syncro_All( bool mode )  // 3.2.7                         // 4.2.4
+       public int Check_Syncro_All( bool mode )
        {
             // 再起動
             m_timer_s.Stop();
 
             // 外部状態待機
-            if( Check_Busy_Wait() )      return 1 ;    // 4.2.8
+            if( Check_Busy_Wait() )      return 1 ;
 
             if ( mode )                  return 0;
               
-            if( Check_Syncro_Sj() )      return 0 ;    // 4.2.4
+            if( Check_Syncro_Sj() )      return 0 ;
 
-            return Convert.ToBoolean( Check_Change_Base_All() ) ?  2 : 0 ;      // 4.2.6
+            return Convert.ToBoolean( Check_Change_Base_All() ) ?  2 : 0 ;
        }
 
-        public bool Check_Busy_All()                        // 4.2.4
+        public bool Check_Busy_All()
         {
             return ( Check_Busy_Semi() || Check_Busy_S() );
         }
@@ -1412,14 +1407,13 @@ namespace SJ_FreeSoft_Main
                 return  target || sj;
         }
 
-        // 4.5.6
-        public string    Get_Port_Name()          // 4.4.1
+        public string    Get_Port_Name()
         {
             return PORT_G.PORT_G.Get_Port_Name();
         }
 
         // 再計算
-        public unsafe int Set_Interval_Motif( double value )   //17.4.2
+        public unsafe int Set_Interval_Motif( double value )
         {
             int    rtn;
             int     target = 0;
@@ -1458,7 +1452,7 @@ namespace SJ_FreeSoft_Main
         }
 
 
-        private unsafe int Machine_GetMeasData(  int* offset )               // 4.5.5
+        private unsafe int Machine_GetMeasData(  int* offset )
         {
             int     target = 0;
             int     data_size , rtn;
@@ -1512,30 +1506,30 @@ namespace SJ_FreeSoft_Main
                     if ( Convert.ToBoolean( rtn = Sj_GetMeasData_Data( mode , item , atr2 , &val1 ) ) )        return rtn;
                 }
 
-                if ( val1 == 0 ) { rtn = Fatal_Multiple();  break; }        // 10.4.1 // 16.7.2
+                if ( val1 == 0 ) { rtn = Fatal_Multiple();  break; }
 
-                work_size += val1 ;       // 4.3.5
+                work_size += val1 ;
  
-                Update_Progress( work_size + *offset );            // 4.5.5
+                Update_Progress( work_size + *offset );
 
             } while ( work_size < data.Length );
       
-            *offset += work_size ;                  // 4.3.5
+            *offset += work_size ;
 
             return rtn;
         }
 
         // SIZE
-        private unsafe int Machine_GetMeasOrg_All( int* offset )               // Get_Read_Meas3DInfo        // 4.3.7
+        private unsafe int Machine_GetMeasOrg_All( int* offset )               // Get_Read_Meas3DInfo
         {
             int rtn , target = 0 ;
             bool update;
             StructDll.MEAS_DATE datee = new StructDll.MEAS_DATE();
 
 
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Date( &update , &datee ) ) )     return rtn;        // 10.4.1
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Date( &update , &datee ) ) )     return rtn;
 
-            if ( !update )      return rtn;                                                                 // 10.4.1
+            if ( !update )      return rtn;
 
             m_meas[target].datee = datee;
 
@@ -1567,15 +1561,15 @@ namespace SJ_FreeSoft_Main
 
                 for ( k = 0 ; k < data1 ; k++)          m_org[target].Add( org[ k ] );
 
-                *offset += data1 ;                  // 4.3.5
-                Update_Progress( *offset );                 // 4.1.0
+                *offset += data1 ;
+                Update_Progress( *offset );
             }
 
             return rtn ;
   
         }
 
-        private int Clear_Meas_Org()            // 4.4.0
+        private int Clear_Meas_Org()
         {
             int     rtn;
 
@@ -1594,7 +1588,7 @@ namespace SJ_FreeSoft_Main
         /// total count. Example: 1000 values go as 496, 496 and 8. Progress runs from prog.offset
         /// over size_w + size_r.
         /// </summary>
-        private unsafe int Set_Meas_Org( STRUCT_SAVE.PROGRESS_VALUE* prog )             // 5.0.0
+        private unsafe int Set_Meas_Org( STRUCT_SAVE.PROGRESS_VALUE* prog )
         {
             int rtn , k ,size;
 
@@ -1603,10 +1597,10 @@ namespace SJ_FreeSoft_Main
 
             int     org = m_org[target].Count;
 
-            if ( Convert.ToBoolean( rtn = Sj_SetMeasData_Org_Clear( org ) ) )      return rtn;   // 4.3.7
+            if ( Convert.ToBoolean( rtn = Sj_SetMeasData_Org_Clear( org ) ) )      return rtn;
 
             // For the display of the setting status bar.
-            Init_Progress( (*prog).size_w + (*prog).size_r , (*prog).offset );     // 4.5.3
+            Init_Progress( (*prog).size_w + (*prog).size_r , (*prog).offset );
             do
             {
                 size = org - data1;
@@ -1625,7 +1619,7 @@ namespace SJ_FreeSoft_Main
             } while ( data1 < org );
 
             // For the display of the setting status bar.
-            End_Progress();       // 4.4.4
+            End_Progress();
 
 
             return rtn;
@@ -1633,16 +1627,16 @@ namespace SJ_FreeSoft_Main
         }
 
         // タイマー(1000msec)
-        public void   SetupTimerInterval_B( System.Windows.Threading.DispatcherTimer timer  )   // 4.2.6
+        public void   SetupTimerInterval_B( System.Windows.Threading.DispatcherTimer timer  )
         {
-            timer.Interval = TimeSpan.FromSeconds( TIMER_INTERVAL_B / 1000.0 );    // 4.2.6
+            timer.Interval = TimeSpan.FromSeconds( TIMER_INTERVAL_B / 1000.0 );
         }
 
         /// <summary>
         /// Tries a synchronization. While it is busy (result 1), the wait flag is published and the
         /// timer is started to retry; a false return lets the caller proceed now.
         /// </summary>
-        public bool CheckTimer_B( System.Windows.Threading.DispatcherTimer timer, bool mode )         // 4.2.6
+        public bool CheckTimer_B( System.Windows.Threading.DispatcherTimer timer, bool mode )
         {
             bool  busy = Check_Syncro_All( mode ) == 1 ;
             
@@ -1655,7 +1649,7 @@ namespace SJ_FreeSoft_Main
             return true;
         }
 
-        public bool EventTimer_B( System.Windows.Threading.DispatcherTimer timer, bool mode )          // 4.2.6
+        public bool EventTimer_B( System.Windows.Threading.DispatcherTimer timer, bool mode )
         {
             timer.Stop();
 
@@ -1663,7 +1657,7 @@ namespace SJ_FreeSoft_Main
 
         }
 
-        public void EndTimer_B( System.Windows.Threading.DispatcherTimer timer )                       // 4.2.6
+        public void EndTimer_B( System.Windows.Threading.DispatcherTimer timer )
         {
             timer.Stop();
 
@@ -1701,7 +1695,7 @@ namespace SJ_FreeSoft_Main
             m_timer_r.Start();
         }
 
-        private void    SetupTimerInit_R()                  // 14.1.6
+        private void    SetupTimerInit_R()
         {
             m_timer_r.Tick += new EventHandler(MyTimerMethod_R);
         }
@@ -1722,7 +1716,7 @@ namespace SJ_FreeSoft_Main
         private void    SetupTimer_P()
         {
             m_timer_p.Tick += new EventHandler(MyTimerMethod_P);
-            m_timer_p.Interval =  TimeSpan.FromSeconds(TIMER_INTERVAL_P / 1000.0 );     // 3.5.8
+            m_timer_p.Interval =  TimeSpan.FromSeconds(TIMER_INTERVAL_P / 1000.0 );
             m_timer_p.Start();
         }
 
@@ -1735,7 +1729,7 @@ namespace SJ_FreeSoft_Main
         // タイマー開始(500msec)
         private void    SetupTimer_S()
         {
-            m_timer_s.Interval = TimeSpan.FromSeconds(TIMER_INTERVAL_S / 1000.0);      // 4.2.3
+            m_timer_s.Interval = TimeSpan.FromSeconds(TIMER_INTERVAL_S / 1000.0);
             m_timer_s.Tick += new EventHandler(MyTimerMethod_S);
         }
 
@@ -1793,7 +1787,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private void Deploy_DataTable(DataTable dt )
         {
-            int max_row = (int)STRUCT_APP.APP_STATIC_INDEX.MAX_INDEX;         // 4.5.5   // 5.2.9
+            int max_row = (int)STRUCT_APP.APP_STATIC_INDEX.MAX_INDEX;
             int max_col = (int)STRUCT_APP.APP_LANG_INDEX.LANG_MAX;
 
             // Column Name
@@ -1809,17 +1803,17 @@ namespace SJ_FreeSoft_Main
                 if (i >= dt.Rows.Count)  continue;
 
                 // Write Data In a row
-                DataRow[] dr = dt.Select( ID + "='" + i + "'" );     // 4.5.5 Add Space   // 5.3.5
+                DataRow[] dr = dt.Select( ID + "='" + i + "'" );     // Add Space
 
                 for (int j = 0; j < m_dt.Rows[i].ItemArray.Length; j++)
                 {
                     // ID = iの検索結果
-                    m_dt.Rows[i][j] = ( dr.Length != 0 ) ? dr[0][j] : "" ;                // 5.3.5
+                    m_dt.Rows[i][j] = ( dr.Length != 0 ) ? dr[0][j] : "" ;
                 }
             }
         }
 
-        // App-Domainは一つのためNullreiffで落ちる。タイミングの調整が必要。 // 3.2.2
+        // App-Domainは一つのためNullreiffで落ちる。タイミングの調整が必要。
         private string GetCurrentAppDir()
         {
             return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -1828,19 +1822,19 @@ namespace SJ_FreeSoft_Main
         // 言語設定はデータロード後
         private void Init_Language_Save()
         {
-            // 4.5.7  memory
+            // memory
         }
 
         public void Init_Language_All()
         {
-            Init_Language_Save();   // 4.5.7  memory
+            Init_Language_Save();   // memory
 
             Load_DataTable_All(); 
             Init_Comment_All();
             Change_Language_App_All();
         }
 
-        private void Init_Comment_All()                  // 4.5.8
+        private void Init_Comment_All()
         {
             if ( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.comment ) return ;
 
@@ -1878,16 +1872,16 @@ namespace SJ_FreeSoft_Main
 
         private void Change_Language_App()
         {
-            string  lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;    //  5.2.8
+            string  lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
-            REPORT_T.Header = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.OPTION ][lang].ToString();       // 5.1.9
+            REPORT_T.Header = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.OPTION ][lang].ToString();
 
-            PRINT_PRINT_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_PRINTER ][lang].ToString();       // 5.1.9
-            PRINT_PREVIEW_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_PREVIEW ][lang].ToString();       // 5.1.9
-            DATA_EXPORT_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_EXPORT ][lang].ToString();       // 5.1.9
-            CHANGE_LANG_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_LANGUAGE ][lang].ToString();       // 5.1.9
-            SET_COMMENT_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_COMMENT ][lang].ToString();       // 5.1.9
-            APP_FINISH_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_FIN ][lang].ToString();       // 5.1.9
+            PRINT_PRINT_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_PRINTER ][lang].ToString();
+            PRINT_PREVIEW_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_PREVIEW ][lang].ToString();
+            DATA_EXPORT_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_EXPORT ][lang].ToString();
+            CHANGE_LANG_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_LANGUAGE ][lang].ToString();
+            SET_COMMENT_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_COMMENT ][lang].ToString();
+            APP_FINISH_R.text = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.PRINT_FIN ][lang].ToString();
         }
 
         public string[]   Get_Printer_Name()
@@ -1911,28 +1905,28 @@ namespace SJ_FreeSoft_Main
             return m_check_dll.Check_Dll();
         }
 
-        private void Init_Share()   // 4.2.4
+        private void Init_Share()
         {
             m_share.Start();
         }
 
-        private void Share_Close()  // 4.2.4
+        private void Share_Close()
         {
             m_share.Close_Port( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port );
             m_share.Fin();
         }
 
-        private void Init_Font_Color()   // 4.1.4
+        private void Init_Font_Color()
         {
             Set_Font_Color( true );
         }
 
-        private  void Pre_Run()     // 3.9.8
+        private  void Pre_Run()
         {
             PORT_G.PORT_G.Start_Combo();
         }
  
-        private  void Port_Search()     // 4.2.6
+        private  void Port_Search()
         {
             PORT_G.PORT_G.Refresh_Combo();
         }
@@ -1941,7 +1935,7 @@ namespace SJ_FreeSoft_Main
         /// Starts a measurement requested by another instance through shared memory, then clears
         /// the request so it runs only once.
         /// </summary>
-        private void Check_Monitor()     // 4.2.0
+        private void Check_Monitor()
         {
             int     action = m_share.Read_Action( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port );
 
@@ -1969,7 +1963,7 @@ namespace SJ_FreeSoft_Main
             bool  status;
             bool  connect;
 
-            if ( Convert.ToBoolean( Sj_Open( &status , &connect ) ) )     return;           // 5.2.1
+            if ( Convert.ToBoolean( Sj_Open( &status , &connect ) ) )     return;
 
             // 接続可能な筐体の探索（通信ポートへのポートへのカード後紐づけ）
             if ( status )               PORT_G.PORT_G.Progress_Combo();
@@ -2014,7 +2008,7 @@ namespace SJ_FreeSoft_Main
             {
                 Init_Check_App( false );                        // 外部初期化
  
-                Peri_Port();       // 3.2.7
+                Peri_Port();
 
                 // 他のプロセスに情報を送信
                 m_share.Close_Port( m_config_app[ ( int )ENUM_APP.CONFIG.MAIN].main.port  );
@@ -2028,31 +2022,31 @@ namespace SJ_FreeSoft_Main
         }
 
         // Reconnect Value
-        private void Set_If( bool connect )     // 4.2.4
+        private void Set_If( bool connect )
         {
             m_user_control.r_connect = connect;
             m_user_control.r_if = connect ? Convert.ToInt32( Convert.ToBoolean( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port )) + 
                                                 1 : 0 ;
         }
 
-        // 外部との整合 // 3.2.2
+        // 外部との整合
         private void Init_Check_App( bool mode )
         {
-            MEMORY_G.Init_Check_All( mode ) ;               // 4.5.8
-            TARGET_G.TARGET_G.Init_Check_All( mode ) ;      // 4.5.8
+            MEMORY_G.Init_Check_All( mode ) ;
+            TARGET_G.TARGET_G.Init_Check_All( mode ) ;
         }
 
         /// <summary>
         /// Runs once per connection, when the instrument is first idle. Failures leave update false
         /// so it is retried on a later tick.
         /// </summary>
-        private void    Connect_One()           // 4.2.4
+        private void    Connect_One()
         {
             // Check
             if ( m_other.update )  return ;
 
             // Set / Get Data               // Initial Start
-            int target = 0;                 // 4.3.7
+            int target = 0;
 
             m_spot[target].enable = true;
  
@@ -2060,7 +2054,7 @@ namespace SJ_FreeSoft_Main
    
             if ( Convert.ToBoolean( Update_Reload_Main( (int)STRUCT_CALLBACK.ALL , -1 , (int)MEMORY_CARD_READ.START | (int)MEMORY_CARD_READ.NORMAL , -1 ) ) )      return;
 
-            Set_FwVersion();                                                            // 4.3.7
+            Set_FwVersion();
 
             Set_Serial_Code( false );
       
@@ -2071,7 +2065,7 @@ namespace SJ_FreeSoft_Main
         /// With mode true, restores the remembered serial into the cache; otherwise it remembers
         /// the cached one. A serial of zero is never copied.
         /// </summary>
-        private void Set_Serial_Code( bool mode )       // 15
+        private void Set_Serial_Code( bool mode )
         {
             int     target = 0;
 
@@ -2085,7 +2079,7 @@ namespace SJ_FreeSoft_Main
             if ( Convert.ToBoolean( m_meas[target].ser_code ) )      m_other.ser_code = m_meas[target].ser_code ;
         }
 
-        private void Peri_Visibility( bool mode )       // 5.1.2
+        private void Peri_Visibility( bool mode )
         {
              System.Windows.Visibility  visibility = mode ? Visibility.Visible : Visibility.Collapsed ;
 
@@ -2164,11 +2158,11 @@ namespace SJ_FreeSoft_Main
             if ( m_meas_para != null ) m_meas_para.Finished();
         }
 
-        private unsafe int  Get_Status_All( int* status )      // 4.3.5    // 4.3.7
+        private unsafe int  Get_Status_All( int* status )
         {
             int     rtn;
  
-            if ( Convert.ToBoolean( rtn = Sj_GetStatus( status , true ) ) )      return rtn;     // 4.2.6
+            if ( Convert.ToBoolean( rtn = Sj_GetStatus( status , true ) ) )      return rtn;
 
             // Inverts the COMP_STYLUS bit, so that for the rest of this class a set bit has the
             // opposite meaning to the raw status from the library.
@@ -2178,14 +2172,13 @@ namespace SJ_FreeSoft_Main
             return  rtn;
         }
 
-        // 4.3.7
         private void    Set_FwVersion()
         {
             int     k;
             int     target = 0;
 
             // Convert
-            string  ver1 = m_major[target].ver;                 // 3.2.2
+            string  ver1 = m_major[target].ver;
             k = ver1.Length < (int)MAX_LEN.VERSION ? ver1.Length : (int)MAX_LEN.VERSION ;
             FW_VERSION.Text = ver1.Substring( 0  , k ) ;
 
@@ -2199,7 +2192,6 @@ namespace SJ_FreeSoft_Main
         {
             int     target = 0;
 
-            // 4.3.8
             (*prog).size_r = 0 ;
 
             if ( Convert.ToBoolean( m_update.change & (int)STRUCT_CALLBACK.COND ) ) 
@@ -2207,13 +2199,11 @@ namespace SJ_FreeSoft_Main
                 (*prog).size_r += Convert.ToBoolean( m_update.index_m == -1 ) ? 58 : 0 ;
             }
 
-            // 5.0.7
             if ( Convert.ToBoolean( m_update.change & (int)STRUCT_CALLBACK.EVA ) ) 
             {
                 (*prog).size_r += m_major[target].eva_no + 200 ;
             }
 
-            // 4.3.8
             if ( Convert.ToBoolean( m_update.change & (int)STRUCT_CALLBACK.PARA ) ) 
             {
                 (*prog).size_r += m_major[target].meas_no ;
@@ -2237,19 +2227,18 @@ namespace SJ_FreeSoft_Main
  
         }
 
-        private void  View_Update_Result_C()                        // 16.0.0
+        private void  View_Update_Result_C()
         {
                 EVALUATION_CONDITION_G.Set_Evaluation_Text_All();
-                Cond_View_Update();             // 7.0.5
+                Cond_View_Update();
         }
 
-        private void  View_Update_Result_R( bool mode )            // 14.9.6
+        private void  View_Update_Result_R( bool mode )
         {
-                PARAM_RESULT_G.Set_Result_Text();   // 9
-                Para_View_Update( mode );             // 7.0.5
+                PARAM_RESULT_G.Set_Result_Text();
+                Para_View_Update( mode );
         }
 
-        // 5.2.8
         private int Update_Reload_Meas( bool mode )     
         {
             int     rtn;
@@ -2262,7 +2251,7 @@ namespace SJ_FreeSoft_Main
             return rtn;
         }
 
-        private unsafe int Update_Reload( STRUCT_SAVE.PROGRESS_VALUE* prog )           // 4.4.0
+        private unsafe int Update_Reload( STRUCT_SAVE.PROGRESS_VALUE* prog )
         {
             int  rtn;
 
@@ -2282,7 +2271,7 @@ namespace SJ_FreeSoft_Main
         {
             int target = 0;
 
-            Change_Locale( target );           // 2.1.0
+            Change_Locale( target );
 
             // 画面更新
             View_Update_Result();
@@ -2306,7 +2295,7 @@ namespace SJ_FreeSoft_Main
         }
 
         // Library IO
-        private unsafe int    Update_Reload_Trans( bool* update , STRUCT_SAVE.PROGRESS_VALUE* prog )        // 3.2.7     // 5.1.3
+        private unsafe int    Update_Reload_Trans( bool* update , STRUCT_SAVE.PROGRESS_VALUE* prog )
         {
             int    rtn;
 
@@ -2317,7 +2306,7 @@ namespace SJ_FreeSoft_Main
 
             // The stored date is saved before writing the condition and restored afterwards,
             // because writing the measurement condition changes the measurement date.
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Date_All( &cond  ) ) )       return rtn;        // 3.2.2
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Date_All( &cond  ) ) )       return rtn;
 
 
             StructDll.MEAS_DATE datee = new StructDll.MEAS_DATE();
@@ -2351,7 +2340,7 @@ namespace SJ_FreeSoft_Main
             m_report.m_height       = this.Height ;
 
             Set_Busy_Func( true );
-            if ( m_comment != null ) m_comment.Predate_Text_All(); // 5.2.2
+            if ( m_comment != null ) m_comment.Predate_Text_All();
 
             if ( mode == (int)CATEGORY.PRINT )
             {
@@ -2390,8 +2379,8 @@ namespace SJ_FreeSoft_Main
         private void Export( )
         {
             Set_Busy_Func( true );
-            Export_Text_All();      // 3.2.0
-            Export_Pdf_All();       // 3.8.5
+            Export_Text_All();
+            Export_Pdf_All();
             Set_Busy_Func( false );
         }
 
@@ -2452,9 +2441,8 @@ namespace SJ_FreeSoft_Main
                  case 1:            // 測定結果の初期化
                     if ( !meas )            break;
 
-                    Machine_InitParaResult();       // 5.0.0
+                    Machine_InitParaResult();
 
-                       // 5.2.1
                     Set_Target( false );
 
                     if ( Convert.ToBoolean( rtn = Clear_Meas_Org() ) )         break;
@@ -2466,8 +2454,8 @@ namespace SJ_FreeSoft_Main
                 case 2:           // 測定待ち
 
                      int  status;
-                     if ( Convert.ToBoolean( rtn = Get_Status_All( &status ) ) ) break;      // 4.3.5  // 4.3.7
-                     if ( Convert.ToBoolean( status & (int)STATUS_INFO.PROGRESS2 ) )   break ;   // 15
+                     if ( Convert.ToBoolean( rtn = Get_Status_All( &status ) ) ) break;
+                     if ( Convert.ToBoolean( status & (int)STATUS_INFO.PROGRESS2 ) )   break ;
 
                      m_other.step += 1;
 
@@ -2477,14 +2465,14 @@ namespace SJ_FreeSoft_Main
                     bool prof ;
                     if ( Convert.ToBoolean( rtn = Get_Meas_Org( &prof ) ) )   break;
 
-                    // For Task is idle. 4.3.5 外部プロセスへ送信する条件が違う
-                    if ( !prof )        return rtn;  // 4.6.2
+                    // For Task is idle. 外部プロセスへ送信する条件が違う
+                    if ( !prof )        return rtn;
 
                     m_other.step += 1;
          
                     break;
 
-                case 4:       // Display to Result and Advanced pressing   // 5.2.8
+                case 4:       // Display to Result and Advanced pressing
                     if ( meas ) break;
    
                     // save date
@@ -2508,7 +2496,7 @@ namespace SJ_FreeSoft_Main
         }
 
         // Advanced
-        private void Meas_After( )        // 4.3.7
+        private void Meas_After( )
         {
             // UIの更新
             if ( !m_other.after  )      return;
@@ -2524,55 +2512,53 @@ namespace SJ_FreeSoft_Main
         }
 
         // 外部プロセスとの翻訳（待機処理）
-        private bool Check_Busy_Wait()                    // 4.2.8
+        private bool Check_Busy_Wait()
         {
                 return ( Check_Busy_L() || Check_Busy_C() ) ;
         }
  
-        // 5.0.0
-        private bool Check_Syncro_Sj()                   // 4.2.4
+        private bool Check_Syncro_Sj()
         {
             // 外部処理待機
              return ( Check_File_Name_Sj()|| Check_Busy_S() ) ;
         }
          
-        private bool Check_Busy_Semi()    // 4.2.4
+        private bool Check_Busy_Semi()
         {
             return ( Check_Busy_M() || Check_Busy_B() || Check_Busy_C() );
         }
 
-        private bool Check_Busy_Fin()    // 4.4.7
+        private bool Check_Busy_Fin()
         {
             return ( Check_Busy_M() || Check_Busy_B() || Check_Busy_C() || Check_File_Name_Sj() )   ;
         }
 
-        private bool Check_Busy_M()      // 4.2.8
+        private bool Check_Busy_M()
         {
             return ( m_user_control.r_progress || m_user_control.r_busy_app );
         }
 
-        private bool Check_Busy_N()      // 4.4.7
+        private bool Check_Busy_N()
         {
             return ( m_user_control.r_busy_sj_s );
         }
 
-        private bool Check_Busy_B()      // 4.2.4
+        private bool Check_Busy_B()
         {
             return ( m_other.busy );
         }
 
-        private bool Check_Busy_C()      // 4.4.0
+        private bool Check_Busy_C()
         {
             return ( Convert.ToBoolean( m_update.change ) );
         }
 
-        private bool Check_Busy_S()      // 4.2.4
+        private bool Check_Busy_S()
         {
-            return ( m_user_control.r_target || !m_user_control.r_connect );    // 4.5.8
+            return ( m_user_control.r_target || !m_user_control.r_connect );
         }
 
-        // 5.0.0
-        private bool Check_Busy_L()                         // 3.2.2
+        private bool Check_Busy_L()
         {   
             bool  m = ( m_meas_cond != null && m_meas_cond.Get_Change_All() ) ;
             bool  p = ( m_meas_para != null && m_meas_para.Get_Change_All() ) ;
@@ -2614,7 +2600,6 @@ namespace SJ_FreeSoft_Main
             return  Get_Gost_U_Length( unit );
         }
 
-         // 5.1.2
         public string   Get_Unit_Length( double value , bool mode )
         {
             int     target = Convert.ToInt32( m_user_control.r_target );
@@ -2629,7 +2614,7 @@ namespace SJ_FreeSoft_Main
             return rtn1 ;
         }
 
-        public string   Get_Trverse_Width()     // 5.2.1
+        public string   Get_Trverse_Width()
         {
             int     target = Convert.ToInt32( m_user_control.r_target );
 
@@ -2651,9 +2636,9 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string  str1 = DB_LANG_COL[lang] ;          // 5.3.5
+            string  str1 = DB_LANG_COL[lang] ;
 
-            return ( m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_STANDARD ][str1].ToString() );      // 5.3.5
+            return ( m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_STANDARD ][str1].ToString() );
         }
 
         public string   Get_Title_Curve( int lang )
@@ -2662,9 +2647,9 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string  str1 = DB_LANG_COL[lang] ;              // 5.3.5
+            string  str1 = DB_LANG_COL[lang] ;
 
-             return  ( m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_CURVE ][str1].ToString() ) ;      // 5.3.5
+             return  ( m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_CURVE ][str1].ToString() ) ;
         }
 
         public string   Get_Title_Filter( int lang )
@@ -2673,9 +2658,9 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string  str1 = DB_LANG_COL[lang] ;                  // 5.3.5
+            string  str1 = DB_LANG_COL[lang] ;
 
-           return ( m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_FILTER ][str1].ToString() );        // 5.3.5
+           return ( m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_FILTER ][str1].ToString() );
         }
 
         public string   Get_Title_Cutoffs( int lang )
@@ -2690,7 +2675,6 @@ namespace SJ_FreeSoft_Main
             string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_CUTOFFS][lang1].ToString() + "s" ;
             string  rtn = str1;
 
-            // 4.5.5
             if ( standard == 7 ) rtn = "Nis" ;         // ISO 21920
 
             return rtn;
@@ -2700,7 +2684,7 @@ namespace SJ_FreeSoft_Main
         /// The label depends on the curve: P gives l, lp or lsc; R under stand 7 gives Nic; motif
         /// with mode gives A; otherwise it is the text plus "c".
         /// </summary>
-        public string   Get_Title_Cutoffc( int lang , bool mode )       // 5.3.8
+        public string   Get_Title_Cutoffc( int lang , bool mode )
         {
             int     target = Convert.ToInt32( m_user_control.r_target );   
 
@@ -2723,7 +2707,7 @@ namespace SJ_FreeSoft_Main
             {
                 rtn = stand == 7 ? "Nic" : rtn;
             }
-            else if ( curve == 3 && mode )             // 5.3.8
+            else if ( curve == 3 && mode )
             {
                 rtn = "A" ;
             }
@@ -2731,9 +2715,9 @@ namespace SJ_FreeSoft_Main
             return rtn;
         }
 
-        public string   Get_Title_Interval( int lang , bool mode , bool mode1 )           // 5.3.8
+        public string   Get_Title_Interval( int lang , bool mode , bool mode1 )
         {
-            int[] rtn_int1 =  new int[] {          // 4.5.5
+            int[] rtn_int1 =  new int[] {
                 (int)STRUCT_APP.APP_STATIC_INDEX.EVA_Z_INTERVAL ,           // SINGLE
                (int)STRUCT_APP.APP_STATIC_INDEX.EVA_W_BOUNDARY  ,           // MOTIF
             };
@@ -2745,17 +2729,15 @@ namespace SJ_FreeSoft_Main
             int     interval ;
             string  rtn1;
 
-            // 5.3.8
             if ( mode1 )
             {
                 interval = m_meas[target].eva.eva.inter;
                 int curve = m_meas[target].eva.eva.curve;
 
-                rtn1 = ( interval == 0 || curve == 3 ) ?  "L" : "N" ; // 5.3.5
+                rtn1 = ( interval == 0 || curve == 3 ) ?  "L" : "N" ;
             }
             else
             {
-                // 5.3.8
                 string  lang1 = DB_LANG_COL[lang] ;
                 interval = !mode ? -1 : m_meas[target].eva.eva.inter;
                 rtn1 = m_dt.Rows[ rtn_int1[ Convert.ToInt32( interval == 0 ) ] ][lang1].ToString();
@@ -2775,15 +2757,15 @@ namespace SJ_FreeSoft_Main
             return str1;
         }
 
-        public string   Get_Title_Front()       // 5.2.1
+        public string   Get_Title_Front()
         {
             int     target = Convert.ToInt32( m_user_control.r_target );
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
-            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_MEAS_LEN ][lang].ToString();       // 5.1.9
+            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_MEAS_LEN ][lang].ToString();
 
             return str1;
         }
@@ -2792,22 +2774,22 @@ namespace SJ_FreeSoft_Main
             int     target = Convert.ToInt32( m_user_control.r_target );
 
             if ( !m_spot[target].enable )       return "";
-            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
-            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_SPEED ][lang].ToString();       // 5.1.9
+            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_SPEED ][lang].ToString();
 
             return str1;
         }
         
-        public string   Get_Title_Range()       // 5.2.1
+        public string   Get_Title_Range()
         {
             int     target = Convert.ToInt32( m_user_control.r_target );
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
-            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_RANGE ][lang].ToString();       // 5.1.9
+            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_RANGE ][lang].ToString();
 
             return str1;
         }
@@ -2818,22 +2800,22 @@ namespace SJ_FreeSoft_Main
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;     // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
-            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_MEAS_LEN ][lang].ToString();       // 5.1.9
+            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.EVA_MEAS_LEN ][lang].ToString();
 
             return str1;
         }
 
-        public string   Get_Title_EvaLen()           // 5.1.2
+        public string   Get_Title_EvaLen()
         {
             int     target = Convert.ToInt32( m_user_control.r_target );
 
             if ( !m_spot[target].enable )       return "";
 
-            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;     // 5.2.8
+            string   lang = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
-            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.MEAS_EVA_LEN ][lang].ToString();       // 5.1.9
+            string  str1 = m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.MEAS_EVA_LEN ][lang].ToString();
 
             return str1;
         }
@@ -2866,11 +2848,11 @@ namespace SJ_FreeSoft_Main
                 rtn =  curve == 3 ?  "ISO 12085:1996" : 
                         ( curve == 2 ? "ISO 13565:1996" : "ISO 4287:1997" ) ;
             }
-            else if ( standard == 4 )           // 4.3.1
+            else if ( standard == 4 )
             {
                  rtn = "ASME B46.1" ;
             }
-            else if ( standard == 5 )           // 6.2.6
+            else if ( standard == 5 )
             {
                 rtn = "VDA2006" ;
             }
@@ -2921,7 +2903,7 @@ namespace SJ_FreeSoft_Main
             string  lang1 = DB_LANG_COL[lang] ;
 
             return ( Convert.ToBoolean( STR_CUTOFF_S[cutoffs , unit].Length ) ? Change_CalToDot( STR_CUTOFF_S[cutoffs , unit] )  +
-                    " " + Get_Gost_U_Length( unit ) : // 4.2.1 / 4.3.1
+                    " " + Get_Gost_U_Length( unit ) :
                     m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_RATIO ][lang1].ToString() ) ;
         }
 
@@ -2943,10 +2925,10 @@ namespace SJ_FreeSoft_Main
             int   motif= m_meas[target].eva.eva.motif_a ;
 
             string  lang1 = DB_LANG_COL[lang] ;
-            string  nara2 = " " + Get_Gost_M_Length( unit );       // 4.2.1 / 4.3.1
+            string  nara2 = " " + Get_Gost_M_Length( unit );
             string  nara1 = STR_CUTOFF_C[cutoffc , unit];
 
-            string  rtn = ( curve == 0 && inter == 0 ) ? Get_Unit_Length( FloatToDouble(m_meas[target].eva.eva.any_tra) , false  ) + nara2 :       // 4.5.5
+            string  rtn = ( curve == 0 && inter == 0 ) ? Get_Unit_Length( FloatToDouble(m_meas[target].eva.eva.any_tra) , false  ) + nara2 :
                                 curve == 3 ?  Change_CalToDot( STR_MOTIF[motif , unit] ) + nara2 :
                                     Convert.ToBoolean( nara1.Length ) ? Change_CalToDot( nara1 ) + nara2 : 
                                         m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_RATIO ][lang1].ToString() ;
@@ -2966,15 +2948,14 @@ namespace SJ_FreeSoft_Main
             int   motif = m_meas[target].eva.eva.motif_a ;
             double anyt = m_meas[target].eva.eva.any_tra ;
 
-            double  value ;                                 // 4.5.5
+            double  value ;
             if ( curve == 3 )           value = Get_Motif_Dim( motif );
             else if ( inter == 0 )      value = anyt;
             else                        return inter.ToString();
 
-            return ( value / UNIT_RATIO[unit] ).ToString( UNIT_DIGIT_MM[ 0 , unit ] ) + " " + Get_Gost_M_Length( unit ) ;     // 4.2.1 / 4.3.1
+            return ( value / UNIT_RATIO[unit] ).ToString( UNIT_DIGIT_MM[ 0 , unit ] ) + " " + Get_Gost_M_Length( unit ) ;
         }
 
-        // 5.0.0
         public string Change_Parameter_Name( int index , string code , int target )
         {
             int standard = m_meas[target].eva.eva.stand;
@@ -2996,7 +2977,7 @@ namespace SJ_FreeSoft_Main
 
                     break;
 
-                case (int)ENUM_SJ.PARAMETER_NAME_NO.RDA :                             // 17.04.3
+                case (int)ENUM_SJ.PARAMETER_NAME_NO.RDA :
 
                     switch ( standard )
                     {
@@ -3024,7 +3005,7 @@ namespace SJ_FreeSoft_Main
                         case 4 :
                         case 5 :
                         case 6 :
-                            str1 = str1.Replace( CHANGE_PARAM_AQ_D , CHANGE_PARAM_AQ_C[1] ); // 5.0.0
+                            str1 = str1.Replace( CHANGE_PARAM_AQ_D , CHANGE_PARAM_AQ_C[1] );
                             break;
 
                         case 7 :
@@ -3075,7 +3056,7 @@ namespace SJ_FreeSoft_Main
             {
                 if ( ( i2 = rtn1.IndexOf( str[i1]) ) == -1 )     continue;
 
-                rtn1 = rtn1.Insert( ( i2 + 3 ) , " " ) ;         // 4.2.1
+                rtn1 = rtn1.Insert( ( i2 + 3 ) , " " ) ;
             }
 
             return rtn1 ;
@@ -3085,7 +3066,7 @@ namespace SJ_FreeSoft_Main
         /// Puts a space before the last unit found, unless a space or '/' already precedes it. A
         /// unit at position 0 throws, because the preceding character is read at -1.
         /// </summary>
-        public string  Change_Parameter_Vu( string code )          // 4.3.8
+        public string  Change_Parameter_Vu( string code )
         {
             int     i1 , i2 ;
             string  rtn1 = code ;
@@ -3096,12 +3077,12 @@ namespace SJ_FreeSoft_Main
                 if (  ( i2 = rtn1.LastIndexOf( UNIT_STR_ALL[i1] ) ) == -1 )   continue ;
 
                 // The previous character
-                string work = rtn1.Substring( ( i2 - 1 ) , 1 );        // 4.3.8
+                string work = rtn1.Substring( ( i2 - 1 ) , 1 );
 
                 // 単位の直前が( SP or / )
                 if ( work == " " || work == "/" )     break ;
 
-                rtn1 = rtn1.Insert( i2 , " " ) ;         // 4.2.1
+                rtn1 = rtn1.Insert( i2 , " " ) ;
                 break;
             }
             return rtn1 ;
@@ -3115,12 +3096,12 @@ namespace SJ_FreeSoft_Main
             int     size = UNIT_STR_WCHAR.Length / 2 ;
             string  rtn1 = code ;
 
-            for ( i1 = 0 ; i1 < size ; i1++ )         // 4.2.1
+            for ( i1 = 0 ; i1 < size ; i1++ )
             {
                 // last searche
                if ( rtn1.IndexOf( UNIT_STR_WCHAR[0,i1] ) == -1 )  continue ;
 
-               rtn1 = rtn1.Replace( UNIT_STR_WCHAR[ 0 , i1 ] , UNIT_STR_WCHAR[ 1 , i1 ] ); // 4.2.1
+               rtn1 = rtn1.Replace( UNIT_STR_WCHAR[ 0 , i1 ] , UNIT_STR_WCHAR[ 1 , i1 ] );
                break;
             }
             return rtn1 ;
@@ -3130,7 +3111,7 @@ namespace SJ_FreeSoft_Main
         /// Rounds halves away from zero to 2 decimals in mm or 4 in inch. Example: 1.005 mm gives
         /// 1.01 when the double is not below the half.
         /// </summary>
-        public double Limit_Update_Event( double value )       // 4.5.8 int型 → double型   // 5.0.5   MidpointRounding  
+        public double Limit_Update_Event( double value )       // MidpointRounding  
         {
             int target = 0;
             int unit = m_meas[target].basee.unit;
@@ -3206,7 +3187,7 @@ namespace SJ_FreeSoft_Main
             if ( size < data.Length )      size = data.Length;
             if ( size < m_data[target].bac.Length )    size = m_data[target].bac.Length;
             if ( size < m_data[target].eva.Length )    size = m_data[target].eva.Length;
-            if ( size < m_data[target].eva.Length )    size = m_data[target].eva.Length;               // 17.0.0
+            if ( size < m_data[target].eva.Length )    size = m_data[target].eva.Length;
             if ( size < m_data[target].adc.Length )    size = m_data[target].adc.Length;
 
             string  a;
@@ -3234,10 +3215,9 @@ namespace SJ_FreeSoft_Main
                 stb.Append( EXPORT_SEPA[ex] );
 
                 // X is the point index times pitch, converted to the display unit.
-                if ( i < m_data[target].eva.Length )    stb.Append( ( m_major[target].pitch * i / UNIT_RATIO[unit] ).ToString( ex1 ) );  // 4.2.3
+                if ( i < m_data[target].eva.Length )    stb.Append( ( m_major[target].pitch * i / UNIT_RATIO[unit] ).ToString( ex1 ) );
                 stb.Append( EXPORT_SEPA[ex] );
 
-                // 17.0.0
                 if ( i < m_data[target].eva.Length )    stb.Append( ( ( m_data[target].eva[i] / UNIT_RATIO[unit] * PREFIX_RATIO[unit] ).ToString( ex3 ) ) );
                 stb.Append( EXPORT_SEPA[ex] ) ;
 
@@ -3283,7 +3263,6 @@ namespace SJ_FreeSoft_Main
             return rtn;
         }
 
-        // 15.7.8
         public unsafe int Machine_Recalc()
         {
             int     rtn;
@@ -3306,11 +3285,11 @@ namespace SJ_FreeSoft_Main
             return rtn;
         }
 
-        private void  Machine_Pre_MeasResult()     // 4.4.0
+        private void  Machine_Pre_MeasResult()
         {
-           int  target = 0;                                         // 4.3.7
+           int  target = 0;
 
-            Pre_MeasResult( target );                // 4.3.7
+            Pre_MeasResult( target );
         }
 
 
@@ -3320,18 +3299,18 @@ namespace SJ_FreeSoft_Main
             int  rtn;
             bool cond;
 
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Cond( &cond ) ) )       return rtn;        // 3.2.2 rtn 追記
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Cond( &cond ) ) )       return rtn;
 
            bool eval;
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Eva( &eval ) ) )     return rtn;        // 3.2.2
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Eva( &eval ) ) )     return rtn;
 
             bool para;
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Para( &para ) ) )     return rtn;        // 3.2.2
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Para( &para ) ) )     return rtn;
 
             bool date;
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Date_All( &date  ) ) )       return rtn;        // 3.2.2
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Date_All( &date  ) ) )       return rtn;
 
-            *ans = ( cond || eval || para || date );        // 5.0.0追記
+            *ans = ( cond || eval || para || date );
 
             return rtn;
         }
@@ -3346,7 +3325,7 @@ namespace SJ_FreeSoft_Main
                 case 0 :       // JIS82
 
                     fixed( byte* atr1 = m_meas[target].para.para.param.JIS82 ) {
-                        Pre_SetParameter( atr1 );    // 4.3.1 5.1.7
+                        Pre_SetParameter( atr1 );
                     }
                     break;
 
@@ -3437,12 +3416,12 @@ namespace SJ_FreeSoft_Main
             int  rtn;
             int  target = 0;
 
-            StructDll.MEAS_PARA_G_A  para = new StructDll.MEAS_PARA_G_A(); // 5.2.1
+            StructDll.MEAS_PARA_G_A  para = new StructDll.MEAS_PARA_G_A();
             if ( Convert.ToBoolean( rtn = Sj_GetParameter_A( &para ) ))      return rtn;
 
             fixed ( StructDll.MEAS_PARA_G* source = &m_meas[target].para.para )
             {
-                byte* ptr1 = (byte*)&para.para;         // 5.2.1
+                byte* ptr1 = (byte*)&para.para;
                 byte* ptr2 = (byte*)source;
                 *update = Compare_Struct( ptr1 , ptr2 , sizeof( StructDll.MEAS_PARA_G ) );
             }
@@ -3514,7 +3493,7 @@ namespace SJ_FreeSoft_Main
 
         // Start_Meas_All ,  Get_Meas_All ,  Get_Meas_Info_All
         // CONDITION
-        private int Machine_GetMeasCondition_All() // 4.4.0
+        private int Machine_GetMeasCondition_All()
         {
             int     rtn;
             int     target = 0;
@@ -3523,19 +3502,18 @@ namespace SJ_FreeSoft_Main
 
             if( Convert.ToBoolean(  rtn = Machine_GetMeasCondition_Sj_S() ) ) return rtn;
 
-            Create_Meas_Condition_All( target ) ;   // 3.2.2
+            Create_Meas_Condition_All( target ) ;
 
             return rtn;
         }
 
         // EVALUATION RESULT
-        private void    Machine_InitParaResult()                  // 4.4.0
+        private void    Machine_InitParaResult()
         {
             ClearParaResult();
             PreMeasResult();
         }
  
-        // 5.0.6
         private unsafe int Machine_GetParaResult_All( int* offset )              // Get_Read_Meas3DInfo
         {
             int     rtn = 0 ;
@@ -3583,7 +3561,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private string InsertParaResult( int index , string code )
         {
-             string[] str = new string[] { " " , ")" };      // 4.5.5
+             string[] str = new string[] { " " , ")" };
 
             for ( int i = 0 ; i < str.Length ; i++ )
             {
@@ -3591,7 +3569,7 @@ namespace SJ_FreeSoft_Main
 
                 if ( ( i1 = code.IndexOf( str[i] ) ) == -1 ) continue ;
 
-                code = code.Insert( i1 + i , index.ToString() );    // 3.2.4
+                code = code.Insert( i1 + i , index.ToString() );
 
                 break;
             }
@@ -3608,7 +3586,7 @@ namespace SJ_FreeSoft_Main
             HEAD_G.PROGRESSBAR_MAIN.APROGRESS.VPROGRESSBAR.Maximum = size;
             HEAD_G.PROGRESSBAR_MAIN.APROGRESS.VPROGRESSBAR.Value = value ; 
 
-            Set_Busy_Progress( true ) ;     // 4.3.2
+            Set_Busy_Progress( true ) ;
 
             aaa.DoEvents();        
          }
@@ -3625,11 +3603,11 @@ namespace SJ_FreeSoft_Main
             DO_EVENTS   aaa = new DO_EVENTS();
             aaa.DoEvents();
 
-            Set_Busy_Progress( false ) ;     // 4.3.2
+            Set_Busy_Progress( false ) ;
         }
 
-        // 外部プロセスへの情報提示など.  4.1.0
-        private void Set_Busy_Progress( bool mode )     // 4.3.2
+        // 外部プロセスへの情報提示など.
+        private void Set_Busy_Progress( bool mode )
         {
             m_user_control.r_progress = mode ;
             m_share.Write_Status( m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port , ( int )SHARE_INFO.PROGRESS , mode , 1 ); 
@@ -3648,7 +3626,7 @@ namespace SJ_FreeSoft_Main
             Check_Summoner();
 
            // 保存
-            m_config_app[( int )ENUM_APP.CONFIG.BACK] = m_config_app[( int )ENUM_APP.CONFIG.MAIN];     // 4.5.8
+            m_config_app[( int )ENUM_APP.CONFIG.BACK] = m_config_app[( int )ENUM_APP.CONFIG.MAIN];
 
             // 画面制御への展開.
             Set_Summoner();
@@ -3712,7 +3690,7 @@ namespace SJ_FreeSoft_Main
             m_config_app[( int )ENUM_APP.CONFIG.MAIN] =  ( STRUCT_APP.SUMMONER_APP )m_archive.Load_Manage( Get_App_Name() , m_config_app[( int )ENUM_APP.CONFIG.MAIN] , typeof( STRUCT_APP.SUMMONER_APP ) ) ;
         }
 
-        private void Check_Summoner()           // 5.2.9
+        private void Check_Summoner()
         {
             // Check
             if ( m_config_app[( int )ENUM_APP.CONFIG.MAIN].ident == IDENTIFICATION )  return ;  
@@ -3747,7 +3725,7 @@ namespace SJ_FreeSoft_Main
 
             m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.port      = -1 ;       // 通信ポートを未定義
 
-            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.comment   = false ;    // 5.2.8
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.comment   = false ;
 
             m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.unit     = -1;        // unitの初期化
 
@@ -3759,7 +3737,7 @@ namespace SJ_FreeSoft_Main
             return( ARCHIVE_FOLDER_PATH + Process.GetCurrentProcess().ProcessName + ARCHIVE_FOLDER_EXT );
         }
 
-        // For Memory Card.            // 15
+        // For Memory Card.
         public void Clear_Card_Count()
         {
             m_card_count = 0 ;
@@ -4095,7 +4073,6 @@ namespace SJ_FreeSoft_Main
             return result;
         }
 
-        // 3.4.8
         public unsafe int Sj_GetMemCardData_Res(int item , string str , int* len , CSTRING str1 )
         {
             if ( !m_user_control.r_connect )        return (int)INTEGER_CALC.BUSY;
@@ -4110,7 +4087,6 @@ namespace SJ_FreeSoft_Main
             return rtn;
         }
 
-        // 3.4.8
         public unsafe int Sj_GetMemCardData_Data( int mode , int item , string str , int* len , byte* value )
         {
             if ( !m_user_control.r_connect )        return (int)INTEGER_CALC.BUSY;
@@ -4294,7 +4270,7 @@ namespace SJ_FreeSoft_Main
         private int If_Error( int rtn , bool mess )
         {
             int  ret = 0;
-            string lang1 = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;      // 5.2.8
+            string lang1 = DB_LANG_COL[m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a] ;
 
             if ( !Convert.ToBoolean( rtn ) ) return ret ;
 
@@ -4307,7 +4283,7 @@ namespace SJ_FreeSoft_Main
                 if ( mess )
                     MessageBox.Show( m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.FILE_BUSY][lang1].ToString() + "[ " + rtn + " ]"  ,  m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang1].ToString(),
                                     MessageBoxButton.OK,
-                                    MessageBoxImage.Warning);         // 5.1.9
+                                    MessageBoxImage.Warning);
 
                 m_other.update = false ;
             }
@@ -4318,7 +4294,7 @@ namespace SJ_FreeSoft_Main
                 if ( mess )
                     MessageBox.Show( m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang1].ToString() + "[ " + rtn + " ]" ,  m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang1].ToString(),
 											MessageBoxButton.OK,
-											MessageBoxImage.Warning);         // 5.1.9
+											MessageBoxImage.Warning);
             }
             else
             {
@@ -4328,7 +4304,7 @@ namespace SJ_FreeSoft_Main
                 {
                     MessageBox.Show(m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.FILE_DISCONNECTION][lang1].ToString() + "[ " + rtn + " ]",  m_dt.Rows[(int)STRUCT_APP.APP_STATIC_INDEX.EVA_CONDITION][lang1].ToString(),
                                                 MessageBoxButton.OK,
-                                                MessageBoxImage.Stop);         // 5.1.9
+                                                MessageBoxImage.Stop);
                     PORT_G.PORT_G.Set_Spot( true );        // 再探索
                 }
 
@@ -4358,7 +4334,7 @@ namespace SJ_FreeSoft_Main
             return false ;
         } 
 
-        // For Memory Card.            // 15
+        // For Memory Card.
         private void Int_Memory_Card_Index()
         {
             if ( ++m_card_count > 2 )   m_card_count = 2 ;         
@@ -4370,7 +4346,7 @@ namespace SJ_FreeSoft_Main
             for ( int i = 0 ; i < 2 ; i++ )      Data_Clear( i );
         }
         // T_A
-        public void Copy_Target_MtoS_All( )                      // 4.4.0
+        public void Copy_Target_MtoS_All( )
         {
             Copy_Target_MtoS_M();
             Copy_Target_MtoS_S();
@@ -4386,10 +4362,10 @@ namespace SJ_FreeSoft_Main
         }
 
         // T_M
-        public void Create_Meas_Condition_All( int target )      // 5.2.2
+        public void Create_Meas_Condition_All( int target )
         {
-            Set_Cut_Cond( target );                  // 3.2.2  // 外部変数
-            Set_Other_Cond( target );                // 3.2.2  // 外部変数
+            Set_Cut_Cond( target );                  // 外部変数
+            Set_Other_Cond( target );                // 外部変数
             Create_MeasCondition_Sel( target );
         }
 
@@ -4423,7 +4399,7 @@ namespace SJ_FreeSoft_Main
             m_major[target].meas_no = (int)(m_meas[target].cond.cond.meas_l / m_major[target].pitch );
         }
 
-        private void Copy_Target_MtoS_M( )      // 4.4.0
+        private void Copy_Target_MtoS_M( )
         {
             int     target = 0;
             int     prog = 1 ;
@@ -4439,7 +4415,7 @@ namespace SJ_FreeSoft_Main
         /// <summary>
         /// Deep-copies the arrays and list, because Copy_Target_MtoS_M copied only references.
         /// </summary>
-        private void Copy_Target_MtoS_S( )      // 4.4.0
+        private void Copy_Target_MtoS_S( )
         {
             int    i;
             int    target = 0;
@@ -4472,7 +4448,7 @@ namespace SJ_FreeSoft_Main
             for ( int i = 0 ; i < 2 ; i++ )     Init_Result( i ) ; 
         }
 
-        private void Sel_Clear_All()                                    // 3.2.2
+        private void Sel_Clear_All()
         {
             for ( int i = 0 ; i < 2 ; i++)      Sel_Clear( i );
         }
@@ -4480,7 +4456,7 @@ namespace SJ_FreeSoft_Main
 
 
         // T_K
-        private void Cut_Clear_All()                                    // 3.2.0
+        private void Cut_Clear_All()
         {
             for ( int i = 0 ; i < 2 ; i++)      Cut_Clear( i );
         }
@@ -4494,7 +4470,7 @@ namespace SJ_FreeSoft_Main
         // T_K
         private void Result_Clear( int target , int index )
         {
-            int[] child1 = new int[] {                                  // 6.2.3
+            int[] child1 = new int[] {
                 3 ,
                 2 ,
                12 ,
@@ -4524,7 +4500,7 @@ namespace SJ_FreeSoft_Main
             }
         }
 
-        private void Init_Value()  // 4.4.0
+        private void Init_Value()
         {
             Major_Clear();
             Sel_Clear_All();
@@ -4549,23 +4525,23 @@ namespace SJ_FreeSoft_Main
         }
 
         // S Page
-        private void MyTimerMethod_S( Object sender , EventArgs e)  // 4.2.4
+        private void MyTimerMethod_S( Object sender , EventArgs e)
         {
             Timer_Event_S();
         }
 
-        private void MyTimerMethod( Object sender , EventArgs e)  // 4.2.4
+        private void MyTimerMethod( Object sender , EventArgs e)
         {
             Timer_Event();
         }
 
-        private void Window_StateChanged( object sender , EventArgs e )      // 4.2.6
+        private void Window_StateChanged( object sender , EventArgs e )
         {
             Window_Size_Changed();
         }
 
         // Home
-        private void  Mouse_Down( object sender , MouseEventArgs e )                // 5.1.1
+        private void  Mouse_Down( object sender , MouseEventArgs e )
         {
             Start_Syncro();
         }
@@ -4616,7 +4592,7 @@ namespace SJ_FreeSoft_Main
             Close();
         }
 
-        // Appplication. // 4.4.7
+        // Appplication.
         private void Close( System.ComponentModel.CancelEventArgs e )
         {
             Pre_Fin(e);
@@ -4661,7 +4637,7 @@ namespace SJ_FreeSoft_Main
         {
             EndTimer_P();
 
-            Pre_Run();       // 3.9.8
+            Pre_Run();
 
             SetupTimer_R();
         }
@@ -4746,42 +4722,42 @@ namespace SJ_FreeSoft_Main
             Init_DataContext();
 
             // For Users
-            Init_DataTable();      // 3.6.7
+            Init_DataTable();
             Init_Summoner_All();     // 外部設定ロード確認
 
             // 早く終わるように
-            if ( Init_Dll() )  return  ;     // 3.4.3 Inserted
+            if ( Init_Dll() )  return  ;
             Init_Language_All();
 
             // コンポーネント等の初期化
             Init_Font_Color();
 
             // Set ON Main-Timers
-            SetupTimer_S();     // 4.2.3
-            Init_Timer();       // 4.2.6
+            SetupTimer_S();
+            Init_Timer();
         }
 
         // overridden
-        protected override void OnSourceInitialized(EventArgs e)  // 4.2.6
+        protected override void OnSourceInitialized(EventArgs e)
         {
             // インスタンス
             Window_Style m_style = new Window_Style();
 
             // overrid
-            base.OnSourceInitialized(e);                                // 4.2.4
+            base.OnSourceInitialized(e);
 
             // xaml初期化のみOK.
-            m_style.SourceInitialized( this , (int)WS.EX_STYLE );       // 4.2.4
+            m_style.SourceInitialized( this , (int)WS.EX_STYLE );
         }
 
-        private void Init_After()           // 5.1.1
+        private void Init_After()
         {
-            Init_Display_Main();    // 4.1.1
+            Init_Display_Main();
             SetupTimer_P();
         }
 
        // Main-Scerch
-        private void Set_Rootin_All()                       // 3.2.7
+        private void Set_Rootin_All()
         {
             if ( m_other.busy )     Check_Meas_In() ;
             else                      Check_Meas_Out();
@@ -4854,7 +4830,7 @@ namespace SJ_FreeSoft_Main
                         Connect_One();
 
                         // 測定状態を監視.
-                        if ( !sleepProg )       Meas_After();   // 4.3.3
+                        if ( !sleepProg )       Meas_After();
                     }
 
                     // 測定ステップ処理.
@@ -4864,7 +4840,7 @@ namespace SJ_FreeSoft_Main
             }
 
             // Update PC statusu
-            Set_Status( busy , sleepProg , restore , stylus );            // 4.2.2     // 5.2.1
+            Set_Status( busy , sleepProg , restore , stylus );
 
             // 外部処理中は、相手に渡さない
             m_user_control.r_memory     = ( status && MEMORY_G.Get_Memory_Sj() )  || m_user_control.r_busy_sj_s  ;
@@ -4874,10 +4850,10 @@ namespace SJ_FreeSoft_Main
         private void Timer_Event_S()
         {
             // 作業中を確認
-            Check_Syncro_All( false );              // 4.2.4
+            Check_Syncro_All( false );
         }
   
-        private bool Check_Fin()    // 4.4.7
+        private bool Check_Fin()
         {
             if ( !m_other.fin ) return false ;
 
@@ -4889,18 +4865,18 @@ namespace SJ_FreeSoft_Main
         }
 
         // Init-Pre()
-        private void Init_DataContext()     // 4.2.2
+        private void Init_DataContext()
         {
             DataContext = m_user_control;
         }
 
-        private void Init_Timer()           // 4.2.6
+        private void Init_Timer()
         {
              SetupTimerInterval_B( m_timer  );
              m_timer.Tick += new EventHandler(MyTimerMethod);
         }
             // 接続時に一回のみ読む本体の情報 : 単位スイッチ、マスク、移動範囲、管No、型式とシリアル
-        private unsafe int Machine_GetBaseCondition_One()           // 4.3.7
+        private unsafe int Machine_GetBaseCondition_One()
         {
             int     rtn;
             int     target = 0;
