@@ -2834,7 +2834,7 @@ namespace SJ_FreeSoft_Main
 
             // Message
             string  lang1 = DB_LANG_COL[lang] ;
-            string  rtn = m_dt.Rows[ 43 ][lang1].ToString();
+            string  rtn = m_dt.Rows[ (int)LANGUAGE_DATA.FREE ][lang1].ToString();
 
             if ( standard == 0 ) rtn = "JIS B 0601:1982" ;
             else if ( standard == 1 ) rtn = "JIS B 0601:1994" ;

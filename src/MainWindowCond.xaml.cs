@@ -98,7 +98,7 @@ namespace SJ_FreeSoft_Main
 
             // Row 1 of the language table holds this group's caption; the row numbers are fixed,
             // so that table's row order must not change.
-            EVALUATION_CONDITION_T.Header = m_main.m_dt.Rows[1][str1].ToString();
+            EVALUATION_CONDITION_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.EVALUATION_CONDITION][str1].ToString();
         }
 
         /// <summary>

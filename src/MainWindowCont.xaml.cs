@@ -134,11 +134,11 @@ namespace SJ_FreeSoft_Main
         {
             string str1 = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
             //
-            CONTROLER_T.Header = m_main.m_dt.Rows[3][str1].ToString();
-            MEAS_COND_R.text = m_main.m_dt.Rows[21][str1].ToString();
-            MEAS_PARA_R.text = m_main.m_dt.Rows[22][str1].ToString();
-            UPDATE_R.text = m_main.m_dt.Rows[23][str1].ToString();
-            RECALC_R.text = m_main.m_dt.Rows[24][str1].ToString();
+            CONTROLER_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.CONTROLER][str1].ToString();
+            MEAS_COND_R.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEAS_CONDITION][str1].ToString();
+            MEAS_PARA_R.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEAS_PARAMETER][str1].ToString();
+            UPDATE_R.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEAS_DATA][str1].ToString();
+            RECALC_R.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEAS_RECALC][str1].ToString();
         }
 
         /// <summary>

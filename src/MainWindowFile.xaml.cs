@@ -124,8 +124,8 @@ namespace SJ_FreeSoft_Main {
       string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
       // Row numbers are fixed positions in the text table: row 71 is the save label and row 70 the
       // load label.
-      MEAS_FILE_SAVE.text = m_main.m_dt.Rows[71][lang].ToString();
-      MEAS_FILE_LOAD.text = m_main.m_dt.Rows[70][lang].ToString();
+      MEAS_FILE_SAVE.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FILE_SAVE][lang].ToString();
+      MEAS_FILE_LOAD.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FILE_LOAD][lang].ToString();
     }
 
     //---------------------------------------------------------------------------------------//

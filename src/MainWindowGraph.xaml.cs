@@ -81,9 +81,9 @@ namespace SJ_FreeSoft_Main
         {
             string str1 = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
             //
-            GRAPH_T.Header = m_main.m_dt.Rows[7][str1].ToString();
-            BAC_ADC_R.Content = m_main.m_dt.Rows[12][str1].ToString();
-            LARGE_R.CHECKBOX.Content = m_main.m_dt.Rows[13][str1].ToString();
+            GRAPH_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.GRAPH][str1].ToString();
+            BAC_ADC_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.BAC_ADC][str1].ToString();
+            LARGE_R.CHECKBOX.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.LARGE][str1].ToString();
         }
 
         /// <summary>

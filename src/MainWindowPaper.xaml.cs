@@ -59,9 +59,9 @@ namespace SJ_FreeSoft_Main
         {
             string str1 = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
             //
-            PAPER_SIZE_T.Header = m_main.m_dt.Rows[8][str1].ToString();
-            A4_R.Content = m_main.m_dt.Rows[14][str1].ToString();
-            LETTER_R.Content = m_main.m_dt.Rows[15][str1].ToString();
+            PAPER_SIZE_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.PAPER_SIZE][str1].ToString();
+            A4_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.A4][str1].ToString();
+            LETTER_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.LETTER][str1].ToString();
         }
     }
 }

@@ -60,9 +60,9 @@ namespace SJ_FreeSoft_Main
         {
             string str1 = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
             //
-            PRINT_SET_T.Header = m_main.m_dt.Rows[6][str1].ToString();
-            AUTO_PRINT_R.Content = m_main.m_dt.Rows[10][str1].ToString();
-            MANUAL_PRINT_R.Content = m_main.m_dt.Rows[11][str1].ToString();
+            PRINT_SET_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.PRINT_SET][str1].ToString();
+            AUTO_PRINT_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.AUTO_PRINT][str1].ToString();
+            MANUAL_PRINT_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MANUAL_PRINT][str1].ToString();
         }
     }
 }

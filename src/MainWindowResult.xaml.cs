@@ -80,7 +80,7 @@ namespace SJ_FreeSoft_Main
         {
             string str1 = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
             //
-            PARAM_RESULT_T.Header = m_main.m_dt.Rows[2][str1].ToString();
+            PARAM_RESULT_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.PARAM_RESULT][str1].ToString();
         }
     }
 }

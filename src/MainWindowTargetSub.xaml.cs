@@ -123,9 +123,9 @@ namespace SJ_FreeSoft_Main {
     private void Change_Language() {
       string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
       // Rows 0, 3 and 4 of the text table hold the group title and the two option labels.
-      TARGET_T .Header = m_main.m_dt.Rows[ 0][lang].ToString();
-      TARGET_SJ .Content = m_main.m_dt.Rows[ 3][lang].ToString();
-      TARGET_MEM.Content = m_main.m_dt.Rows[ 4][lang].ToString();
+      TARGET_T .Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.DATA_VIEW][lang].ToString();
+      TARGET_SJ .Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.CONTROLER][lang].ToString();
+      TARGET_MEM.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEMORY][lang].ToString();
     }
 
     //------------------------------------------------------------------------------------------
