@@ -2360,13 +2360,13 @@ namespace SJ_FreeSoft_Main
                 // This branch shows the report modelessly and pumps messages until the report sets
                 // m_fin; the wait flag is shared so other instances see this one as busy
                 // meanwhile.
-                DO_EVENTS   aaa = new DO_EVENTS();
+                DO_EVENTS   events = new DO_EVENTS();
 
                  m_report.Show() ;
 
                 // 終了検出.
                 Set_Busy_App( true );
-                while ( !m_report.m_fin )             aaa.DoEvents();
+                while ( !m_report.m_fin )             events.DoEvents();
                 Set_Busy_App( false );
             }
 
@@ -2925,12 +2925,12 @@ namespace SJ_FreeSoft_Main
             int   motif= m_meas[target].eva.eva.motif_a ;
 
             string  lang1 = DB_LANG_COL[lang] ;
-            string  nara2 = " " + Get_Gost_M_Length( unit );
-            string  nara1 = STR_CUTOFF_C[cutoffc , unit];
+            string  unit_str = " " + Get_Gost_M_Length( unit );
+            string  cutoff_str = STR_CUTOFF_C[cutoffc , unit];
 
-            string  rtn = ( curve == 0 && inter == 0 ) ? Get_Unit_Length( FloatToDouble(m_meas[target].eva.eva.any_tra) , false  ) + nara2 :
-                                curve == 3 ?  Change_CalToDot( STR_MOTIF[motif , unit] ) + nara2 :
-                                    Convert.ToBoolean( nara1.Length ) ? Change_CalToDot( nara1 ) + nara2 : 
+            string  rtn = ( curve == 0 && inter == 0 ) ? Get_Unit_Length( FloatToDouble(m_meas[target].eva.eva.any_tra) , false  ) + unit_str :
+                                curve == 3 ?  Change_CalToDot( STR_MOTIF[motif , unit] ) + unit_str :
+                                    Convert.ToBoolean( cutoff_str.Length ) ? Change_CalToDot( cutoff_str ) + unit_str : 
                                         m_dt.Rows[ (int)STRUCT_APP.APP_STATIC_INDEX.CURVE_RATIO ][lang1].ToString() ;
  
             return  rtn;
@@ -3157,8 +3157,8 @@ namespace SJ_FreeSoft_Main
             int     lang =  m_config_app[( int ) ENUM_APP.CONFIG.MAIN].other.lang_r;
 
             // x , z , a
-            string  ex1 = UNIT_DIGIT_EXP_X[ unit ] ;
-            string  ex3 = UNIT_DIGIT_EXP_Z[ unit ] ;
+            string  digit_x = UNIT_DIGIT_EXP_X[ unit ] ;
+            string  digit_z = UNIT_DIGIT_EXP_Z[ unit ] ;
 
             // Each result ends with '\n'; the final newline is dropped before the split so no
             // empty row is made.
@@ -3174,7 +3174,7 @@ namespace SJ_FreeSoft_Main
                 "FIL " + Get_Eva_Filter(lang) ,
                 "STD " + Get_Eva_Standard(lang) ,
                 Get_Title_Cutoffs( lang ) + " " + Get_Eva_Cutoffs( lang ) ,
-                "STP " + ( m_major[target].pitch / UNIT_RATIO[unit] ).ToString( ex1 ),
+                "STP " + ( m_major[target].pitch / UNIT_RATIO[unit] ).ToString( digit_x ),
                 "UNT " + m_meas[target].basee.unit.ToString() ,
                 "LNG " + DB_LANG_COL[m_meas[target].basee.lang] ,
             };
@@ -3208,20 +3208,20 @@ namespace SJ_FreeSoft_Main
                 if ( i < data.Length )                  stb.Append( data[i] );
                 stb.Append( EXPORT_SEPA[ex] );
 
-                if ( i < m_data[target].bac.Length )    stb.Append( m_data[target].bac[i].ToString( ex3 ) );
+                if ( i < m_data[target].bac.Length )    stb.Append( m_data[target].bac[i].ToString( digit_z ) );
                 stb.Append( EXPORT_SEPA[ex] );
 
                 if ( i < m_data[target].bac.Length )    stb.Append( a ) ;
                 stb.Append( EXPORT_SEPA[ex] );
 
                 // X is the point index times pitch, converted to the display unit.
-                if ( i < m_data[target].eva.Length )    stb.Append( ( m_major[target].pitch * i / UNIT_RATIO[unit] ).ToString( ex1 ) );
+                if ( i < m_data[target].eva.Length )    stb.Append( ( m_major[target].pitch * i / UNIT_RATIO[unit] ).ToString( digit_x ) );
                 stb.Append( EXPORT_SEPA[ex] );
 
-                if ( i < m_data[target].eva.Length )    stb.Append( ( ( m_data[target].eva[i] / UNIT_RATIO[unit] * PREFIX_RATIO[unit] ).ToString( ex3 ) ) );
+                if ( i < m_data[target].eva.Length )    stb.Append( ( ( m_data[target].eva[i] / UNIT_RATIO[unit] * PREFIX_RATIO[unit] ).ToString( digit_z ) ) );
                 stb.Append( EXPORT_SEPA[ex] ) ;
 
-                if ( i < m_data[target].adc.Length )    stb.Append( m_data[target].adc[i].ToString( ex3 ) );
+                if ( i < m_data[target].adc.Length )    stb.Append( m_data[target].adc[i].ToString( digit_z ) );
                 stb.Append( EXPORT_SEPA[ex] );
 
                 if ( i < m_data[target].adc.Length )    stb.Append( a ) ;
@@ -3580,7 +3580,7 @@ namespace SJ_FreeSoft_Main
         // For Progress-Bar.
         public void Init_Progress( int size , int value )
         {
-            DO_EVENTS   aaa = new DO_EVENTS();
+            DO_EVENTS   events = new DO_EVENTS();
 
             HEAD_G.PROGRESSBAR_MAIN.APROGRESS.VPROGRESSBAR.Minimum = 0;
             HEAD_G.PROGRESSBAR_MAIN.APROGRESS.VPROGRESSBAR.Maximum = size;
@@ -3588,20 +3588,20 @@ namespace SJ_FreeSoft_Main
 
             Set_Busy_Progress( true ) ;
 
-            aaa.DoEvents();        
+            events.DoEvents();        
          }
 
         public void Update_Progress( int value )
         {
-            DO_EVENTS   aaa = new DO_EVENTS();
+            DO_EVENTS   events = new DO_EVENTS();
             HEAD_G.PROGRESSBAR_MAIN.APROGRESS.VPROGRESSBAR.Value = value ; 
-            aaa.DoEvents();
+            events.DoEvents();
         }
 
         public void End_Progress()
         {
-            DO_EVENTS   aaa = new DO_EVENTS();
-            aaa.DoEvents();
+            DO_EVENTS   events = new DO_EVENTS();
+            events.DoEvents();
 
             Set_Busy_Progress( false ) ;
         }

@@ -431,14 +431,14 @@ namespace SJ_FreeSoft_Main
 			return false;
 		}
 
-		private unsafe int Get_Sd_Card_All(int index, string filee)
+		private unsafe int Get_Sd_Card_All(int index, string file)
 		{
 			int error;
 			CSTRING ans = new CSTRING();
 			RCB_TOTAL rcb = new RCB_TOTAL();
 			MEAS_SJA sja = new MEAS_SJA();
 
-			if (Convert.ToBoolean(error = Get_Sd_Card_Comm(index, filee, ans, &rcb, &sja)))
+			if (Convert.ToBoolean(error = Get_Sd_Card_Comm(index, file, ans, &rcb, &sja)))
 			{
 				return error;
 			}
@@ -532,9 +532,9 @@ namespace SJ_FreeSoft_Main
 			return code + "[ " + no.ToString() + " ]";
 		}
 
-		private unsafe int Get_Sd_Card_Comm(int index, string filee, CSTRING ans, RCB_TOTAL* rcb, MEAS_SJA* org)
+		private unsafe int Get_Sd_Card_Comm(int index, string file, CSTRING ans, RCB_TOTAL* rcb, MEAS_SJA* org)
 		{
-			return GetMemCardData_All(index, filee, ans, rcb, org);
+			return GetMemCardData_All(index, file, ans, rcb, org);
 		}
 
 		/// <summary>
@@ -543,24 +543,24 @@ namespace SJ_FreeSoft_Main
 		/// exit. It returns 1 on a validation failure and otherwise the driver error code (0 on
 		/// success).
 		/// </summary>
-		private unsafe int GetMemCardData_All(int folder, string filee, CSTRING ans, RCB_TOTAL* rcb, MEAS_SJA* org)
+		private unsafe int GetMemCardData_All(int folder, string file, CSTRING ans, RCB_TOTAL* rcb, MEAS_SJA* org)
 		{
 			int error;
 			bool check = false;
-			int res, cond, sja, totall;
+			int res, cond, sja, len;
 			int count = 0, total = 0;
 
-			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.RES, folder, filee, &res)))
+			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.RES, folder, file, &res)))
 			{
 				return error;
 			}
 
-			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.COND, folder, filee, &cond)))
+			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.COND, folder, file, &cond)))
 			{
 				return error;
 			}
 
-			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.ORG, folder, filee, &sja)))
+			if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_No((int)CDefine.SA_FILE_NO.ORG, folder, file, &sja)))
 			{
 				return error;
 			}
@@ -581,15 +581,15 @@ namespace SJ_FreeSoft_Main
 				// result file. For example, res = 1000 with chunks of 400 takes three reads.
 				do
 				{
-					if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Res(folder, filee, &totall, csDat)))
+					if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Res(folder, file, &len, csDat)))
 					{
 						break;
 					}
 
 					str.Append(csDat.str);
 
-					count += totall;
-					total += totall;
+					count += len;
+					total += len;
 					m_main.Update_Progress(total);
 				} while (Convert.ToBoolean(count < res));
 
@@ -615,14 +615,14 @@ namespace SJ_FreeSoft_Main
 					// buffer.
 					fixed (byte* p = &data[count])
 					{
-						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.COND, folder, filee, &totall, p)))
+						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.COND, folder, file, &len, p)))
 						{
 							break;
 						}
 					}
 
-					count += totall;
-					total += totall;
+					count += len;
+					total += len;
 					m_main.Update_Progress(total);
 				} while (Convert.ToBoolean(count < cond));
 
@@ -655,14 +655,14 @@ namespace SJ_FreeSoft_Main
 				{
 					fixed (byte* p = &data[count])
 					{
-						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.ORG, folder, filee, &totall, p)))
+						if (Convert.ToBoolean(error = m_main.Sj_GetMemCardData_Data((int)CDefine.SA_FILE_NO.ORG, folder, file, &len, p)))
 						{
 							break;
 						}
 					}
 
-					count += totall;
-					total += totall;
+					count += len;
+					total += len;
 					m_main.Update_Progress(total);
 				} while (Convert.ToBoolean(count < sja));
 
@@ -821,18 +821,18 @@ namespace SJ_FreeSoft_Main
 			m_main.Create_Meas_Condition_All(meas);
 		}
 
-		private unsafe void Sd_CalcResult_All(string filee)
+		private unsafe void Sd_CalcResult_All(string text)
 		{
 			int start, end;
 
-			Get_Search_Pos(filee, CALC_RESULT, CSLC_DATA, out start, out end);
+			Get_Search_Pos(text, CALC_RESULT, CSLC_DATA, out start, out end);
 
 			if (start == -1)
 			{
 				return;
 			}
 
-			string[] res = filee.Substring(start, (end - start)).Split('\n');
+			string[] res = text.Substring(start, (end - start)).Split('\n');
 
 			for (int i = 1; i < res.Length; ++i)
 			{
@@ -1004,15 +1004,15 @@ namespace SJ_FreeSoft_Main
 		}
 
 		/// <summary>
-		/// endd is the index of the end marker minus 1, which drops the character just before the
-		/// marker. If the end marker is absent, endd is the last index of the text. If the start
-		/// marker is absent, startt is -1 and endd is 0.
+		/// end is the index of the end marker minus 1, which drops the character just before the
+		/// marker. If the end marker is absent, end is the last index of the text. If the start
+		/// marker is absent, start is -1 and end is 0.
 		/// </summary>
-		private unsafe void Get_Search_Pos(string filee, string search_s, string search_e, out int startt, out int endd)
+		private unsafe void Get_Search_Pos(string text, string search_s, string search_e, out int start, out int end)
 		{
-			endd = 0;
+			end = 0;
 
-			if ((startt = filee.IndexOf(search_s)) == -1)
+			if ((start = text.IndexOf(search_s)) == -1)
 			{
 				return;
 			}
@@ -1021,10 +1021,10 @@ namespace SJ_FreeSoft_Main
 
 			if (Convert.ToBoolean(search_e.Length))
 			{
-				res = filee.IndexOf(search_e);
+				res = text.IndexOf(search_e);
 			}
 
-			endd = ((res == -1) ? filee.Length : res) - 1;
+			end = ((res == -1) ? text.Length : res) - 1;
 		}
 
 		/// <summary>
