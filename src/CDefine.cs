@@ -9,7 +9,7 @@ namespace SJ_FreeSoft_Main
 		public enum ETC { DATA_HEAD_1 = 0, DATA_HEAD_2, DATA_HEAD_3, DATA_HEAD_4 }
 
 		/// <summary>MKM / MM の単位で書かれた結果の言語 (GOST, Locale.Get_Gost)</summary>
-		public enum LANGUAGE { DE_CH = 16 }
+		public enum LANGUAGE { RUS = ENUM_APP.LANGUAGE.RUS }
 
 		/// <summary>言語テキストの行番号 : メモリー欄</summary>
 		public enum MAIN_WINDOW_DATABASE

@@ -14,7 +14,7 @@ namespace SJ_FreeSoft_Main {
       int target = Convert.ToInt32(m_main.m_user_control.r_target);
       // True only when sw is 1 and the instrument language code is 16, the same number
       // Get_Locale_Language returns for ru-RU.
-      return (m_main.m_meas[target].sw == 1 && m_main.m_meas[target].basee.lang == 16);
+      return (m_main.m_meas[target].sw == 1 && m_main.m_meas[target].basee.lang == (int)CDefine.LANGUAGE.RUS);
     }
 
     //------------------------------------------------------------------------------------------

@@ -915,13 +915,13 @@ namespace SJ_FreeSoft_Main
 
 			m_main.m_meas[meas].basee.lang = lc.Get_Locale_Language();
 
-			// If a matching unit string is found, the language is forced to DE_CH; otherwise it is
+			// If a matching unit string is found, the language is forced to RUS; otherwise it is
 			// the PC locale's language.
 			for (i = 0; i < canma_buf.Length; ++i)
 			{
 				if (!(name.IndexOf(canma_buf[i]) == -1))
 				{
-					m_main.m_meas[meas].basee.lang = (int)CDefine.LANGUAGE.DE_CH;
+					m_main.m_meas[meas].basee.lang = (int)CDefine.LANGUAGE.RUS;
 					break;
 				}
 			}

@@ -1,5 +1,3 @@
-using C1.WPF.Document;
-
 namespace SJ_FreeSoft_Main
 {
     /// <summary>
