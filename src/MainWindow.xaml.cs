@@ -535,12 +535,12 @@ namespace SJ_FreeSoft_Main
         // 共通関数 ()
         public string Change_CalToDot( string code )
         {
-            Locale m_locale = new Locale();
+            Locale locale = new Locale();
 
             int     target = Convert.ToInt32( m_user_control.r_target );
 
             string  code_rtn = code;
-            string  str1 = m_locale.Get_Locale_Dot_Str( target );
+            string  str1 = locale.Get_Locale_Dot_Str( target );
 
             for ( int i = 0 ; i < DIGIT_CODE.Length ; i++ )
             {
@@ -556,30 +556,30 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         public string Get_Gost_U_Length( int unit )
         {
-            Locale m_Locale = new Locale();
+            Locale locale = new Locale();
 
-            return UNIT_STR_UM[ Convert.ToInt32( m_Locale.Get_Gost() ) , unit ];
+            return UNIT_STR_UM[ Convert.ToInt32( locale.Get_Gost() ) , unit ];
         }
 
         public string Get_Gost_M_Length( int unit )
         {
-            Locale m_Locale = new Locale();
+            Locale locale = new Locale();
 
-            return UNIT_STR_MM[ Convert.ToInt32( m_Locale.Get_Gost() ) , unit ];
+            return UNIT_STR_MM[ Convert.ToInt32( locale.Get_Gost() ) , unit ];
         }
 
         public string Get_Gost_M_Speed( int unit )
         {
-            Locale m_Locale = new Locale();
+            Locale locale = new Locale();
 
-            return UNIT_STR_MMS[ Convert.ToInt32( m_Locale.Get_Gost() ) , unit ];
+            return UNIT_STR_MMS[ Convert.ToInt32( locale.Get_Gost() ) , unit ];
         }
 
         public string Get_Gost_C_Length( int unit )
         {
-            Locale m_Locale = new Locale();
+            Locale locale = new Locale();
 
-            return UNIT_STR_CM[ Convert.ToInt32( m_Locale.Get_Gost() ) , unit ];
+            return UNIT_STR_CM[ Convert.ToInt32( locale.Get_Gost() ) , unit ];
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         public double Get_Unit_Ratio( int index , int unit )
         {
-            bool unitg = Convert.ToBoolean( unit );
+            bool inch = Convert.ToBoolean( unit );
 
             double[] ratio = new double[] {
                 0.0 ,       // STRUCT_PARAM.TYPE_INDEX_D
@@ -600,9 +600,9 @@ namespace SJ_FreeSoft_Main
                 1.0 ,       // STRUCT_PARAM.TYPE_INDEX_G
             };
 
-            ratio[0] = ( unitg ? 1000 : 1.0 ) / UNIT_RATIO[unit];
+            ratio[0] = ( inch ? 1000 : 1.0 ) / UNIT_RATIO[unit];
             ratio[1] = 1.0 / UNIT_RATIO[unit];
-            ratio[2] = unitg ? UNIT_RATIO[unit] / MARGIN : UNIT_RATIO[unit];
+            ratio[2] = inch ? UNIT_RATIO[unit] / MARGIN : UNIT_RATIO[unit];
 
             return  ratio[m_pa.TYPE_INDEX[index]];
         }
@@ -1124,13 +1124,13 @@ namespace SJ_FreeSoft_Main
         // 画面各所から呼ばれる
         public void Change_Locale( int target )
         {
-             Locale m_locale = new Locale();
+             Locale locale = new Locale();
 
              // Check
-             if( m_locale.Get_Locale_Str_Dot() == m_locale.Get_Locale_Dot_Str( target ) )          return ;
+             if( locale.Get_Locale_Str_Dot() == locale.Get_Locale_Dot_Str( target ) )          return ;
 
              // ロケール変更
-             m_locale.Change_Locale( target );
+             locale.Change_Locale( target );
         }
 
         /// <summary>
@@ -2385,7 +2385,7 @@ namespace SJ_FreeSoft_Main
         }
 
         // Language.
-        private void Languagee( )
+        private void Select_Language( )
         {
             Set_Busy_Func( true );
             SJLanguage m_Language = new SJLanguage();
@@ -3706,11 +3706,11 @@ namespace SJ_FreeSoft_Main
         private void Init_Summoner()
         {
             int     i;
-            Locale m_locale = new Locale();
+            Locale locale = new Locale();
 
             for ( i = 0 ; i < (int)ENUM_APP.CONFIG.TOTAL ; i++ ) m_config_app[i] = new STRUCT_APP.SUMMONER_APP();
 
-            int     lang = m_locale.Get_Locale_Language();
+            int     lang = locale.Get_Locale_Language();
 
             m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_a = lang;
             m_config_app[( int )ENUM_APP.CONFIG.MAIN].other.lang_r = lang;
@@ -4697,7 +4697,7 @@ namespace SJ_FreeSoft_Main
                     break;
 
                 case (int)CATEGORY.LANGUAGE :
-                    Languagee() ;
+                    Select_Language() ;
                     break;
 
                 case (int)CATEGORY.COMMENT :
