@@ -392,9 +392,9 @@ namespace SJ_FreeSoft_Main {
 			string ss	= m_main.DB_LANG_COL[ m_main.m_config_app[ 0 ].other.lang_a ];
 			// Fixed row numbers in the shared text table hold the title and button captions, one
 			// column per language.
-			Title	= m_main.m_dt.Rows[ 37 ][ ss ].ToString();					// 測定条件
-			UPDATE.text	= m_main.m_dt.Rows[ 23 ][ ss ].ToString();					// 更新
-			CLOSE.text		= m_main.m_dt.Rows[ 36 ][ ss ].ToString();				// 閉じる
+			Title	= m_main.m_dt.Rows[ (int)LANGUAGE_DATA.MEAS_SETTING ][ ss ].ToString();					// 測定条件
+			UPDATE.text	= m_main.m_dt.Rows[ (int)LANGUAGE_DATA.MEAS_DATA ][ ss ].ToString();					// 更新
+			CLOSE.text		= m_main.m_dt.Rows[ (int)LANGUAGE_DATA.CLOSE ][ ss ].ToString();				// 閉じる
 			}
 		private void Init_Language_S() {
 			STANDARD_G.Init_Language_All();

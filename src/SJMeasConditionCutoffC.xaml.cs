@@ -267,7 +267,7 @@ namespace SJ_FreeSoft_Main
                 if (CUTOFF_C[n] == null) continue;
                 // A non-empty table entry is shown after passing through Change_CalToDot. An empty
                 // entry (Length 0) shows the text from row 42 of the language table instead.
-                CUTOFF_C[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_C[n, i_driect].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_C[n, i_driect]) : m_main.m_dt.Rows[42][lang].ToString());
+                CUTOFF_C[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_C[n, i_driect].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_C[n, i_driect]) : m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString());
             };
         }
 

@@ -225,7 +225,7 @@ namespace SJ_FreeSoft_Main
             // The "not used" button gets the text from row 42 of the language table.
             // Init_Unit_Dot_M may overwrite this label if STR_CUTOFF_S has a non-empty entry for
             // slot 3, so the result depends on which of the two runs last.
-            CUTOFF_S_NON_R.Content = m_main.m_dt.Rows[42][lang].ToString();
+            CUTOFF_S_NON_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString();
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace SJ_FreeSoft_Main
                 if (CUTOFF_S[n] == null) continue;
                 // A non-empty table entry is shown after passing through Change_CalToDot. An empty
                 // entry shows the text from row 42 of the language table.
-                CUTOFF_S[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_S[n, i_driect].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_S[n, i_driect]) : m_main.m_dt.Rows[42][lang].ToString());
+                CUTOFF_S[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_S[n, i_driect].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_S[n, i_driect]) : m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString());
             };
         }
 

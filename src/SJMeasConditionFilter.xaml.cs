@@ -205,7 +205,7 @@ namespace SJ_FreeSoft_Main
             {
                 // The STR_FILTER entry is used as is, with no Change_CalToDot step. An empty entry
                 // falls back to the text from row 42 of the language table.
-                FILTER[n].Content = (Convert.ToBoolean(m_main.STR_FILTER[n].Length) ? m_main.STR_FILTER[n] : m_main.m_dt.Rows[42][lang].ToString());
+                FILTER[n].Content = (Convert.ToBoolean(m_main.STR_FILTER[n].Length) ? m_main.STR_FILTER[n] : m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString());
             };
         }
 

@@ -118,8 +118,8 @@ namespace SJ_FreeSoft_Main
             // The language table is read by row, with the column picked by language. Row 40
             // supplies the Off caption and row 39 the On caption, so the order is reversed against
             // the button order.
-            FRONT_OFF_R.Content = m_main.m_dt.Rows[40][str].ToString();
-            FRONT_ON_R.Content = m_main.m_dt.Rows[39][str].ToString();
+            FRONT_OFF_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.OFF][str].ToString();
+            FRONT_ON_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.ON][str].ToString();
         }
 
         /// <summary>생성자 함수 같이 생각</summary>

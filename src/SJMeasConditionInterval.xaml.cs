@@ -248,7 +248,7 @@ namespace SJ_FreeSoft_Main
         {
             string str = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
-            INTER_ANY_R .Content = m_main.m_dt.Rows[48][str].ToString();
+            INTER_ANY_R .Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.INTER_ANY][str].ToString();
         }
 
         /// <summary>생성자 함수 같이 생각</summary>

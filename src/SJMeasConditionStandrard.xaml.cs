@@ -187,7 +187,7 @@ namespace SJ_FreeSoft_Main
             string l = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
             // Only the FREE label is localized, taken from row 43 of the language table. The other
             // labels keep their XAML text.
-            STD_FREE_R.Content = m_main.m_dt.Rows[43][l].ToString();
+            STD_FREE_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FREE][l].ToString();
         }
 
         // *****************************************************************************

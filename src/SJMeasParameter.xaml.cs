@@ -261,7 +261,7 @@ namespace SJ_FreeSoft_Main {
 			}
 		private void Init_Language() {
 			string ss	= m_main.DB_LANG_COL[ m_main.m_config_app[ 0 ].other.lang_a ];
-			Title	= m_main.m_dt.Rows[ 38 ][ ss ].ToString();
+			Title	= m_main.m_dt.Rows[ (int)LANGUAGE_DATA.PARAM_CUSTMIZE ][ ss ].ToString();
 			}
 		// 設定情報---------------------------------------
 		private void Init_Window( bool mode ) {

@@ -1369,13 +1369,13 @@ namespace SJ_FreeSoft_Main
 			//_
 			string dst = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 			//JUDGE
-			PARAM_TOP_1.title = PARAM_TOP_2.title = PARAM_TOP_3.title = m_main.m_dt.Rows[22][dst].ToString();
-			PARAM_TOP_1.judge = PARAM_TOP_2.judge = PARAM_TOP_3.judge = m_main.m_dt.Rows[50][dst].ToString();
-			PARAM_TOP_1.down = PARAM_TOP_2.down = PARAM_TOP_3.down = m_main.m_dt.Rows[51][dst].ToString();
-			PARAM_TOP_1.up = PARAM_TOP_2.up = PARAM_TOP_3.up = m_main.m_dt.Rows[52][dst].ToString();
+			PARAM_TOP_1.title = PARAM_TOP_2.title = PARAM_TOP_3.title = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEAS_PARAMETER][dst].ToString();
+			PARAM_TOP_1.judge = PARAM_TOP_2.judge = PARAM_TOP_3.judge = m_main.m_dt.Rows[(int)LANGUAGE_DATA.JUDGE][dst].ToString();
+			PARAM_TOP_1.down = PARAM_TOP_2.down = PARAM_TOP_3.down = m_main.m_dt.Rows[(int)LANGUAGE_DATA.DOWN][dst].ToString();
+			PARAM_TOP_1.up = PARAM_TOP_2.up = PARAM_TOP_3.up = m_main.m_dt.Rows[(int)LANGUAGE_DATA.UP][dst].ToString();
 			//ボタン
-			UPDATE.text = m_main.m_dt.Rows[23][dst].ToString();
-			CLOSE.text = m_main.m_dt.Rows[36][dst].ToString();
+			UPDATE.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEAS_DATA][dst].ToString();
+			CLOSE.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.CLOSE][dst].ToString();
 		}
 		//表示更新
 		private void SetParameter_Label()

@@ -81,11 +81,11 @@ namespace SJ_FreeSoft_Main {
             string tmp_lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
             //ジャッジパラメータ表示
-            JUDGE_T.Header = m_main.m_dt.Rows[50][tmp_lang].ToString();
+            JUDGE_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.JUDGE][tmp_lang].ToString();
 
             //ボタン
-            JUDGE_ALL_S.Content = m_main.m_dt.Rows[53][tmp_lang].ToString();
-            JUDGE_ALL_C.Content = m_main.m_dt.Rows[54][tmp_lang].ToString();
+            JUDGE_ALL_S.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.ALL_SET][tmp_lang].ToString();
+            JUDGE_ALL_C.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.ALL_CLEAR][tmp_lang].ToString();
         }
 
         //クリック

@@ -83,11 +83,11 @@ namespace SJ_FreeSoft_Main {
             string tmp_lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
             //パラメータ表示
-            PARAMETER_T.Header = m_main.m_dt.Rows[22][tmp_lang].ToString();
+            PARAMETER_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEAS_PARAMETER][tmp_lang].ToString();
 
             //ボタン
-            PARAMETER_ALL_S.Content = m_main.m_dt.Rows[53][tmp_lang].ToString();
-            PARAMETER_ALL_C.Content = m_main.m_dt.Rows[54][tmp_lang].ToString();
+            PARAMETER_ALL_S.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.ALL_SET][tmp_lang].ToString();
+            PARAMETER_ALL_C.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.ALL_CLEAR][tmp_lang].ToString();
         }
 
         //クリック

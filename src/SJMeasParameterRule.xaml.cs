@@ -148,12 +148,12 @@ namespace SJ_FreeSoft_Main {
             string tmp_lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
             //判定方式表示
-            RULE_T.Header = m_main.m_dt.Rows[49][tmp_lang].ToString();
+            RULE_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.RULE][tmp_lang].ToString();
 
             //ボタン
-            RULE_MAX_R.Content = m_main.m_dt.Rows[55][tmp_lang].ToString();
-            RULE_16_R.Content = m_main.m_dt.Rows[56][tmp_lang].ToString();
-            RULE_AVE_R.Content = m_main.m_dt.Rows[57][tmp_lang].ToString();
+            RULE_MAX_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.RULE_MAX][tmp_lang].ToString();
+            RULE_16_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.RULE_16][tmp_lang].ToString();
+            RULE_AVE_R.Content = m_main.m_dt.Rows[(int)LANGUAGE_DATA.RULE_AVE][tmp_lang].ToString();
         }
 
         //パラメータ設定 判定方式
