@@ -163,10 +163,10 @@ namespace SJ_FreeSoft_Main
             // other curve, or for a non-zero inter, it is hidden but still takes up space.
             int curve = m_main.m_meas[i_targetMeas].eva.eva.curve;      // プロファイル カーブ
             int inter = m_main.m_meas[i_targetMeas].eva.eva.inter;      // カットオフ 等間隔評価 「使う」　「使わない」
-            bool is_flg = curve == (int)ENUM_SJ.CURVE_NO.P && inter == 0;  // 等間隔評価
+            bool is_interval = curve == (int)ENUM_SJ.CURVE_NO.P && inter == 0;  // 等間隔評価
 
             // プロファイル カーブ が Paであるか表示 「True：Pa」 「False：非Pa」
-            CUTOFF_C_INTERVAL.Visibility = is_flg ? Visibility.Visible : Visibility.Hidden;
+            CUTOFF_C_INTERVAL.Visibility = is_interval ? Visibility.Visible : Visibility.Hidden;
         }
 
         //************************************
@@ -257,7 +257,7 @@ namespace SJ_FreeSoft_Main
             // 測定条件 設定
             int i_targetMeas = Convert.ToInt32(m_main.m_user_control.r_target);         // 設定対象
             // basee.unit picks the column of STR_CUTOFF_C, so the labels follow the chosen unit.
-            int i_driect = m_main.m_meas[i_targetMeas].basee.unit;       // 方向 (μm / μin / inch)
+            int i_unit = m_main.m_meas[i_targetMeas].basee.unit;       // 単位 (mm / inch)
             // DB_LANG_COL maps the display language to a column name of the m_dt string table.
             string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
@@ -267,7 +267,7 @@ namespace SJ_FreeSoft_Main
                 if (CUTOFF_C[n] == null) continue;
                 // A non-empty table entry is shown after passing through Change_CalToDot. An empty
                 // entry (Length 0) shows the text from row 42 of the language table instead.
-                CUTOFF_C[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_C[n, i_driect].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_C[n, i_driect]) : m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString());
+                CUTOFF_C[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_C[n, i_unit].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_C[n, i_unit]) : m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString());
             };
         }
 

@@ -236,7 +236,7 @@ namespace SJ_FreeSoft_Main
             // 測定条件 設定
             int i_targetMeas = Convert.ToInt32(m_main.m_user_control.r_target); // 設定対象
             // basee.unit picks the column of STR_CUTOFF_S, so the labels follow the chosen unit.
-            int i_driect = m_main.m_meas[i_targetMeas].basee.unit;      // 方向 (μm / μin / inch)
+            int i_unit = m_main.m_meas[i_targetMeas].basee.unit;      // 単位 (mm / inch)
             string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
             // ハイパス・フィルタ  「使わない」   「0.08」　「0.25」　「0.80」　「2.50」 「8.00」
@@ -245,7 +245,7 @@ namespace SJ_FreeSoft_Main
                 if (CUTOFF_S[n] == null) continue;
                 // A non-empty table entry is shown after passing through Change_CalToDot. An empty
                 // entry shows the text from row 42 of the language table.
-                CUTOFF_S[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_S[n, i_driect].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_S[n, i_driect]) : m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString());
+                CUTOFF_S[n].Content = (Convert.ToBoolean(m_main.STR_CUTOFF_S[n, i_unit].Length) ? m_main.Change_CalToDot(m_main.STR_CUTOFF_S[n, i_unit]) : m_main.m_dt.Rows[(int)LANGUAGE_DATA.NONE][lang].ToString());
             };
         }
 

@@ -37,9 +37,6 @@ namespace SJ_FreeSoft_Main
         {
             // 測定条件 設定
             int i_targetMeas = Convert.ToInt32(m_main.m_user_control.r_target);
-            // i_driect is read here but does not change the output. The unit text is set
-            // separately, by Init_Unit.
-            int i_driect = m_main.m_meas[i_targetMeas].basee.unit;       // 方向 (μm / μin / inch)
 
             //処理長さ
             EVA_LENGTH_R.Text = m_main.Get_Unit_Length(m_main.FloatToDouble(m_main.m_meas[i_targetMeas].eva.eva.eva_tra), true);

@@ -197,7 +197,7 @@ namespace SJ_FreeSoft_Main
         {
             // This returns 0 when the chosen standard's bit is clear in entry 0's mask. Otherwise
             // it returns whatever Sj_SetEvaCondition_I returns.
-            int l_Chk = 0;
+            int ret = 0;
 
             // 対象
             int t = 0;
@@ -206,12 +206,12 @@ namespace SJ_FreeSoft_Main
             int msk = m_main.m_meas[t].mask_e[0];
 
             // 警告なし
-            if (!Convert.ToBoolean((1 << m_index) & msk)) return l_Chk;
+            if (!Convert.ToBoolean((1 << m_index) & msk)) return ret;
 
             // 共通マスク
-            if (Convert.ToBoolean(l_Chk = m_main.Sj_SetEvaCondition_I(0, m_index))) return l_Chk;
+            if (Convert.ToBoolean(ret = m_main.Sj_SetEvaCondition_I(0, m_index))) return ret;
 
-            return l_Chk;
+            return ret;
         }
 
         // *****************************************************************************
