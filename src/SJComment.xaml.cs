@@ -327,9 +327,9 @@ namespace SJ_FreeSoft_Main
             string db_lang_col = this.m_main.DB_LANG_COL[this.m_main.m_config_app[0].other.lang_a];
 
             // Rows 33 and 36 of the language table hold this dialog's caption and the Close label.
-            this.Title = this.m_main.m_dt.Rows[33][db_lang_col].ToString();
+            this.Title = this.m_main.m_dt.Rows[(int)LANGUAGE_DATA.COMMENT][db_lang_col].ToString();
 
-            this.CLOSE.text = this.m_main.m_dt.Rows[36][db_lang_col].ToString();
+            this.CLOSE.text = this.m_main.m_dt.Rows[(int)LANGUAGE_DATA.CLOSE][db_lang_col].ToString();
         }
 
         private void Init_Mode()

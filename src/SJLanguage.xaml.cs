@@ -132,12 +132,12 @@ namespace SJ_FreeSoft_Main
             int count;
             string db_lang_col = this.m_main.DB_LANG_COL[this.m_main.m_config_app[0].other.lang_a];
 
-            this.Title = this.m_main.m_dt.Rows[32][db_lang_col].ToString();
+            this.Title = this.m_main.m_dt.Rows[(int)LANGUAGE_DATA.LANGUAGE][db_lang_col].ToString();
 
             for (count = 0; count < LANG_NO; count++) 
                 this.LANG[count].Content = this.m_main.m_dt.Rows[LANGUAGE_NO[count]][this.m_main.DB_LANG_COL[count]].ToString();
 
-            this.CLOSE.text = this.m_main.m_dt.Rows[36][db_lang_col].ToString();
+            this.CLOSE.text = this.m_main.m_dt.Rows[(int)LANGUAGE_DATA.CLOSE][db_lang_col].ToString();
         }
 
         private void Init_DataContext() 

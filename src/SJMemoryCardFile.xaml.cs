@@ -77,7 +77,7 @@ namespace SJ_FreeSoft_Main {
             string tmp_lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
             //メモリーカード
-            FILE_T.Header = m_main.m_dt.Rows[60][tmp_lang].ToString();
+            FILE_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FILE][tmp_lang].ToString();
         }
 
 

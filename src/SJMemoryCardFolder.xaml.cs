@@ -77,7 +77,7 @@ namespace SJ_FreeSoft_Main {
             string tmp_lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
             //メモリーカード
-            FOLDER_T.Header = m_main.m_dt.Rows[59][tmp_lang].ToString();
+            FOLDER_T.Header = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FOLDER][tmp_lang].ToString();
         }
 
 

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Controls;
-using static SJ_FreeSoft_Main.MainWindow;
-
 
 namespace SJ_FreeSoft_Main
 {
@@ -53,8 +51,8 @@ namespace SJ_FreeSoft_Main
 
             int             lang            = m_main.m_config_app[0].other.lang_a;
             string          str_a           = m_main.DB_LANG_COL    [lang];
-            string          str_image       = m_main.m_dt.Rows[69]  [str_a].ToString();
-            string          str_all_file    = m_main.m_dt.Rows[68]  [str_a].ToString();
+            string          str_image       = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FILE_IMAGE][str_a].ToString();
+            string          str_all_file    = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FILE_ALL][str_a].ToString();
 
             str_set.str                     = TOP_C.Text;
             // Rows 69 and 68 hold the localized labels for the image types and for all files. The
@@ -162,13 +160,13 @@ namespace SJ_FreeSoft_Main
             int lang                        = m_main.m_config_app[0].other.lang_a;
             string str_a                    = m_main.DB_LANG_COL[lang];
 
-            Title                           = m_main.m_dt.Rows[34][str_a].ToString();
+            Title                           = m_main.m_dt.Rows[(int)LANGUAGE_DATA.OTHER][str_a].ToString();
 
-            HEAD_R.Text                     = m_main.m_dt.Rows[64][str_a].ToString();
-            MIVORIO_R.Content              = m_main.m_dt.Rows[65][str_a].ToString();
-            USER_R.Content                  = m_main.m_dt.Rows[66][str_a].ToString();
-            FOOT_R.Text                     = m_main.m_dt.Rows[67][str_a].ToString();
-            CLOSE.text                      = m_main.m_dt.Rows[36][str_a].ToString();
+            HEAD_R.Text                     = m_main.m_dt.Rows[(int)LANGUAGE_DATA.HEAD_IMAGE][str_a].ToString();
+            MIVORIO_R.Content              = m_main.m_dt.Rows[(int)LANGUAGE_DATA.LOGO][str_a].ToString();
+            USER_R.Content                  = m_main.m_dt.Rows[(int)LANGUAGE_DATA.USER_IMAGE][str_a].ToString();
+            FOOT_R.Text                     = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FOOT][str_a].ToString();
+            CLOSE.text                      = m_main.m_dt.Rows[(int)LANGUAGE_DATA.CLOSE][str_a].ToString();
         }
 
         private void Init_DataContext()

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using static SJ_FreeSoft_Main.MainWindow;
 
 namespace SJ_FreeSoft_Main
 {

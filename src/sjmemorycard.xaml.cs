@@ -1,4 +1,3 @@
-using C1.WPF.FlexReport;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;
@@ -126,9 +125,9 @@ namespace SJ_FreeSoft_Main
 			string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 			// Text rows are looked up by fixed row numbers in m_dt, so these numbers have to
 			// follow the order of the language table.
-			Title = m_main.m_dt.Rows[4][lang].ToString();
-			DATA_CALL_R.text = m_main.m_dt.Rows[58][lang].ToString();
-			CLOSE.text = m_main.m_dt.Rows[36][lang].ToString();
+			Title = m_main.m_dt.Rows[(int)LANGUAGE_DATA.MEMORY][lang].ToString();
+			DATA_CALL_R.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.CALL][lang].ToString();
+			CLOSE.text = m_main.m_dt.Rows[(int)LANGUAGE_DATA.CLOSE][lang].ToString();
 		}
 		// ファイル一覧のフォルダを取得（コンボボックス）
 		private int GetCondition_Folder()
@@ -180,7 +179,7 @@ namespace SJ_FreeSoft_Main
 			if (FOLDER_G.FOLDER_R.SelectedIndex == -1 || FILE_G.FILE_R.SelectedItem == null)
 			{
 				// ファイルが選択されていない
-				MessageBox.Show(m_main.m_dt.Rows[112][lang].ToString(), m_main.m_dt.Rows[104][lang].ToString(), MessageBoxButton.OK, MessageBoxImage.Question);
+				MessageBox.Show(m_main.m_dt.Rows[(int)LANGUAGE_DATA.MESS_NOT_SELECT_FILE][lang].ToString(), m_main.m_dt.Rows[(int)LANGUAGE_DATA.MESS_ERROR_MESSAGE][lang].ToString(), MessageBoxButton.OK, MessageBoxImage.Question);
 			}
 			else
 			{
@@ -230,7 +229,7 @@ namespace SJ_FreeSoft_Main
 					if (find != FOLDER_G.FOLDER_R.SelectedItem?.ToString() || ffile != FILE_G.FILE_R.SelectedItem?.ToString())
 					{
 						// メモリーカードへのアクセスが出来ない
-						MessageBox.Show(m_main.m_dt.Rows[111][lang].ToString(), m_main.m_dt.Rows[104][lang].ToString(), MessageBoxButton.OK, MessageBoxImage.Question);
+						MessageBox.Show(m_main.m_dt.Rows[(int)LANGUAGE_DATA.MESS_NOT_FOUND_FILE][lang].ToString(), m_main.m_dt.Rows[(int)LANGUAGE_DATA.MESS_ERROR_MESSAGE][lang].ToString(), MessageBoxButton.OK, MessageBoxImage.Question);
 					}
 					else
 					{
