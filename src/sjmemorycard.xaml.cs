@@ -132,11 +132,11 @@ namespace SJ_FreeSoft_Main
 		// ファイル一覧のフォルダを取得（コンボボックス）
 		private int GetCondition_Folder()
 		{
-			int stats;
-			if (Convert.ToBoolean(stats = FOLDER_G.Get_File_All()) == true)
+			int status;
+			if (Convert.ToBoolean(status = FOLDER_G.Get_File_All()) == true)
 			{
 				Quit(false);
-				return stats;
+				return status;
 			}
 			else
 			{
@@ -146,24 +146,24 @@ namespace SJ_FreeSoft_Main
 				// A remembered index past the end of the current list falls back to the first
 				// entry, since the card may now hold fewer folders.
 				FOLDER_G.FOLDER_R.SelectedIndex = index < FOLDER_G.FOLDER_R.Items.Count ? index : 0;
-				return stats;
+				return status;
 			}
 		}
 		private int GetCondition_File()
 		{
-			int stats;
+			int status;
 			// This assumes a folder is selected; with no selected item, SelectedItem.ToString()
 			// throws.
-			if (Convert.ToBoolean(stats = FILE_G.Get_File_All(FOLDER_G.FOLDER_R.SelectedIndex, FOLDER_G.FOLDER_R.SelectedItem.ToString())) == true)
+			if (Convert.ToBoolean(status = FILE_G.Get_File_All(FOLDER_G.FOLDER_R.SelectedIndex, FOLDER_G.FOLDER_R.SelectedItem.ToString())) == true)
 			{
 				Quit(false);
-				return stats;
+				return status;
 			}
 			else
 			{
 				int index = m_mode ? m_main.m_config_app[0].index.file_hd : m_main.m_config_app[0].index.file_sj;
 				FILE_G.FILE_R.SelectedIndex = index < FILE_G.FILE_R.Items.Count ? index : 0;
-				return stats;
+				return status;
 			}
 		}
 
@@ -173,8 +173,8 @@ namespace SJ_FreeSoft_Main
 		// キャンセル、呼び出し処理
 		private void Select()
 		{
-			int stats, index_, findex_;
-			string find, ffile;
+			int status, folder_index, file_index;
+			string folder, file;
 			string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 			if (FOLDER_G.FOLDER_R.SelectedIndex == -1 || FILE_G.FILE_R.SelectedItem == null)
 			{
@@ -184,10 +184,10 @@ namespace SJ_FreeSoft_Main
 			else
 			{
 				// ファイルが選択された
-				index_ = FOLDER_G.FOLDER_R.SelectedIndex;
-				findex_ = FILE_G.FILE_R.SelectedIndex;
-				find = FOLDER_G.FOLDER_R.SelectedItem.ToString();
-				ffile = FILE_G.FILE_R.SelectedItem.ToString();
+				folder_index = FOLDER_G.FOLDER_R.SelectedIndex;
+				file_index = FILE_G.FILE_R.SelectedIndex;
+				folder = FOLDER_G.FOLDER_R.SelectedItem.ToString();
+				file = FILE_G.FILE_R.SelectedItem.ToString();
 
 				// 数秒間ロックをかけて、ファイルの選択操作をすると新規ファイルが作成された時に、
 				// エラーが発生するので、ファイル関係の処理を旧の状態で再度確認する必要がある。
@@ -199,26 +199,26 @@ namespace SJ_FreeSoft_Main
 				// used only to skip the later steps on failure.
 				while (true)
 				{
-					if (Convert.ToBoolean(stats = FOLDER_G.Get_File_All()) == true)
+					if (Convert.ToBoolean(status = FOLDER_G.Get_File_All()) == true)
 					{
 						break;
 					}
-					if (Convert.ToBoolean(stats = FILE_G.Get_File_All(index_, find)) == true)
+					if (Convert.ToBoolean(status = FILE_G.Get_File_All(folder_index, folder)) == true)
 					{
 						break;
 					}
 					// Reloading resets the selections, so the indices captured before the reload
 					// are restored; the names are then compared to see whether the same entries
 					// still sit at those positions.
-					FOLDER_G.FOLDER_R.SelectedIndex = index_;
-					FILE_G.FILE_R.SelectedIndex = findex_;
+					FOLDER_G.FOLDER_R.SelectedIndex = folder_index;
+					FILE_G.FILE_R.SelectedIndex = file_index;
 					break;
 				}
 				m_busy = false;
 
 				// A nonzero status from either reload closes the dialog with m_ok false, the same
 				// result as a failure when the lists first load.
-				if (Convert.ToBoolean(stats) == true)
+				if (Convert.ToBoolean(status) == true)
 				{
 					Quit(false);
 				}
@@ -226,7 +226,7 @@ namespace SJ_FreeSoft_Main
 				{
 					// A mismatch means the folder or file at the remembered position changed on
 					// the card, so the choice is rejected rather than returning a different file.
-					if (find != FOLDER_G.FOLDER_R.SelectedItem?.ToString() || ffile != FILE_G.FILE_R.SelectedItem?.ToString())
+					if (folder != FOLDER_G.FOLDER_R.SelectedItem?.ToString() || file != FILE_G.FILE_R.SelectedItem?.ToString())
 					{
 						// メモリーカードへのアクセスが出来ない
 						MessageBox.Show(m_main.m_dt.Rows[(int)LANGUAGE_DATA.MESS_NOT_FOUND_FILE][lang].ToString(), m_main.m_dt.Rows[(int)LANGUAGE_DATA.MESS_ERROR_MESSAGE][lang].ToString(), MessageBoxButton.OK, MessageBoxImage.Question);
@@ -236,17 +236,17 @@ namespace SJ_FreeSoft_Main
 						// 選択場所を記憶
 						if (m_mode)
 						{
-							m_main.m_config_app[0].index.folder_hd = index_;
-							m_main.m_config_app[0].index.file_hd = findex_;
+							m_main.m_config_app[0].index.folder_hd = folder_index;
+							m_main.m_config_app[0].index.file_hd = file_index;
 						}
 						else
 						{
-							m_main.m_config_app[0].index.folder_sj = index_;
-							m_main.m_config_app[0].index.file_sj = findex_;
+							m_main.m_config_app[0].index.folder_sj = folder_index;
+							m_main.m_config_app[0].index.file_sj = file_index;
 						}
-						m_index = index_;
-						m_folder = find;
-						m_file = ffile;
+						m_index = folder_index;
+						m_folder = folder;
+						m_file = file;
 						// 終了
 						Quit(true);
 					}
