@@ -21,11 +21,31 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private int[] LANGUAGE_NO = 
         {
-            74, 75, 76, 77, 78,   //ja-JP en-US de-DE fr-FR it-IT 
-            79, 80, 81, 82, 83,   //es-ES pt-PT  ko-KR zh-TW zh-CN 
-            84, 85, 86, 87, 88,   //cs-CZ pl-PL hu-HU tr-TR sv-SE
-            89, 90, 91, 92, 93,   //nl-NL ru-RU sl-SI ro-RO bg-BG
-            94, 95, 96, 97, 98    //fi-FI th-TH af-ZA id-ID vi-VN
+            (int)LANGUAGE_DATA.L_JAPANESE,      // ja-JP
+            (int)LANGUAGE_DATA.L_ENGLISH,       // en-US
+            (int)LANGUAGE_DATA.L_GERMAN,        // de-DE
+            (int)LANGUAGE_DATA.L_FRANCAIS,      // fr-FR
+            (int)LANGUAGE_DATA.L_ITALIAN,       // it-IT
+            (int)LANGUAGE_DATA.L_SPANISH,       // es-ES
+            (int)LANGUAGE_DATA.L_PORTUGUESE,    // pt-PT
+            (int)LANGUAGE_DATA.L_KOREAN,        // ko-KR
+            (int)LANGUAGE_DATA.L_TAIWANESE,     // zh-TW
+            (int)LANGUAGE_DATA.L_CHINEASE,      // zh-CN
+            (int)LANGUAGE_DATA.L_CZECH,         // cs-CZ
+            (int)LANGUAGE_DATA.L_POLAND,        // pl-PL
+            (int)LANGUAGE_DATA.L_HUNGARIAN,     // hu-HU
+            (int)LANGUAGE_DATA.L_TURKISH,       // tr-TR
+            (int)LANGUAGE_DATA.L_SWEDISH,       // sv-SE
+            (int)LANGUAGE_DATA.L_DUTCH,         // nl-NL
+            (int)LANGUAGE_DATA.L_RUSSIAN,       // ru-RU
+            (int)LANGUAGE_DATA.L_SLOVENE,       // sl-SI
+            (int)LANGUAGE_DATA.L_ROMANIAN,      // ro-RO
+            (int)LANGUAGE_DATA.L_BULGARIAN,     // bg-BG
+            (int)LANGUAGE_DATA.L_FINISH,        // fi-FI
+            (int)LANGUAGE_DATA.L_THAI,          // th-TH
+            (int)LANGUAGE_DATA.L_MARAIS,        // af-ZA
+            (int)LANGUAGE_DATA.L_INDONESIAN,    // id-ID
+            (int)LANGUAGE_DATA.L_VIETNAMESE     // vi-VN
         };
 
         private RadioButton[] LANG = new RadioButton[LANG_NO];

@@ -75,7 +75,7 @@ namespace SJ_FreeSoft_Main
 
 		PageMediaSizeName[] MEDIA = new PageMediaSizeName[] { PageMediaSizeName.ISOA4, PageMediaSizeName.NorthAmerica9x11 };
 		
-		int[] COMBO_CONT_VIEW = new int[] { 62, 63 };
+		int[] COMBO_CONT_VIEW = new int[] { (int)LANGUAGE_DATA.PAGEWIDTH, (int)LANGUAGE_DATA.WHOLEPAGE };
 		
 		string[] COMBO_CONT_PER  = new string[] { "25%" , "50%" , "75%" , "100%" , "125%" , "150%" , "200%" , "400%" , "800%" , "---%" };
 
