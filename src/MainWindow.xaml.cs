@@ -2340,7 +2340,7 @@ namespace SJ_FreeSoft_Main
             m_report.m_height       = this.Height ;
 
             Set_Busy_Func( true );
-            if ( m_comment != null ) m_comment.Predate_Text_All();
+            if ( m_comment != null ) m_comment.Store_Text_All();
 
             if ( mode == (int)CATEGORY.PRINT )
             {

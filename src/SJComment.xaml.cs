@@ -10,7 +10,7 @@ namespace SJ_FreeSoft_Main
     public partial class SJComment : Window
     {
         /// <summary>
-        /// Four titles and four comments; Predate_Text loops to TITLE_NO for both arrays, so these
+        /// Four titles and four comments; Store_Text loops to TITLE_NO for both arrays, so these
         /// two counts must stay equal.
         /// </summary>
         private const int TITLE_NO = 4;
@@ -120,9 +120,9 @@ namespace SJ_FreeSoft_Main
             this.Set_View();
         }
 
-        public void Predate_Text_All()
+        public void Store_Text_All()
         {
-            this.Predate_Text();
+            this.Store_Text();
         }
 
         public void Update_Text()
@@ -239,7 +239,7 @@ namespace SJ_FreeSoft_Main
         /// Pushes every box's current text into the settings, for example before the dialog closes
         /// with an unsaved edit still in a box.
         /// </summary>
-        private void Predate_Text()
+        private void Store_Text()
         {
             for(int loop = 0; loop < TITLE_NO; loop++)
             {
@@ -269,9 +269,9 @@ namespace SJ_FreeSoft_Main
             // The dialog is disabled while a progress bar runs, the application is busy, or an
             // update change is pending.
             bool busy = this.m_main.m_user_control.r_progress || this.m_main.m_user_control.r_busy_app;
-            bool another = Convert.ToBoolean(this.m_main.m_update.change);
+            bool pending = Convert.ToBoolean(this.m_main.m_update.change);
 
-            this.IsEnabled = (busy || another) ? false : true;
+            this.IsEnabled = (busy || pending) ? false : true;
         }
 
         /// <summary>
