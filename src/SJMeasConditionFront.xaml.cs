@@ -18,12 +18,12 @@ namespace SJ_FreeSoft_Main
             remove { this.RemoveHandler(ClickEvent, value); }
         }
 
-        /// <summary>Для 1 - 2</summary>
+        /// <summary>For 1 - 2</summary>
         private int m_index = 0;
         /// <summary>FRONT</summary>
         private RadioButton[] FRONT = new RadioButton[2];
 
-        /// <summary>Для MainWindow Class</summary>
+        /// <summary>For MainWindow Class</summary>
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         /// <summary>SJMeasConditionFront</summary>

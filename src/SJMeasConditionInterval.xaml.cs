@@ -25,14 +25,14 @@ namespace SJ_FreeSoft_Main
             remove { this.RemoveHandler(UpdateEvent, value); }
         }
 
-        /// <summary>Для 1 - 2</summary>
+        /// <summary>For 1 - 2</summary>
         private int m_index = 0;
-        /// <summary>Для Any Length 설정</summary>
+        /// <summary>For Any Length 설정</summary>
         private double m_value = 0;
         /// <summary>INTERVAL</summary>
         private RadioButton[] INTERVAL = new RadioButton[20];
 
-        /// <summary>Для MainWindow Class</summary>
+        /// <summary>For MainWindow Class</summary>
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         /// <summary>SJMeasConditionInterval</summary>

@@ -9,7 +9,7 @@ namespace SJ_FreeSoft_Main
     /// </summary>
     public partial class SJMeasConditionMeasLen : UserControl
     {
-        /// <summary>Для MainWindow Class</summary>
+        /// <summary>For MainWindow Class</summary>
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         /// <summary>SJMeasConditionMeasLen</summary>

@@ -24,7 +24,7 @@ namespace SJ_FreeSoft_Main
         /// The row length for A_7006_FO.code; the buffer is A_7006_FO_CODE_2 rows of this many
         /// bytes.
         /// </summary>
-        public const int A_7006_FO_CODE_1 = 20;     //3+17(Null следовательно 16)
+        public const int A_7006_FO_CODE_1 = 20;     //3+17 (16 without the null)
         public const int A_7006_FO_CODE_2 = 10;     //寸法ﾃﾞｰﾀ1
 
         public const int A_7006_FI_CODE  = 15;
