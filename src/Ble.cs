@@ -70,9 +70,9 @@ namespace SJ_FreeSoft_Main
 		private Windows.Devices.Bluetooth.Advertisement.BluetoothLEAdvertisementWatcher m_watcher =
 			new Windows.Devices.Bluetooth.Advertisement.BluetoothLEAdvertisementWatcher();
 		/// <summary> アドバタイジング結果 </summary>
-		private int m_thread_res = 0;
+		private int m_thread_res = (int)WATCHER_RES.NON;
 		/// <summary> BLE_PHASE </summary>
-		private int m_standby = 0;
+		private int m_standby = (int)BLE_PHASE.INIT;
 		/// <summary> 前回受信データ量 </summary>
 		private int m_read_index = 0;
 		/// <summary> 受信データ超過 </summary>
@@ -100,7 +100,7 @@ namespace SJ_FreeSoft_Main
 		unsafe public int Open(bool* status, bool* connect)
 		{
 			// 時間の掛かる追加作業を開始する
-			if (m_standby == 0) Open_Start();
+			if (m_standby == (int)BLE_PHASE.INIT) Open_Start();
 			// 状態判定する
 			BLE_PHASE phase = (BLE_PHASE)m_standby;
 			// ステータスを返す。
@@ -689,9 +689,8 @@ namespace SJ_FreeSoft_Main
 		/// <summary> 処理変数初期化 : アドバタイジング </summary>
 		private void Value_Init_A()
 		{
-			// The zero values match WATCHER_RES.NON and a no-error state, so a new Open starts
-			// searching fresh.
-			m_thread_res = 0;
+			// A new Open starts searching fresh, with no result and no error.
+			m_thread_res = (int)WATCHER_RES.NON;
 			m_error = 0;
 		}
 
@@ -933,9 +932,6 @@ namespace SJ_FreeSoft_Main
 		/// <summary> アドバタイジング結果 </summary>
 		private enum WATCHER_RES : int
 		{
-			/// <summary>
-			/// NON must stay 0 because Value_Init_A resets the field with a literal 0.
-			/// </summary>
 			NON = 0,
 			OK = 1,
 			NG = 2,
