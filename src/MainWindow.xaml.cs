@@ -1524,14 +1524,14 @@ namespace SJ_FreeSoft_Main
         {
             int rtn , target = 0 ;
             bool update;
-            StructDll.MEAS_DATE datee = new StructDll.MEAS_DATE();
+            StructDll.MEAS_DATE date = new StructDll.MEAS_DATE();
 
 
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Date( &update , &datee ) ) )     return rtn;
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Date( &update , &date ) ) )     return rtn;
 
             if ( !update )      return rtn;
 
-            m_meas[target].datee = datee;
+            m_meas[target].date = date;
 
             if ( Convert.ToBoolean( rtn = Machine_GetMeasOrg( offset ) ) )        return rtn;
 
@@ -2309,13 +2309,13 @@ namespace SJ_FreeSoft_Main
             if ( Convert.ToBoolean( rtn = Machine_Compare_Date_All( &cond  ) ) )       return rtn;
 
 
-            StructDll.MEAS_DATE datee = new StructDll.MEAS_DATE();
-            datee = m_meas[target].datee;
+            StructDll.MEAS_DATE date = new StructDll.MEAS_DATE();
+            date = m_meas[target].date;
 
             if ( Convert.ToBoolean( rtn = Machine_SetMeasCondition_Sj_S_All( &update1 ) ) )    return rtn;
 
             // 測定コンディションで修正された測定日付を上書する.
-            m_meas[target].datee = datee;
+            m_meas[target].date = date;
                     
             // Sends the original data and date back only when the serial code, date or condition
             // actually changed.
@@ -3442,9 +3442,9 @@ namespace SJ_FreeSoft_Main
             // 日付(測定条件の日付と同期)で判定してしまうため、OFFにする。理由を記載
             if ( *update = !( m_meas[target].ser_code == m_other.ser_code ) ) return rtn ;
 
-            StructDll.MEAS_DATE datee = new StructDll.MEAS_DATE();
+            StructDll.MEAS_DATE date = new StructDll.MEAS_DATE();
 
-            if ( Convert.ToBoolean( rtn = Machine_Compare_Date( update , &datee ) ) )       return rtn;
+            if ( Convert.ToBoolean( rtn = Machine_Compare_Date( update , &date ) ) )       return rtn;
 
             return rtn;
         }
@@ -4180,22 +4180,22 @@ namespace SJ_FreeSoft_Main
             return rtn;
         }
 
-        public unsafe int Sj_GetMeasDate( StructDll.MEAS_DATE* datee )
+        public unsafe int Sj_GetMeasDate( StructDll.MEAS_DATE* date )
         {
             if ( !m_user_control.r_connect )        return (int)INTEGER_CALC.BUSY;
 
-            int  rtn = m_sjdll.SJGetMeasDate(  datee );
+            int  rtn = m_sjdll.SJGetMeasDate(  date );
 
             rtn = If_Error( rtn , true );
 
             return rtn;
         }
 
-        public unsafe int Sj_SetMeasDate( StructDll.MEAS_DATE* datee )
+        public unsafe int Sj_SetMeasDate( StructDll.MEAS_DATE* date )
         {
             if ( !m_user_control.r_connect )        return (int)INTEGER_CALC.BUSY;
 
-            int  rtn = m_sjdll.SJSetMeasDate(  datee );
+            int  rtn = m_sjdll.SJSetMeasDate(  date );
 
             rtn = If_Error( rtn , true );
 
@@ -4980,16 +4980,16 @@ namespace SJ_FreeSoft_Main
         }
 
         // 日付 : 本体と比べる
-        private unsafe int Machine_Compare_Date( bool* update , StructDll.MEAS_DATE* datee )
+        private unsafe int Machine_Compare_Date( bool* update , StructDll.MEAS_DATE* date )
         {
             int     rtn;
             int     target = 0;
 
-            if ( Convert.ToBoolean( rtn = Sj_GetMeasDate( datee ) ) )      return rtn;
+            if ( Convert.ToBoolean( rtn = Sj_GetMeasDate( date ) ) )      return rtn;
 
-            fixed ( StructDll.MEAS_DATE* source = &m_meas[target].datee )
+            fixed ( StructDll.MEAS_DATE* source = &m_meas[target].date )
             {
-                *update = Compare_Struct( (byte*)datee , (byte*)source , sizeof( StructDll.MEAS_DATE ) );
+                *update = Compare_Struct( (byte*)date , (byte*)source , sizeof( StructDll.MEAS_DATE ) );
             }
 
             return rtn;
@@ -4999,9 +4999,9 @@ namespace SJ_FreeSoft_Main
         {
             int     target = 0;
 
-            fixed ( StructDll.MEAS_DATE* datee = &m_meas[target].datee )
+            fixed ( StructDll.MEAS_DATE* date = &m_meas[target].date )
             {
-                return Sj_GetMeasDate( datee );
+                return Sj_GetMeasDate( date );
             }
         }
 
@@ -5009,9 +5009,9 @@ namespace SJ_FreeSoft_Main
         {
             int     target = 0;
 
-            fixed ( StructDll.MEAS_DATE* datee = &m_meas[target].datee )
+            fixed ( StructDll.MEAS_DATE* date = &m_meas[target].date )
             {
-                return Sj_SetMeasDate( datee );
+                return Sj_SetMeasDate( date );
             }
         }
 
@@ -5024,14 +5024,14 @@ namespace SJ_FreeSoft_Main
             int     rtn;
             int     offset = 0;
             int     target = 0;
-            StructDll.MEAS_DATE datee = m_meas[target].datee;
+            StructDll.MEAS_DATE date = m_meas[target].date;
 
             Init_Progress( m_major[target].meas_no , 0 );
             rtn = Machine_GetMeasOrg_All( &offset );
             End_Progress();
 
-            fixed ( StructDll.MEAS_DATE* source = &m_meas[target].datee )
-                *prof = Compare_Struct( (byte*)&datee , (byte*)source , sizeof( StructDll.MEAS_DATE ) );
+            fixed ( StructDll.MEAS_DATE* source = &m_meas[target].date )
+                *prof = Compare_Struct( (byte*)&date , (byte*)source , sizeof( StructDll.MEAS_DATE ) );
 
             return rtn;
         }

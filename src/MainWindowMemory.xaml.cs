@@ -35,7 +35,7 @@ namespace SJ_FreeSoft_Main
 		}
 
 		/// <summary>
-		/// This sets the length of MEAS_SJA.dataa and therefore sizeof(MEAS_SJA), which is the
+		/// This sets the length of MEAS_SJA.data and therefore sizeof(MEAS_SJA), which is the
 		/// minimum byte count accepted for a loaded .sja file.
 		/// </summary>
 		private const int SJA_DATA_AREA = 15002;
@@ -87,11 +87,11 @@ namespace SJ_FreeSoft_Main
 		{
 			public unsafe fixed byte head[8];
 			public float pitch;
-			public unsafe fixed float dataa[SJA_DATA_AREA];
+			public unsafe fixed float data[SJA_DATA_AREA];
 			public short no;
 			public short samp;
 			public unsafe fixed byte flag[15002];
-			public unsafe fixed byte datee[20];
+			public unsafe fixed byte date[20];
 		}
 
 
@@ -1099,14 +1099,14 @@ namespace SJ_FreeSoft_Main
 
 			for (int i = 0; i < no; ++i)
 			{
-				m_main.m_org[meas].Add(org->dataa[i]);
+				m_main.m_org[meas].Add(org->data[i]);
 			}
 
-			fixed (StructDll.MEAS_DATE* datee = &m_main.m_meas[meas].datee)
+			fixed (StructDll.MEAS_DATE* date = &m_main.m_meas[meas].date)
 			{
 				for (int i = 0; i < StructDll.MEAS_DATE_NO; ++i)
 				{
-					datee->data[i] = org->datee[i];
+					date->data[i] = org->date[i];
 				}
 			}
 		}

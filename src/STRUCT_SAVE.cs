@@ -59,7 +59,7 @@ public class STRUCT_SAVE
         /// The members' own layouts decide this struct's size and field offsets.
         /// </summary>
         public BASE_TOTAL          basee;       /* 共通データ*/
-        public StructDll.MEAS_DATE  datee;      /* 日付データ */
+        public StructDll.MEAS_DATE  date;      /* 日付データ */
         public StructDll.MEAS_COND_G_A cond;    /* 条件データ */
         public StructDll.MEAS_EVA_G_A  eva;     /* 計価データ */
         public StructDll.MEAS_PARA_G_A para;    /* パラメータデータ赤 */

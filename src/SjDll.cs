@@ -347,7 +347,7 @@ namespace SJ_FreeSoft_Main
             return rc;
         }
 
-        unsafe public int SJGetMeasDate(StructDll.MEAS_DATE* datee)
+        unsafe public int SJGetMeasDate(StructDll.MEAS_DATE* date)
         {
             int rc;
             StructDll.C_2350_R meas_b = new StructDll.C_2350_R();
@@ -358,12 +358,12 @@ namespace SJ_FreeSoft_Main
 
             StructDll.A_2350_R* meas_a = (StructDll.A_2350_R*)GetData(false, &rc);
 
-            *datee = (*meas_a).datee;
+            *date = (*meas_a).date;
 
             return rc;
         }
 
-        unsafe public int SJSetMeasDate(StructDll.MEAS_DATE* datee)
+        unsafe public int SJSetMeasDate(StructDll.MEAS_DATE* date)
         {
             int rc;
             StructDll.C_2350_W meas_b = new StructDll.C_2350_W();
@@ -371,7 +371,7 @@ namespace SJ_FreeSoft_Main
             Set_Head_L(&meas_b.head, 0x2350, sizeof(StructDll.C_2350_W));
 
             meas_b.mode = 0x0001;
-            meas_b.datee = *datee;
+            meas_b.date = *date;
             if (Convert.ToBoolean(rc = WriteRead((byte*)&meas_b)))
                 return rc;
 

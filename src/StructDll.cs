@@ -93,7 +93,7 @@ namespace SJ_FreeSoft_Main
         {
             public HEAD_L head;
             public short mode;
-            public MEAS_DATE datee;
+            public MEAS_DATE date;
         }
 
         /// <summary>
@@ -403,7 +403,7 @@ namespace SJ_FreeSoft_Main
         {
             public HEAD_L head;
             public short mode;
-            public MEAS_DATE datee;
+            public MEAS_DATE date;
         }
 
         public struct C_2440

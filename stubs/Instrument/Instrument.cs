@@ -52,7 +52,7 @@ namespace SJ_FreeSoft_Main.Stubs
                     + ";um\n// CalcData\nX;Z\num;um\n0.1\n0.2\n// ADCData\n10\n// BACData\n50\n// R-Motif Data\n");
                 byte[] rcb = new byte[1948]; Encoding.ASCII.GetBytes("MECD").CopyTo(rcb, 0);
                 byte[] sja = new byte[75048]; Encoding.ASCII.GetBytes("MEDT").CopyTo(sja, 0);
-                for (int i = 0; i < 3; i++) PutF(sja, 12 + i * 4, 0.1f * (i + 1));   // dataa
+                for (int i = 0; i < 3; i++) PutF(sja, 12 + i * 4, 0.1f * (i + 1));   // data
                 Put16(sja, 60020, 3);                                                  // no
                 files.Add(new KeyValuePair<string, byte[][]>("FILE-" + f, new[] { res, rcb, sja }));
             }
