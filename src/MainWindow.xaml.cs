@@ -3679,7 +3679,7 @@ namespace SJ_FreeSoft_Main
             m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.paper     = PAPER_G.LETTER_R.IsChecked == true ;      // 相当な注意が必要。下位と書くとtrueが返ってくる。
 
             // Print
-            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.autoo     = PRINT_G.AUTO_PRINT_R.IsChecked == true ;
+            m_config_app[( int )ENUM_APP.CONFIG.MAIN].main.auto      = PRINT_G.AUTO_PRINT_R.IsChecked == true ;
         }
 
         private void Load_Summoner()

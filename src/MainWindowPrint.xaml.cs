@@ -26,8 +26,8 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         public void Set_Condition()
         {
-            AUTO_PRINT_R.IsChecked = m_main.m_config_app[0].main.autoo;
-            MANUAL_PRINT_R.IsChecked = !m_main.m_config_app[0].main.autoo;
+            AUTO_PRINT_R.IsChecked = m_main.m_config_app[0].main.auto;
+            MANUAL_PRINT_R.IsChecked = !m_main.m_config_app[0].main.auto;
         }
 
         public void Change_Language_App()

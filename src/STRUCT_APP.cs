@@ -153,7 +153,7 @@ namespace SJ_FreeSoft_Main
         public struct SUMMONER_APP_MAIN_TOP
         {
             public int port;
-            public bool autoo;
+            public bool auto;
             public bool bac_adc;
             public bool large; //当初の意味なし
             public bool paper;
