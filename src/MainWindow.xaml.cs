@@ -2196,7 +2196,7 @@ namespace SJ_FreeSoft_Main
 
             if ( Convert.ToBoolean( m_update.change & (int)STRUCT_CALLBACK.COND ) ) 
             {
-                (*prog).size_r += Convert.ToBoolean( m_update.index_m == -1 ) ? 58 : 0 ;
+                (*prog).size_r += Convert.ToBoolean( m_update.index_m == -1 ) ? (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL : 0 ;
             }
 
             if ( Convert.ToBoolean( m_update.change & (int)STRUCT_CALLBACK.EVA ) ) 
@@ -3525,7 +3525,7 @@ namespace SJ_FreeSoft_Main
 
                 if ( ( m_update.index_s & read_all ) == read_all )  Init_Result( target );
 
-                for ( int i = 0 ; i < 58 ; i++ )
+                for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ )
                 {
                     if( Convert.ToBoolean( rtn = GetParaResultStrSpot( i , offset ) ) ) break;
 
@@ -4354,7 +4354,7 @@ namespace SJ_FreeSoft_Main
         // T_K
         public void Result_Judge_Clear( int target )
         {
-            for ( int i = 0 ; i < 58 ; i++ ) 
+            for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ ) 
             {
                 Result_Clear( target , i );
                 Judge_Clear( target , i );
@@ -4374,7 +4374,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         public void Init_Result( int target )
         {
-            m_result[target].main_s = new string[58];
+            m_result[target].main_s = new string[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL];
             m_result[target].cut_s = new string[5][];
 
             for ( int i = 0 ; i < 5 ; i++) m_result[target].cut_s[i] = new string[12];
@@ -5103,7 +5103,7 @@ namespace SJ_FreeSoft_Main
         {
             StringBuilder sb = new StringBuilder();
 
-            for ( int i = 0 ; i < 58 ; i++ )
+            for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ )
             {
                 if ( !Convert.ToBoolean( m_meas[target].para.para.enable[i] ) )     continue;
 
@@ -5124,7 +5124,7 @@ namespace SJ_FreeSoft_Main
         {
             int     target = 0;
 
-            for ( int i = 0 ; i < 58 ; i++ )
+            for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ )
             {
                 if ( !Convert.ToBoolean( m_meas[target].para.para.enable[i] ) )     continue;
 
@@ -5138,23 +5138,23 @@ namespace SJ_FreeSoft_Main
         // T_K : 先頭選択 (表示するパラメータ)
         public unsafe void Create_MeasCondition_Sel( int target )
         {
-            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].sel[i] = m_meas[target].para.para.enable[i];
+            for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ )    m_popular[target].sel[i] = m_meas[target].para.para.enable[i];
         }
 
         // T_K : 末尾選択 (判定するパラメータ)
         private unsafe void Set_Cut_Cond( int target )
         {
-            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].cut[i] = m_meas[target].para.para.judge.judge[i];
+            for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ )    m_popular[target].cut[i] = m_meas[target].para.para.judge.judge[i];
         }
 
         private unsafe void Sel_Clear( int target )
         {
-            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].sel[i] = 0;
+            for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ )    m_popular[target].sel[i] = 0;
         }
 
         private unsafe void Cut_Clear( int target )
         {
-            for ( int i = 0 ; i < 58 ; i++ )    m_popular[target].cut[i] = 0;
+            for ( int i = 0 ; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL ; i++ )    m_popular[target].cut[i] = 0;
         }
 
         // T_K
@@ -5196,7 +5196,7 @@ namespace SJ_FreeSoft_Main
             for ( int i = 0 ; i < StructDll.STND_CURV_PARAMETER_MAX ; i++ )
             {
                 int set = table[curve * StructDll.STND_CURV_PARAMETER_MAX + i];
-                if ( set == 0 || set > 58 )     continue;
+                if ( set == 0 || set > (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL )     continue;
 
                 m_popular[target].sel[set - 1] = 1;
             }

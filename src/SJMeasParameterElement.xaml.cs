@@ -54,8 +54,8 @@ namespace SJ_FreeSoft_Main
 		/// 58 is the number of parameter rows. Init_Control_Table replaces this array with the real
 		/// controls, so it holds nulls until then.
 		/// </summary>
-		private U_ParamElement[] PARAM = new U_ParamElement[58];
-		private float[][] m_tol = new float[58][];
+		private U_ParamElement[] PARAM = new U_ParamElement[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL];
+		private float[][] m_tol = new float[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL][];
 		private int m_mode = 0;
 		private System.Windows.Threading.DispatcherTimer m_timer = new System.Windows.Threading.DispatcherTimer();
 		#endregion
@@ -1106,7 +1106,7 @@ namespace SJ_FreeSoft_Main
 		//整理：無し[index]
 		public void SetParameter_Other_Total()
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				SetParameter_Other_Core(i);
 		}
 		//機能：ラベル
@@ -1144,20 +1144,20 @@ namespace SJ_FreeSoft_Main
 		public void Set_View(bool onoff, bool mode)
 		{
 			// onoff and mode are passed unchanged to each row's Set_Enable.
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				PARAM[i].Set_Enable(onoff, mode);
 		}
 		//機能：キーを閉じる
 		public void Key_Close()
 		{
 			// This closes the on-screen key input on every row.
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				PARAM[i].Set_Close();
 		}
 		//機能：状態保持
 		public bool Get_Change()
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 			{
 				// This reports whether any lower or upper box has an edit that has not been
 				// handled yet.
@@ -1169,7 +1169,7 @@ namespace SJ_FreeSoft_Main
 		}
 		public void Clear_Change()
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				PARAM[i].DOWN.m_change = PARAM[i].UP.m_change = false;
 		}
 		#endregion
@@ -1177,18 +1177,18 @@ namespace SJ_FreeSoft_Main
 		//機能：マスク (本体に無いパラメータは選べない)
 		public unsafe void SetParameter_Mask()
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				PARAM[i].IsEnabled = Convert.ToBoolean(m_main.m_meas[0].info[i]);
 		}
 		//機能：書込み中は列を止める
 		private void Set_Parameter_E_Ready(bool onoff)
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				PARAM[i].ENABLE.IsEnabled = onoff;
 		}
 		private void Set_Parameter_J_Ready(bool onoff)
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				PARAM[i].JUDGE.IsEnabled = onoff;
 		}
 		//機能：全設定/全クリア (本体にあるパラメータ)
@@ -1205,7 +1205,7 @@ namespace SJ_FreeSoft_Main
 		{
 			int ret = 0;
 			//_
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 			{
 				if(!Convert.ToBoolean(m_main.m_meas[0].info[i]))
 					continue;
@@ -1276,7 +1276,7 @@ namespace SJ_FreeSoft_Main
 		}
 		private void SetParameter_Other_Core_Init()
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				SetParameter_Other_Core(i);
 			//_
 			Clear_Change();
@@ -1290,7 +1290,7 @@ namespace SJ_FreeSoft_Main
 			//						D							N							P							S							M							G
 			string[] str = { m_main.UNIT_STR_UM[gost, unit], m_main.UNIT_STR_UM[gost, unit], m_main.UNIT_STR_UM[gost, unit], m_main.UNIT_STR_MMS[gost, unit], m_main.UNIT_STR_MM[gost, unit], "%" };
 			//_
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 				PARAM[i].DOWN.ToolTip = PARAM[i].UP.ToolTip = str[m_pa.TYPE_INDEX[i]];
 		}
 		//機能：クリック true : 無視 (本体に無い、又は変化なし)
@@ -1384,7 +1384,7 @@ namespace SJ_FreeSoft_Main
 			// target.
 			int target = Convert.ToInt32(m_main.m_user_control.r_target);
 			//_
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 			{
 				// The default name depends on the current curve and stand settings, so labels must
 				// be refreshed after those settings change.
@@ -1536,7 +1536,7 @@ namespace SJ_FreeSoft_Main
 		//Mode/IME初期化
 		private void Init_Mode()
 		{
-			for(int i = 0; i < 58; i++)
+			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 			{
 				// Both tolerance boxes of every row use box mode 6 with the input method turned
 				// off.

@@ -69,7 +69,7 @@ public class STRUCT_SAVE
         /// Fixed buffers are stored inline and can only be indexed in unsafe code. Their lengths
         /// 58, 9 and 2 are part of the layout.
         /// </summary>
-        public fixed byte info[58];             /* 管No  */
+        public fixed byte info[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL];             /* 管No  */
 
         public fixed Int32 mask_e[9];           /* 計価 マスク */
 
@@ -105,7 +105,7 @@ public class STRUCT_SAVE
         public String[][] cut_s;    /* 抜き取り - 計測結果 */
 
         /* ※配列[データ数][表示インデックス数]になってます。 */
-        public fixed Int32 main_j[58];  /* 総合 - 判定結果 */
+        public fixed Int32 main_j[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL];  /* 総合 - 判定結果 */
         public Int32[][] cut_j;     /* 抜き取り - 判定結果 */
     }
 
@@ -115,9 +115,9 @@ public class STRUCT_SAVE
         /// <summary>
         /// Same 58-entry length as info and main_j.
         /// </summary>
-        public fixed byte sel[58];  /* 先頭選択記憶 */
+        public fixed byte sel[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL];  /* 先頭選択記憶 */
 
-        public fixed byte cut[58];  /* 末尾選択記憶 */
+        public fixed byte cut[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL];  /* 末尾選択記憶 */
     }
 
     /* 進捗状態 */
