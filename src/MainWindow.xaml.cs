@@ -33,10 +33,10 @@ namespace SJ_FreeSoft_Main
         const string    CHANGE_PARAM_AQ_S   = "S";
         const string    CHANGE_PARAM_AQ_s   = "s";
         const int       TIME_OUT_WAIT       = 5000;
-        const string    ARCHIVE_FOLDER      = (@"C:\MivorioApp\SJ_FreeSoft");
-        const string    ARCHIVE_FOLDER_PATH = (@"C:\MivorioApp\SJ_FreeSoft\");
+        const string    ARCHIVE_FOLDER      = @"C:\MivorioApp\SJ_FreeSoft";
+        const string    ARCHIVE_FOLDER_PATH = @"C:\MivorioApp\SJ_FreeSoft\";
         const string    ARCHIVE_FOLDER_EXT  = ".sjf";
-        const int       IDENTIFICATION      = (10)  ;
+        const int       IDENTIFICATION      = 10;
 
         private   CONST_PA          m_pa                = new CONST_PA();
 
@@ -1336,7 +1336,7 @@ namespace SJ_FreeSoft_Main
             int    value = cond ? 127 : 101 ;
             int index_s  = cond ? ( (int)MEMORY_CARD_READ.START | (int)MEMORY_CARD_READ.NORMAL ) : (int)MEMORY_CARD_READ.START ;
 
-            if ( Convert.ToBoolean( rtn = Update_Reload_Main(  value , ( 0 - 1 ) , index_s , ( 0 - 1 ) ) ) )   return rtn;
+            if ( Convert.ToBoolean( rtn = Update_Reload_Main(  value , -1 , index_s , -1 ) ) )   return rtn;
 
             return rtn;
         }
@@ -2246,7 +2246,7 @@ namespace SJ_FreeSoft_Main
             int     value = (int)STRUCT_CALLBACK.MAIN ;
             if ( mode ) value &= ~(int)STRUCT_CALLBACK.PARA;
 
-            if ( Convert.ToBoolean( rtn = Update_Reload_Main( value , ( 0 - 1 ) , (int)MEMORY_CARD_READ.START | (int)MEMORY_CARD_READ.NORMAL , ( 0 - 1 ) ) ) )   return rtn ;
+            if ( Convert.ToBoolean( rtn = Update_Reload_Main( value , -1 , (int)MEMORY_CARD_READ.START | (int)MEMORY_CARD_READ.NORMAL , -1 ) ) )   return rtn ;
 
             return rtn;
         }
@@ -3519,7 +3519,7 @@ namespace SJ_FreeSoft_Main
             int     rtn = 0 ;
             int     target = 0;
 
-            if ( m_update.index_m == (0 - 1) )
+            if ( m_update.index_m == -1 )
             {
                 int read_all = (int)MEMORY_CARD_READ.START | (int)MEMORY_CARD_READ.NORMAL ;
 

@@ -103,7 +103,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         unsafe public void Open_Port(int port)
         {
-            if (port == (-1)) return;
+            if (port == -1) return;
 
             Data_Base base_b = new Data_Base();
             base_b.connect = true;
@@ -114,7 +114,7 @@ namespace SJ_FreeSoft_Main
 
         unsafe public void Close_Port(int port)
         {
-            if (port == (-1)) return;
+            if (port == -1) return;
 
             Data_Base base_b = new Data_Base();
             m_accessor[(int)TYPE.BASE].Write<Data_Base>(port * SIZE[(int)TYPE.BASE], ref base_b);
@@ -133,7 +133,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         unsafe public void Write_Status(int port, int status, bool mode, int type)
         {
-            if (port == (-1)) return;
+            if (port == -1) return;
 
             Data_Status base_b = new Data_Status();
             m_accessor[(int)TYPE.STATUS].Read<Data_Status>(port * SIZE[(int)TYPE.STATUS], out base_b);
@@ -156,7 +156,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         unsafe public int Read_Action(int port)
         {
-            if (port == (-1)) return 0;
+            if (port == -1) return 0;
 
             Data_Action base_b = new Data_Action();
             m_accessor[(int)TYPE.ACTION].Read<Data_Action>(port * SIZE[(int)TYPE.ACTION], out base_b);
@@ -168,7 +168,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         unsafe public void Clear_Action(int port, int action)
         {
-            if (port == (-1)) return;
+            if (port == -1) return;
 
             Data_Action act_b = new Data_Action();
             m_accessor[(int)TYPE.ACTION].Read<Data_Action>(port * SIZE[(int)TYPE.ACTION], out act_b);

@@ -25,7 +25,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         unsafe public void SJSetPort(int port)
         {
-            m_if = port == (-1) ? (int)PORT.NON : Convert.ToBoolean(port) ? (int)PORT.RS : (int)PORT.BLE;
+            m_if = port == -1 ? (int)PORT.NON : Convert.ToBoolean(port) ? (int)PORT.RS : (int)PORT.BLE;
 
             if (m_if != (int)PORT.RS) return;
 
