@@ -2196,7 +2196,7 @@ namespace SJ_FreeSoft_Main
 
             if ( Convert.ToBoolean( m_update.change & (int)STRUCT_CALLBACK.COND ) ) 
             {
-                (*prog).size_r += Convert.ToBoolean( m_update.index_m == -1 ) ? (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL : 0 ;
+                (*prog).size_r += m_update.index_m == -1 ? (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL : 0 ;
             }
 
             if ( Convert.ToBoolean( m_update.change & (int)STRUCT_CALLBACK.EVA ) ) 

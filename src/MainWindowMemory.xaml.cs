@@ -591,7 +591,7 @@ namespace SJ_FreeSoft_Main
 					count += len;
 					total += len;
 					m_main.Update_Progress(total);
-				} while (Convert.ToBoolean(count < res));
+				} while (count < res);
 
 				ans.str = str.ToString();
 
@@ -624,7 +624,7 @@ namespace SJ_FreeSoft_Main
 					count += len;
 					total += len;
 					m_main.Update_Progress(total);
-				} while (Convert.ToBoolean(count < cond));
+				} while (count < cond);
 
 				if (Convert.ToBoolean(error))
 				{
@@ -664,7 +664,7 @@ namespace SJ_FreeSoft_Main
 					count += len;
 					total += len;
 					m_main.Update_Progress(total);
-				} while (Convert.ToBoolean(count < sja));
+				} while (count < sja);
 
 				if (Convert.ToBoolean(error))
 				{

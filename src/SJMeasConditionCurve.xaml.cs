@@ -111,7 +111,7 @@ namespace SJ_FreeSoft_Main
                 {
                     // Exactly one button is checked, the one whose slot equals the stored curve
                     // value. If curve falls outside 0..3, all four buttons end up unchecked.
-                    CURVE[n].IsChecked = Convert.ToBoolean(m_main.m_meas[targetMeas].eva.eva.curve == n);
+                    CURVE[n].IsChecked = m_main.m_meas[targetMeas].eva.eva.curve == n;
                 }
             }
         }

@@ -116,7 +116,7 @@ namespace SJ_FreeSoft_Main
                 {
                     // Only the slot equal to cutoffc is checked. If cutoffc is 5 or out of range,
                     // no visible button is checked.
-                    CUTOFF_C[n].IsChecked = Convert.ToBoolean(m_main.m_meas[targetMeas].eva.eva.cutoffc == n);
+                    CUTOFF_C[n].IsChecked = m_main.m_meas[targetMeas].eva.eva.cutoffc == n;
                 }
             }
         }

@@ -109,7 +109,7 @@ namespace SJ_FreeSoft_Main
                 {
                     // Only the slot equal to cutoffs is checked. An out-of-range value leaves all
                     // buttons unchecked.
-                    CUTOFF_S[n].IsChecked = Convert.ToBoolean(m_main.m_meas[targetMeas].eva.eva.cutoffs == n);
+                    CUTOFF_S[n].IsChecked = m_main.m_meas[targetMeas].eva.eva.cutoffs == n;
                 }
             }
         }

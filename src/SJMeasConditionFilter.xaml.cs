@@ -109,7 +109,7 @@ namespace SJ_FreeSoft_Main
                 {
                     // Only the slot equal to filter is checked. An out-of-range value leaves all
                     // four buttons unchecked.
-                    FILTER[n].IsChecked = Convert.ToBoolean(m_main.m_meas[targetMeas].eva.eva.filter == n);
+                    FILTER[n].IsChecked = m_main.m_meas[targetMeas].eva.eva.filter == n;
                 }
             }
         }

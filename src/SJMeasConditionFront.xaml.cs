@@ -58,7 +58,7 @@ namespace SJ_FreeSoft_Main
             {
                 // Exactly one button ends up checked when front is 0 or 1. Any other stored value
                 // leaves both unchecked.
-                if (FRONT[i] != null) FRONT[i].IsChecked = Convert.ToBoolean(m_main.m_meas[r].eva.eva.front == i);
+                if (FRONT[i] != null) FRONT[i].IsChecked = m_main.m_meas[r].eva.eva.front == i;
             }
         }
         /// <summary>マスク設定 : bit i of the mask shows button i; hidden ones keep their space.</summary>

@@ -116,7 +116,7 @@ namespace SJ_FreeSoft_Main
             {
                 // Slots 11 to 19 are null and are skipped. If inter is above 10, or below 0, no
                 // button is checked.
-                if (INTERVAL[i] != null) INTERVAL[i].IsChecked = Convert.ToBoolean(m_main.m_meas[r].eva.eva.inter == i);
+                if (INTERVAL[i] != null) INTERVAL[i].IsChecked = m_main.m_meas[r].eva.eva.inter == i;
             }
         }
 

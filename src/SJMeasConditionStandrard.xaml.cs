@@ -131,7 +131,7 @@ namespace SJ_FreeSoft_Main
                 int t = Convert.ToInt32(m_main.m_user_control.r_target);
 
                 // 対象
-                for (i = 0; i < 8; i++) if (STANDARD[i] != null) STANDARD[i].IsChecked = Convert.ToBoolean(m_main.m_meas[t].eva.eva.stand == i);
+                for (i = 0; i < 8; i++) if (STANDARD[i] != null) STANDARD[i].IsChecked = m_main.m_meas[t].eva.eva.stand == i;
         }
 
         // 評価条件チェック関数

@@ -100,7 +100,7 @@ namespace SJ_FreeSoft_Main
             for (id = 0; id < 5; id++)
             {
                 if (MOTIF[id] != null)
-                    MOTIF[id].RADIO.IsChecked = Convert.ToBoolean(m_main.m_meas[n].eva.eva.motif_a == id);
+                    MOTIF[id].RADIO.IsChecked = m_main.m_meas[n].eva.eva.motif_a == id;
             }
         }
         /// <summary>Motif マスク設定  : bit i of the mask shows button i; hidden ones keep their space.</summary>
@@ -144,7 +144,7 @@ namespace SJ_FreeSoft_Main
             {
                 if (MOTIF[id] != null)
                     MOTIF[id].TEXT.Visibility = MOTIF[id].UNIT.Visibility
-                                              = Convert.ToBoolean(m_main.m_meas[n].eva.eva.motif_a == id) ? Visibility.Visible : Visibility.Hidden;
+                                              = m_main.m_meas[n].eva.eva.motif_a == id ? Visibility.Visible : Visibility.Hidden;
             }
         }
         public void Init_Unit_Dot()

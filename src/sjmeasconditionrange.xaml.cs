@@ -87,7 +87,7 @@ namespace SJ_FreeSoft_Main
             for (id = 0; id < (int)ENUM_SJ.RANGE_NO.TOTAL; id++)
             {
                 if (RANGE[id] != null)
-                    RANGE[id].IsChecked = Convert.ToBoolean(m_main.m_meas[n].cond.cond.range == id);
+                    RANGE[id].IsChecked = m_main.m_meas[n].cond.cond.range == id;
             }
         }
         public int SetMeasCondition_All()

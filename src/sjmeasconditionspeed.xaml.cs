@@ -71,7 +71,7 @@ namespace SJ_FreeSoft_Main
             for (id = 0; id < (int)ENUM_SJ.SPEED_NO.TOTAL; id++)
             {
                 if (SPEED[id] != null)
-                    SPEED[id].IsChecked = Convert.ToBoolean(m_main.m_meas[n].cond.cond.speed == id);
+                    SPEED[id].IsChecked = m_main.m_meas[n].cond.cond.speed == id;
             }
         }
         /// <summary>マスク設定 : bit i of the mask shows button i; hidden ones keep their space.</summary>
