@@ -511,14 +511,14 @@ namespace SJ_FreeSoft_Main
         public USER_CONTROL m_user_control = new USER_CONTROL();
         public STRUCT_SAVE.UPDATE_VALUE m_update = new STRUCT_SAVE.UPDATE_VALUE();
         public STRUCT_SAVE.OTHER_VALUE m_other = new STRUCT_SAVE.OTHER_VALUE();
-        public STRUCT_SAVE.POPULAR_VALUE[] m_popular = new STRUCT_SAVE.POPULAR_VALUE[2];
-        public STRUCT_SAVE.MAJOR_VALUE[] m_major = new STRUCT_SAVE.MAJOR_VALUE[2];
-        public STRUCT_SAVE.DATA_VALUE[] m_data = new STRUCT_SAVE.DATA_VALUE[2];
-        public STRUCT_SAVE.SPOT_VALUE[] m_spot = new STRUCT_SAVE.SPOT_VALUE[2];
-        public STRUCT_SAVE.MEAS_TOTAL[] m_meas = new STRUCT_SAVE.MEAS_TOTAL[2];
-        public STRUCT_SAVE.PARAM_RESULT[] m_result = new  STRUCT_SAVE.PARAM_RESULT[2];
-        public List<float>[] m_org = new List<float>[2];
-        public STRUCT_APP.SUMMONER_APP[] m_config_app = new STRUCT_APP.SUMMONER_APP[2];
+        public STRUCT_SAVE.POPULAR_VALUE[] m_popular = new STRUCT_SAVE.POPULAR_VALUE[(int)ENUM_APP.TARGET.TOTAL];
+        public STRUCT_SAVE.MAJOR_VALUE[] m_major = new STRUCT_SAVE.MAJOR_VALUE[(int)ENUM_APP.TARGET.TOTAL];
+        public STRUCT_SAVE.DATA_VALUE[] m_data = new STRUCT_SAVE.DATA_VALUE[(int)ENUM_APP.TARGET.TOTAL];
+        public STRUCT_SAVE.SPOT_VALUE[] m_spot = new STRUCT_SAVE.SPOT_VALUE[(int)ENUM_APP.TARGET.TOTAL];
+        public STRUCT_SAVE.MEAS_TOTAL[] m_meas = new STRUCT_SAVE.MEAS_TOTAL[(int)ENUM_APP.TARGET.TOTAL];
+        public STRUCT_SAVE.PARAM_RESULT[] m_result = new STRUCT_SAVE.PARAM_RESULT[(int)ENUM_APP.TARGET.TOTAL];
+        public List<float>[] m_org = new List<float>[(int)ENUM_APP.TARGET.TOTAL];
+        public STRUCT_APP.SUMMONER_APP[] m_config_app = new STRUCT_APP.SUMMONER_APP[(int)ENUM_APP.CONFIG.TOTAL];
 
         public MainWindow()
         {
@@ -4343,7 +4343,7 @@ namespace SJ_FreeSoft_Main
         // T_A
         public  void Data_Clear_All()
         {
-            for ( int i = 0 ; i < 2 ; i++ )      Data_Clear( i );
+            for ( int i = 0 ; i < (int)ENUM_APP.TARGET.TOTAL ; i++ )      Data_Clear( i );
         }
         // T_A
         public void Copy_Target_MtoS_All( )
@@ -4445,12 +4445,12 @@ namespace SJ_FreeSoft_Main
 
         private void Init_Result_All()
         {
-            for ( int i = 0 ; i < 2 ; i++ )     Init_Result( i ) ; 
+            for ( int i = 0 ; i < (int)ENUM_APP.TARGET.TOTAL ; i++ )     Init_Result( i ) ; 
         }
 
         private void Sel_Clear_All()
         {
-            for ( int i = 0 ; i < 2 ; i++)      Sel_Clear( i );
+            for ( int i = 0 ; i < (int)ENUM_APP.TARGET.TOTAL ; i++ )      Sel_Clear( i );
         }
 
 
@@ -4458,13 +4458,13 @@ namespace SJ_FreeSoft_Main
         // T_K
         private void Cut_Clear_All()
         {
-            for ( int i = 0 ; i < 2 ; i++)      Cut_Clear( i );
+            for ( int i = 0 ; i < (int)ENUM_APP.TARGET.TOTAL ; i++ )      Cut_Clear( i );
         }
 
          // T_A
         private void Result_Judge_Clear_All()
         {
-            for ( int i = 0 ; i < 2 ; i++) Result_Judge_Clear( i );
+            for ( int i = 0 ; i < (int)ENUM_APP.TARGET.TOTAL ; i++ ) Result_Judge_Clear( i );
         }
 
         // T_K
@@ -4493,7 +4493,7 @@ namespace SJ_FreeSoft_Main
             Data_Clear_All();
 
             // Clear
-            for ( int i = 0 ; i < 2 ; i++ )
+            for ( int i = 0 ; i < (int)ENUM_APP.TARGET.TOTAL ; i++ )
             {
                 m_major[i].pitch = 1 ;
                 m_spot[i].result = "";

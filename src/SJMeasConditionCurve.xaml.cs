@@ -33,7 +33,7 @@ namespace SJ_FreeSoft_Main
         /// There are six slots but only four radio buttons. Slots 4 and 5 stay null, so every loop
         /// over CURVE must skip nulls. Slot n must match curve value n.
         /// </summary>
-        private RadioButton[] CURVE = new RadioButton[6];
+        private RadioButton[] CURVE = new RadioButton[(int)ENUM_SJ.CURVE_NO.TOTAL];
         /// <summary>
         /// The main window is looked up once, when the field is initialised. This control therefore
         /// has to be created after Application.Current.MainWindow is set to a MainWindow.

@@ -33,7 +33,7 @@ namespace SJ_FreeSoft_Main
         /// Six slots hold five cutoff buttons. Slot 5 stays null. Slot n corresponds to stored
         /// cutoffc value n.
         /// </summary>
-        private RadioButton[] CUTOFF_C = new RadioButton[6];
+        private RadioButton[] CUTOFF_C = new RadioButton[(int)ENUM_SJ.CUTOFF_C_NO.TOTAL];
         /// <summary>
         /// The main window is read once, when the field is initialised. This control must be
         /// constructed after Application.Current.MainWindow is a MainWindow.

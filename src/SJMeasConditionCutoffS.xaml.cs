@@ -34,7 +34,7 @@ namespace SJ_FreeSoft_Main
         /// Five slots hold four buttons, with slot 4 left null. Slot n corresponds to stored
         /// cutoffs value n, and the last real slot (3) is the "not used" choice.
         /// </summary>
-        private RadioButton[] CUTOFF_S = new RadioButton[5];
+        private RadioButton[] CUTOFF_S = new RadioButton[(int)ENUM_SJ.CUTOFF_S_NO.TOTAL];
         /// <summary>
         /// Read once, when the field is initialised. The main window must already exist when this
         /// control is created.

@@ -34,7 +34,7 @@ namespace SJ_FreeSoft_Main
         /// Exactly four slots, all filled, so the loops over FILTER need no null check. Slot n
         /// corresponds to stored filter value n.
         /// </summary>
-        private RadioButton[] FILTER = new RadioButton[4];
+        private RadioButton[] FILTER = new RadioButton[(int)ENUM_SJ.FILTER_NO.TOTAL];
         /// <summary>
         /// Read once, when the field is initialised. The main window must already exist when this
         /// control is created.

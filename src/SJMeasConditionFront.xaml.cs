@@ -21,7 +21,7 @@ namespace SJ_FreeSoft_Main
         /// <summary>For 1 - 2</summary>
         private int m_index = 0;
         /// <summary>FRONT</summary>
-        private RadioButton[] FRONT = new RadioButton[2];
+        private RadioButton[] FRONT = new RadioButton[(int)ENUM_SJ.FRONT_NO.TOTAL];
 
         /// <summary>For MainWindow Class</summary>
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
@@ -54,7 +54,7 @@ namespace SJ_FreeSoft_Main
             // Off and 1 is On, the same values that front holds.
             int r = Convert.ToInt32(m_main.m_user_control.r_target);
 
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < (int)ENUM_SJ.FRONT_NO.TOTAL; i++)
             {
                 // Exactly one button ends up checked when front is 0 or 1. Any other stored value
                 // leaves both unchecked.
@@ -135,7 +135,7 @@ namespace SJ_FreeSoft_Main
             // the front value and the numbers passed by the click handlers.
             RadioButton[] temp = { FRONT_OFF_R, FRONT_ON_R };
 
-            for (int i = 0; i < 2; i++) FRONT[i] = temp[i];
+            for (int i = 0; i < (int)ENUM_SJ.FRONT_NO.TOTAL; i++) FRONT[i] = temp[i];
         }
 
         /// <summary>Click event 설정</summary>

@@ -30,7 +30,7 @@ namespace SJ_FreeSoft_Main
         /// <summary>For Any Length 설정</summary>
         private double m_value = 0;
         /// <summary>INTERVAL</summary>
-        private RadioButton[] INTERVAL = new RadioButton[20];
+        private RadioButton[] INTERVAL = new RadioButton[(int)ENUM_SJ.INTERVAL_NO.TOTAL];
 
         /// <summary>For MainWindow Class</summary>
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
@@ -112,7 +112,7 @@ namespace SJ_FreeSoft_Main
         {
             int r = Convert.ToInt32(m_main.m_user_control.r_target);
 
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < (int)ENUM_SJ.INTERVAL_NO.TOTAL; i++)
             {
                 // Slots 11 to 19 are null and are skipped. If inter is above 10, or below 0, no
                 // button is checked.

@@ -35,7 +35,7 @@ namespace SJ_FreeSoft_Main
         /// Position in this array is both the stored stand value and the bit number in mask_e. The
         /// order comes from Init_Control_Table, not from the XAML, so ASME is 4 and ISO21920 is 7.
         /// </summary>
-        private RadioButton[] STANDARD = new RadioButton[8];
+        private RadioButton[] STANDARD = new RadioButton[(int)ENUM_SJ.STANDARD_NO.TOTAL];
 
         // メイン画面
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
@@ -108,10 +108,10 @@ namespace SJ_FreeSoft_Main
             int t = Convert.ToInt32(m_main.m_user_control.r_target);
 
             // 有効な基礎マスク
-            int msk = m_main.m_meas[t].mask_e[0];
+            int msk = m_main.m_meas[t].mask_e[(int)ENUM_SJ.EVALUATION_MASK_NO.STAND];
 
             // 対象のマスク設定付近
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < (int)ENUM_SJ.STANDARD_NO.TOTAL; i++)
             {
                 // Bit i of the mask shows button i. For example, a mask of 0x05 shows JIS1982 (0)
                 // and JIS2013 (2). Hidden buttons keep their layout space, so the other buttons do
@@ -131,7 +131,7 @@ namespace SJ_FreeSoft_Main
                 int t = Convert.ToInt32(m_main.m_user_control.r_target);
 
                 // 対象
-                for (i = 0; i < 8; i++) if (STANDARD[i] != null) STANDARD[i].IsChecked = m_main.m_meas[t].eva.eva.stand == i;
+                for (i = 0; i < (int)ENUM_SJ.STANDARD_NO.TOTAL; i++) if (STANDARD[i] != null) STANDARD[i].IsChecked = m_main.m_meas[t].eva.eva.stand == i;
         }
 
         // 評価条件チェック関数
@@ -203,7 +203,7 @@ namespace SJ_FreeSoft_Main
             int t = 0;
 
             // 有効な基礎マスク
-            int msk = m_main.m_meas[t].mask_e[0];
+            int msk = m_main.m_meas[t].mask_e[(int)ENUM_SJ.EVALUATION_MASK_NO.STAND];
 
             // 警告なし
             if (!Convert.ToBoolean((1 << m_index) & msk)) return ret;

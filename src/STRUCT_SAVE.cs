@@ -71,9 +71,9 @@ public class STRUCT_SAVE
         /// </summary>
         public fixed byte info[(int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL];             /* 管No  */
 
-        public fixed Int32 mask_e[9];           /* 計価 マスク */
+        public fixed Int32 mask_e[(int)ENUM_SJ.EVALUATION_MASK_NO.TOTAL];           /* 計価 マスク */
 
-        public fixed Int32 mask_m[2];           /* 計測 マスク */
+        public fixed Int32 mask_m[(int)ENUM_SJ.MEASURE_MASK_NO.TOTAL];           /* 計測 マスク */
 
         /// <summary>
         /// Pipe mask whose low three bits show the three judge-rule buttons.

@@ -57,7 +57,7 @@ namespace SJ_FreeSoft_Main
         /// The five slots are indexed by ENUM_SJ.MOTIF_A_NO. Init_Control_Table leaves slots 0 and 4 null,
         /// so every loop over this array skips null entries.
         /// </summary>
-        private U_RadioText[] MOTIF = new U_RadioText[5];
+        private U_RadioText[] MOTIF = new U_RadioText[(int)ENUM_SJ.MOTIF_A_NO.TOTAL];
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         public SJMeasConditionMotif()
@@ -97,7 +97,7 @@ namespace SJ_FreeSoft_Main
         {
             int id, n = Convert.ToInt32(m_main.m_user_control.r_target);
 
-            for (id = 0; id < 5; id++)
+            for (id = 0; id < (int)ENUM_SJ.MOTIF_A_NO.TOTAL; id++)
             {
                 if (MOTIF[id] != null)
                     MOTIF[id].RADIO.IsChecked = m_main.m_meas[n].eva.eva.motif_a == id;
@@ -140,7 +140,7 @@ namespace SJ_FreeSoft_Main
         {
             int id, n = Convert.ToInt32(m_main.m_user_control.r_target);
 
-            for (id = 0; id < 5; id++)
+            for (id = 0; id < (int)ENUM_SJ.MOTIF_A_NO.TOTAL; id++)
             {
                 if (MOTIF[id] != null)
                     MOTIF[id].TEXT.Visibility = MOTIF[id].UNIT.Visibility
@@ -153,7 +153,7 @@ namespace SJ_FreeSoft_Main
             int unit = m_main.m_meas[n].basee.unit;
             string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
-            for (id = 0; id < 5; id++)
+            for (id = 0; id < (int)ENUM_SJ.MOTIF_A_NO.TOTAL; id++)
             {
                 if (MOTIF[id] == null)
                 {
@@ -264,7 +264,7 @@ namespace SJ_FreeSoft_Main
         /// </summary>
         private void Alt_Motif(int index)
         {
-            for (int id = 0; id < 5; id++)
+            for (int id = 0; id < (int)ENUM_SJ.MOTIF_A_NO.TOTAL; id++)
             {
                 if (MOTIF[id] != null)
                 {

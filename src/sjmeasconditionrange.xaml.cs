@@ -72,7 +72,7 @@ namespace SJ_FreeSoft_Main
             // Bit id of mask_m shows button id. Example: mask 5 (binary 0101) shows slots 0 and 2
             // and hides 1 and 3. Hidden keeps their layout space.
             int id, n = Convert.ToInt32(m_main.m_user_control.r_target);
-            int mask = m_main.m_meas[n].mask_m[0];
+            int mask = m_main.m_meas[n].mask_m[(int)ENUM_SJ.MEASURE_MASK_NO.RANGE];
 
             for (id = 0; id < (int)ENUM_SJ.RANGE_NO.TOTAL; id++)
             {
@@ -109,7 +109,7 @@ namespace SJ_FreeSoft_Main
         {
             int ret = 0;
             int n = Convert.ToInt32(m_main.m_user_control.r_target);
-            int mask = m_main.m_meas[n].mask_m[0];
+            int mask = m_main.m_meas[n].mask_m[(int)ENUM_SJ.MEASURE_MASK_NO.RANGE];
 
             // Shift binds before &, so this tests bit m_index: with m_index 2 it is 4 & mask. A
             // range the mask does not allow is skipped, and 0 is returned just as for a successful
