@@ -17,14 +17,14 @@ namespace SJ_FreeSoft_Main
         private MainWindow m_main = (MainWindow)Application.Current.MainWindow;
 
         /// <summary>
-        /// Returns true to reject the input. An empty core or empty text returns false. In TEXT
+        /// Returns true to reject the input. An empty input or empty text returns false. In TEXT
         /// mode, text that reaches the limit is cut to len - 1 characters.
         /// </summary>
-        public bool Check_Num(TextBox text, string core, int mode, int len)
+        public bool Check_Num(TextBox text, string input, int mode, int len)
         {
             bool rc = false;
 
-            if (!Convert.ToBoolean(core.Length)) return rc;
+            if (!Convert.ToBoolean(input.Length)) return rc;
             if (!Convert.ToBoolean(text.Text.Length)) return rc;
 
             switch (mode)
@@ -35,7 +35,7 @@ namespace SJ_FreeSoft_Main
                     break;
 
                 default:
-                    if (rc = Check_Value_All(text, core, mode)) return rc;
+                    if (rc = Check_Value_All(text, input, mode)) return rc;
                     break;
             }
             return rc;
@@ -87,11 +87,11 @@ namespace SJ_FreeSoft_Main
             return false;
         }
 
-        private bool Check_Value_All(TextBox text, string core, int mode)
+        private bool Check_Value_All(TextBox text, string input, int mode)
         {
             bool rc;
 
-            string code = text.Text.Remove(text.SelectionStart, text.SelectionLength).Insert(text.SelectionStart, core);
+            string code = text.Text.Remove(text.SelectionStart, text.SelectionLength).Insert(text.SelectionStart, input);
 
             if (rc = Check_Dot(code)) return rc;
             if (rc = Check_Value(code, mode)) return rc;
