@@ -26,7 +26,7 @@ namespace SJ_FreeSoft_Main
 		/// <summary> Gatt待機時間 </summary>
 		private const int TIME_OUT_GATT_S = 200;
 		/// <summary> Notify登録制限時間 </summary>
-		private const int TIME_OUT_MOTIFY = 10000;
+		private const int TIME_OUT_NOTIFY = 10000;
 		/// <summary> 送信制限時間 </summary>
 		private const int TIME_OUT_WRITE = 10000;
 		/// <summary> 受信制限時間 </summary>
@@ -139,7 +139,7 @@ namespace SJ_FreeSoft_Main
 		unsafe public int WriteRead(byte* buff)
 		{
 			// Gatt接続以外はエラー
-			if(!(m_standby == (int)BLE_PHASE.GATT)) return -3;
+			if(!(m_standby == (int)BLE_PHASE.GATT)) return CONST_SJ.SJ_INVALID_NO_OPEN;
 			// 排他処理を掛ける
 			m_semaphore.Wait();
 			// 処理変数を初期化する
@@ -197,7 +197,7 @@ namespace SJ_FreeSoft_Main
 				return;
 			}
 			// エラー処理をする。
-			m_error = -3;
+			m_error = CONST_SJ.SJ_INVALID_NO_OPEN;
 		}
 
 		/// <summary> アドバタイジング処理完了作業 </summary>
@@ -242,7 +242,7 @@ namespace SJ_FreeSoft_Main
 		{
 			// Notify is registered again before every command, so replies are caught even if the
 			// subscription lapsed.
-			if (Change_Descriptor()) return -6;
+			if (Change_Descriptor()) return CONST_SJ.SJ_INVALID_NOTIFY;
 
 			// 処理結果
 			return Write(buff);
@@ -278,7 +278,7 @@ namespace SJ_FreeSoft_Main
 				// 20, 20 and 5.
 				for (i = 0; i < len_t; i++) sendbuff[i] = buff[pos++];
 				// Write Extended Property に値をセットする。
-				if (Write_Core(sendbuff)) return -1;
+				if (Write_Core(sendbuff)) return CONST_SJ.SJ_INVALID_WRITE;
 			}
 			// 戻す。
 			return ret;
@@ -306,13 +306,13 @@ namespace SJ_FreeSoft_Main
 			do
 			{
 				// 確認
-				if (!ConnectStatus()) return -5;
+				if (!ConnectStatus()) return CONST_SJ.SJ_INVALID_DEVICE;
 				// 受信データが尽きた場合
-				if (m_read_over) return -4;
+				if (m_read_over) return CONST_SJ.SJ_INVALID_OVER;
 				// 判定時間
-				DateTime critt = DateTime.Now;
+				DateTime check_time = DateTime.Now;
 				// TimeOut設定
-				if (critt - stamp > TimeSpan.FromMilliseconds(TIME_OUT_READ)) return -2;
+				if (check_time - stamp > TimeSpan.FromMilliseconds(TIME_OUT_READ)) return CONST_SJ.SJ_INVALID_READ;
 				// 処理データ数
 				count = m_read_counter;
 				// 初回
@@ -320,7 +320,7 @@ namespace SJ_FreeSoft_Main
 				// 受信データ量取得
 				now = Get_Length(count);
 				// 完了有無
-				if (before != now) stamp = critt;
+				if (before != now) stamp = check_time;
 				// 判定結果記入
 				before = now;
 			}

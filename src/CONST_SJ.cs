@@ -12,7 +12,7 @@ namespace SJ_FreeSoft_Main
         public const int    SJ_INVALID_NO_OPEN  = -3;
         public const int    SJ_INVALID_OVER     = -4;
         public const int    SJ_INVALID_DEVICE   = -5;
-        public const int    SJ_INVALID_MOTIFY   = -6;
+        public const int    SJ_INVALID_NOTIFY   = -6;
         public const int    SJ_INVALID_DLL      = -99;
         public const int    SJ_INVALID_FILE_SIZE  = -197;
         public const int    SJ_INVALID_TIME_OUT   = -198;

@@ -38,7 +38,7 @@ namespace SJ_FreeSoft_Main {
         // come from RSDLL as-is.
         return Com_OpenComm(m_port);
       } catch {
-        return -99;
+        return CONST_SJ.SJ_INVALID_DLL;
       }
     }
 
@@ -49,7 +49,7 @@ namespace SJ_FreeSoft_Main {
       try {
         return Com_CloseComm(m_port);
       } catch {
-        return -99;
+        return CONST_SJ.SJ_INVALID_DLL;
       }
     }
 
@@ -59,7 +59,7 @@ namespace SJ_FreeSoft_Main {
     public unsafe int WriteRead(byte* buff) {
       // Return codes: -3 not connected, -1 write failure or timeout, -2 read failure, timeout or
       // bad length, -99 exception, 0 success.
-      if (!Convert.ToBoolean(Com_IsConnected(m_port))) return -3;
+      if (!Convert.ToBoolean(Com_IsConnected(m_port))) return CONST_SJ.SJ_INVALID_NO_OPEN;
       int comm_err;
       if (Convert.ToBoolean(comm_err = Write(buff))) return comm_err;
       if (Convert.ToBoolean(comm_err = Read())) return comm_err;
@@ -75,25 +75,25 @@ namespace SJ_FreeSoft_Main {
       int wr_len;
       int wr_buff = 0;
       // Example: bytes 0x10 and 0x01 give 0x10 + 0x100 = 272 bytes to send.
-      int d_size = buff[RS_POS] + (buff[3] << 8);
+      int d_size = buff[RS_POS] + (buff[RS_POS + 1] << 8);
       DateTime time_out = DateTime.Now;
 
       try {
         do {
           // The 3000 ms timeout restarts after each partial write that moves at least one byte, so
           // it limits time without progress, not the total time.
-          if (DateTime.Now - time_out > TimeSpan.FromMilliseconds(TIME_OUT_RS)) return -1;
+          if (DateTime.Now - time_out > TimeSpan.FromMilliseconds(TIME_OUT_RS)) return CONST_SJ.SJ_INVALID_WRITE;
 
           no = d_size - wr_buff;
 
-          if (Convert.ToBoolean(Com_WriteComm(m_port, buff + wr_buff, no, &wr_len))) return -1;
+          if (Convert.ToBoolean(Com_WriteComm(m_port, buff + wr_buff, no, &wr_len))) return CONST_SJ.SJ_INVALID_WRITE;
           wr_buff += wr_len;
           if (Convert.ToBoolean(wr_len)) time_out = DateTime.Now;
 
         } while (wr_buff != d_size);
 
       } catch {
-        error = -99;
+        error = CONST_SJ.SJ_INVALID_DLL;
       }
       return error;
     }
@@ -111,7 +111,7 @@ namespace SJ_FreeSoft_Main {
 
       // The frame length counts the 4-byte header, so a length of 4 or less, with no data bytes,
       // is rejected as -2.
-      if ((rd_no = (head_code[2] + (head_code[3] << 8)) - head_no) < 1) return -2;
+      if ((rd_no = (head_code[RS_POS] + (head_code[RS_POS + 1] << 8)) - head_no) < 1) return CONST_SJ.SJ_INVALID_READ;
       // データ部
       byte[] buff = new byte[rd_no];
       if (Convert.ToBoolean(comm_err = Get_Buff(buff, rd_no))) return comm_err;
@@ -136,19 +136,19 @@ namespace SJ_FreeSoft_Main {
 
       try {
         do {
-          if (DateTime.Now - time_out > TimeSpan.FromMilliseconds(TIME_OUT_RS)) return -2;
+          if (DateTime.Now - time_out > TimeSpan.FromMilliseconds(TIME_OUT_RS)) return CONST_SJ.SJ_INVALID_READ;
           // The buffer is re-pinned at the current offset on each pass so partial reads continue
           // where the last one ended.
           fixed (byte* buff_offset = &buff[rs_buff]) {
             rs_no = no - rs_buff;
-            if (Convert.ToBoolean(Com_ReadComm(m_port, (byte*)buff_offset, rs_no, &rs_no))) return -2;
+            if (Convert.ToBoolean(Com_ReadComm(m_port, buff_offset, rs_no, &rs_no))) return CONST_SJ.SJ_INVALID_READ;
             rs_buff += rs_no;
             if (Convert.ToBoolean(rs_no)) time_out = DateTime.Now;
           }
         } while (rs_buff != no);
 
       } catch {
-        error = -99;
+        error = CONST_SJ.SJ_INVALID_DLL;
       }
       return error;
     }
