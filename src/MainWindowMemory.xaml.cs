@@ -43,7 +43,7 @@ namespace SJ_FreeSoft_Main
 		private const string MODE_ALL = "Mode;ALL";
 
 		private const string CALC_RESULT = "// CalcResult";
-		private const string CSLC_DATA = "// CalcData";
+		private const string CALC_DATA = "// CalcData";
 		private const string ADC_DATA = "// ADCData";
 		private const string BAC_DATA = "// BACData";
 		private const string R_MOTIF = "// R-Motif Data";
@@ -502,7 +502,7 @@ namespace SJ_FreeSoft_Main
 
 			while (true)
 			{
-				if (error = Convert.ToBoolean(code.IndexOf(CSLC_DATA) == -1))
+				if (error = Convert.ToBoolean(code.IndexOf(CALC_DATA) == -1))
 				{
 					break;
 				}
@@ -760,7 +760,7 @@ namespace SJ_FreeSoft_Main
 			int ev = 0, ad = 0, ba = 0;
 			float value_F;
 
-			Get_Search_Pos(code, CSLC_DATA, ADC_DATA, out start, out end);
+			Get_Search_Pos(code, CALC_DATA, ADC_DATA, out start, out end);
 
 			// The first three lines of the CalcData section are not values, so ev = line count -
 			// 3. For example, 10 lines give 7 values.
@@ -825,7 +825,7 @@ namespace SJ_FreeSoft_Main
 		{
 			int start, end;
 
-			Get_Search_Pos(text, CALC_RESULT, CSLC_DATA, out start, out end);
+			Get_Search_Pos(text, CALC_RESULT, CALC_DATA, out start, out end);
 
 			if (start == -1)
 			{
@@ -879,9 +879,9 @@ namespace SJ_FreeSoft_Main
 
 		private void Sd_CalcOther(string code)
 		{
-			string[] um_buf = {m_main.UNIT_STR_UM[(int)CDefine.RESULT_UNIT.UM, (int)CDefine.META_CONV.META], m_main.UNIT_STR_MM[(int)CDefine.RESULT_UNIT.UM, (int)CDefine.META_CONV.META]};
+			string[] inch_buf = {m_main.UNIT_STR_UM[(int)CDefine.RESULT_UNIT.UM, (int)CDefine.META_CONV.META], m_main.UNIT_STR_MM[(int)CDefine.RESULT_UNIT.UM, (int)CDefine.META_CONV.META]};
 
-			string[] canma_buf = {m_main.UNIT_STR_UM[(int)CDefine.RESULT_UNIT.MM, (int)CDefine.META_CONV.USA], m_main.UNIT_STR_MM[(int)CDefine.RESULT_UNIT.MM, (int)CDefine.META_CONV.USA]};
+			string[] gost_buf = {m_main.UNIT_STR_UM[(int)CDefine.RESULT_UNIT.MM, (int)CDefine.META_CONV.USA], m_main.UNIT_STR_MM[(int)CDefine.RESULT_UNIT.MM, (int)CDefine.META_CONV.USA]};
 
 			int i;
 			int meas = 1;
@@ -904,9 +904,9 @@ namespace SJ_FreeSoft_Main
 
 			m_main.m_meas[meas].basee.unit = (int)CDefine.RESULT_UNIT.UM;
 
-			for (i = 0; i < um_buf.Length; ++i)
+			for (i = 0; i < inch_buf.Length; ++i)
 			{
-				if (!(name.IndexOf(um_buf[i]) == -1))
+				if (!(name.IndexOf(inch_buf[i]) == -1))
 				{
 					m_main.m_meas[meas].basee.unit = (int)CDefine.RESULT_UNIT.MM;
 					break;
@@ -917,9 +917,9 @@ namespace SJ_FreeSoft_Main
 
 			// If a matching unit string is found, the language is forced to RUS; otherwise it is
 			// the PC locale's language.
-			for (i = 0; i < canma_buf.Length; ++i)
+			for (i = 0; i < gost_buf.Length; ++i)
 			{
-				if (!(name.IndexOf(canma_buf[i]) == -1))
+				if (!(name.IndexOf(gost_buf[i]) == -1))
 				{
 					m_main.m_meas[meas].basee.lang = (int)CDefine.LANGUAGE.RUS;
 					break;
