@@ -474,7 +474,7 @@ namespace SJ_FreeSoft_Main
 			bool error;
 			string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
-			if (error = Convert.ToBoolean(code.IndexOf(MODE_ALL) == -1))
+			if (error = (code.IndexOf(MODE_ALL) == -1))
 			{
 				System.Windows.MessageBox.Show(Get_Error_Code(m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_TEXT_TOP][lang].ToString(), (int)ERROR_CARD.TEXT_TOP), m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_HEAD][lang].ToString(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Question);
 			}
@@ -487,7 +487,7 @@ namespace SJ_FreeSoft_Main
 			bool error;
 			string lang = m_main.DB_LANG_COL[m_main.m_config_app[0].other.lang_a];
 
-			if (error = Convert.ToBoolean(code.IndexOf(PITCH) == -1 || code.IndexOf(SPEED) == -1))
+			if (error = (code.IndexOf(PITCH) == -1 || code.IndexOf(SPEED) == -1))
 			{
 				System.Windows.MessageBox.Show(Get_Error_Code(m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_TEXT_UNIT][lang].ToString(), (int)ERROR_CARD.TEXT_UNIT), m_main.m_dt.Rows[(int)CDefine.MAKE_FILE_DATABASE.ERROR_HEAD][lang].ToString(), System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Question);
 			}
@@ -502,17 +502,17 @@ namespace SJ_FreeSoft_Main
 
 			while (true)
 			{
-				if (error = Convert.ToBoolean(code.IndexOf(CALC_DATA) == -1))
+				if (error = (code.IndexOf(CALC_DATA) == -1))
 				{
 					break;
 				}
 
-				if (error = Convert.ToBoolean(code.IndexOf(ADC_DATA) == -1))
+				if (error = (code.IndexOf(ADC_DATA) == -1))
 				{
 					break;
 				}
 
-				if (error = Convert.ToBoolean(code.IndexOf(BAC_DATA) == -1))
+				if (error = (code.IndexOf(BAC_DATA) == -1))
 				{
 					break;
 				}
