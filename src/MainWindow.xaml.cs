@@ -434,11 +434,11 @@ namespace SJ_FreeSoft_Main
         };
 
         private int[] CUT_PARAM = new int[] {
-            21 ,
-            20 ,
-            19 ,
-            22 ,
-            23 ,
+            (int)ENUM_SJ.PARAMETER_NAME_NO.RDC ,
+            (int)ENUM_SJ.PARAMETER_NAME_NO.RMRC ,
+            (int)ENUM_SJ.PARAMETER_NAME_NO.RMR ,
+            (int)ENUM_SJ.PARAMETER_NAME_NO.HTP ,
+            (int)ENUM_SJ.PARAMETER_NAME_NO.TP ,
         };
 
         private SjDll m_sjdll = new SjDll();

@@ -900,13 +900,13 @@ namespace SJ_FreeSoft_Main
 			name = name.Substring(end, (start == -1 ? name.Length : start) - end);
 
 			// dot is 1 when the Speed value contains a comma, and 0 otherwise.
-			m_main.m_meas[meas].basee.dot = Convert.ToInt32(!(name.IndexOf((",")) == -1));
+			m_main.m_meas[meas].basee.dot = Convert.ToInt32(name.IndexOf(",") != -1);
 
 			m_main.m_meas[meas].basee.unit = (int)CDefine.RESULT_UNIT.UM;
 
 			for (i = 0; i < inch_buf.Length; ++i)
 			{
-				if (!(name.IndexOf(inch_buf[i]) == -1))
+				if (name.IndexOf(inch_buf[i]) != -1)
 				{
 					m_main.m_meas[meas].basee.unit = (int)CDefine.RESULT_UNIT.MM;
 					break;
@@ -919,7 +919,7 @@ namespace SJ_FreeSoft_Main
 			// the PC locale's language.
 			for (i = 0; i < gost_buf.Length; ++i)
 			{
-				if (!(name.IndexOf(gost_buf[i]) == -1))
+				if (name.IndexOf(gost_buf[i]) != -1)
 				{
 					m_main.m_meas[meas].basee.lang = (int)CDefine.LANGUAGE.RUS;
 					break;
@@ -979,23 +979,23 @@ namespace SJ_FreeSoft_Main
 		/// </summary>
 		private int Change_Parameter_Index(string code)
 		{
-			int[] arry = {16, 17, 21};
+			int[] indexes = { (int)ENUM_SJ.PARAMETER_NAME_NO.RDA, (int)ENUM_SJ.PARAMETER_NAME_NO.RDQ, (int)ENUM_SJ.PARAMETER_NAME_NO.RDC };
 
 			int i, j;
 			string buf = code.Substring(0, code.IndexOf(" "));
 
-			for (i = 0; i < arry.Length; ++i)
+			for (i = 0; i < indexes.Length; ++i)
 			{
 				for (j = 0; j < m_pa.PARAMETER_COL; ++j)
 				{
-					if (!Convert.ToBoolean(m_pa.PARAMETER[arry[i], j].Length))
+					if (!Convert.ToBoolean(m_pa.PARAMETER[indexes[i], j].Length))
 					{
 						break;
 					}
 
-					if (!(buf.IndexOf(m_pa.PARAMETER[arry[i], j]) == -1))
+					if (buf.IndexOf(m_pa.PARAMETER[indexes[i], j]) != -1)
 					{
-						return arry[i];
+						return indexes[i];
 					}
 				}
 			}
