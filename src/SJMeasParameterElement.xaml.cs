@@ -80,933 +80,933 @@ namespace SJ_FreeSoft_Main
 		//有効無効
 		private void Update_Enable_Ra(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(0, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RA, false);
 		}
 		private void Update_Enable_Rq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(1, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RQ, false);
 		}
 		private void Update_Enable_Rz(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(2, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ, false);
 		}
 		private void Update_Enable_Ry(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(3, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RY, false);
 		}
 		private void Update_Enable_Rp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(4, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RP, false);
 		}
 		private void Update_Enable_Rv(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(5, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RV, false);
 		}
 		private void Update_Enable_R3z(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(6, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3Z, false);
 		}
 		private void Update_Enable_Rsk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(7, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSK, false);
 		}
 		private void Update_Enable_Rku(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(8, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKU, false);
 		}
 		private void Update_Enable_Rc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(9, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RC, false);
 		}
 		private void Update_Enable_Pc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(10, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.PC, false);
 		}
 		private void Update_Enable_Rsm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(11, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSM, false);
 		}
 		private void Update_Enable_S(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(12, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.S, false);
 		}
 		private void Update_Enable_Hsc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(13, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.HSC, false);
 		}
 		private void Update_Enable_Rzjis(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(14, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZJIS, false);
 		}
 		private void Update_Enable_Rppi(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(15, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPPI, false);
 		}
 		private void Update_Enable_Rda(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(16, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDA, false);
 		}
 		private void Update_Enable_Rdq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(17, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDQ, false);
 		}
 		private void Update_Enable_Rlr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(18, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RLR, false);
 		}
 		private void Update_Enable_Rmr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(19, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMR, false);
 		}
 		private void Update_Enable_Rmrc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(20, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMRC, false);
 		}
 		private void Update_Enable_Rdc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(21, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDC, false);
 		}
 		private void Update_Enable_Htp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(22, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.HTP, false);
 		}
 		private void Update_Enable_Tp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(23, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.TP, false);
 		}
 		private void Update_Enable_Rt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(24, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RT, false);
 		}
 		private void Update_Enable_Rz1max(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(25, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ1MAX, false);
 		}
 		private void Update_Enable_R3zm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(26, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3ZM, false);
 		}
 		private void Update_Enable_Rpm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(27, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPM, false);
 		}
 		private void Update_Enable_Rk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(28, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RK, false);
 		}
 		private void Update_Enable_Rpk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(29, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPK, false);
 		}
 		private void Update_Enable_Rvk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(30, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVK, false);
 		}
 		private void Update_Enable_Mr1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(31, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR1, false);
 		}
 		private void Update_Enable_Mr2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(32, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR2, false);
 		}
 		private void Update_Enable_A1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(33, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.A1, false);
 		}
 		private void Update_Enable_A2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(34, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.A2, false);
 		}
 		private void Update_Enable_Vo(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(35, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.VO, false);
 		}
 		private void Update_Enable_K(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(36, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.K, false);
 		}
 		private void Update_Enable_Rzxl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(37, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZXL, false);
 		}
 		private void Update_Enable_Rdt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(38, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDT, false);
 		}
 		private void Update_Enable_Rdl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(39, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDL, false);
 		}
 		private void Update_Enable_Rdr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(40, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDR, false);
 		}
 		private void Update_Enable_Rsmx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(41, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMX, false);
 		}
 		private void Update_Enable_Rcx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(42, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCX, false);
 		}
 		private void Update_Enable_Rsmq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(43, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMQ, false);
 		}
 		private void Update_Enable_Rcq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(44, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCQ, false);
 		}
 		private void Update_Enable_Rpc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(45, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPC, false);
 		}
 		private void Update_Enable_Rpt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(46, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPT, false);
 		}
 		private void Update_Enable_Rvt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(47, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVT, false);
 		}
 		private void Update_Enable_R(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(48, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.R, false);
 		}
 		private void Update_Enable_Rx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(49, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RX, false);
 		}
 		private void Update_Enable_Ar(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(50, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.AR, false);
 		}
 		private void Update_Enable_W(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(51, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.W, false);
 		}
 		private void Update_Enable_Wx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(52, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.WX, false);
 		}
 		private void Update_Enable_Aw(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(53, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.AW, false);
 		}
 		private void Update_Enable_Wte(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(54, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.WTE, false);
 		}
 		private void Update_Enable_Rke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(55, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKE, false);
 		}
 		private void Update_Enable_Rpke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(56, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPKE, false);
 		}
 		private void Update_Enable_Rvke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(57, false);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVKE, false);
 		}
 		//公差
 		private void Update_Judge_Ra(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(0, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RA, true);
 		}
 		private void Update_Judge_Rq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(1, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RQ, true);
 		}
 		private void Update_Judge_Rz(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(2, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ, true);
 		}
 		private void Update_Judge_Ry(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(3, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RY, true);
 		}
 		private void Update_Judge_Rp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(4, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RP, true);
 		}
 		private void Update_Judge_Rv(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(5, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RV, true);
 		}
 		private void Update_Judge_R3z(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(6, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3Z, true);
 		}
 		private void Update_Judge_Rsk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(7, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSK, true);
 		}
 		private void Update_Judge_Rku(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(8, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKU, true);
 		}
 		private void Update_Judge_Rc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(9, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RC, true);
 		}
 		private void Update_Judge_Pc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(10, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.PC, true);
 		}
 		private void Update_Judge_Rsm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(11, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSM, true);
 		}
 		private void Update_Judge_S(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(12, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.S, true);
 		}
 		private void Update_Judge_Hsc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(13, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.HSC, true);
 		}
 		private void Update_Judge_Rzjis(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(14, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZJIS, true);
 		}
 		private void Update_Judge_Rppi(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(15, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPPI, true);
 		}
 		private void Update_Judge_Rda(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(16, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDA, true);
 		}
 		private void Update_Judge_Rdq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(17, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDQ, true);
 		}
 		private void Update_Judge_Rlr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(18, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RLR, true);
 		}
 		private void Update_Judge_Rmr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(19, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMR, true);
 		}
 		private void Update_Judge_Rmrc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(20, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMRC, true);
 		}
 		private void Update_Judge_Rdc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(21, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDC, true);
 		}
 		private void Update_Judge_Htp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(22, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.HTP, true);
 		}
 		private void Update_Judge_Tp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(23, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.TP, true);
 		}
 		private void Update_Judge_Rt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(24, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RT, true);
 		}
 		private void Update_Judge_Rz1max(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(25, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ1MAX, true);
 		}
 		private void Update_Judge_R3zm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(26, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3ZM, true);
 		}
 		private void Update_Judge_Rpm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(27, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPM, true);
 		}
 		private void Update_Judge_Rk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(28, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RK, true);
 		}
 		private void Update_Judge_Rpk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(29, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPK, true);
 		}
 		private void Update_Judge_Rvk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(30, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVK, true);
 		}
 		private void Update_Judge_Mr1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(31, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR1, true);
 		}
 		private void Update_Judge_Mr2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(32, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR2, true);
 		}
 		private void Update_Judge_A1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(33, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.A1, true);
 		}
 		private void Update_Judge_A2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(34, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.A2, true);
 		}
 		private void Update_Judge_Vo(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(35, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.VO, true);
 		}
 		private void Update_Judge_K(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(36, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.K, true);
 		}
 		private void Update_Judge_Rzxl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(37, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZXL, true);
 		}
 		private void Update_Judge_Rdt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(38, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDT, true);
 		}
 		private void Update_Judge_Rdl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(39, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDL, true);
 		}
 		private void Update_Judge_Rdr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(40, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDR, true);
 		}
 		private void Update_Judge_Rsmx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(41, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMX, true);
 		}
 		private void Update_Judge_Rcx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(42, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCX, true);
 		}
 		private void Update_Judge_Rsmq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(43, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMQ, true);
 		}
 		private void Update_Judge_Rcq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(44, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCQ, true);
 		}
 		private void Update_Judge_Rpc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(45, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPC, true);
 		}
 		private void Update_Judge_Rpt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(46, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPT, true);
 		}
 		private void Update_Judge_Rvt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(47, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVT, true);
 		}
 		private void Update_Judge_R(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(48, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.R, true);
 		}
 		private void Update_Judge_Rx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(49, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RX, true);
 		}
 		private void Update_Judge_Ar(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(50, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.AR, true);
 		}
 		private void Update_Judge_W(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(51, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.W, true);
 		}
 		private void Update_Judge_Wx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(52, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.WX, true);
 		}
 		private void Update_Judge_Aw(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(53, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.AW, true);
 		}
 		private void Update_Judge_Wte(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(54, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.WTE, true);
 		}
 		private void Update_Judge_Rke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(55, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKE, true);
 		}
 		private void Update_Judge_Rpke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(56, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPKE, true);
 		}
 		private void Update_Judge_Rvke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_EJ_All(57, true);
+			Click_Event_EJ_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVKE, true);
 		}
 		//数値
 		private void Update_Down_Ra(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(0, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RA, true);
 		}
 		private void Update_Down_Rq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(1, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RQ, true);
 		}
 		private void Update_Down_Rz(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(2, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ, true);
 		}
 		private void Update_Down_Ry(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(3, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RY, true);
 		}
 		private void Update_Down_Rp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(4, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RP, true);
 		}
 		private void Update_Down_Rv(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(5, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RV, true);
 		}
 		private void Update_Down_R3z(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(6, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3Z, true);
 		}
 		private void Update_Down_Rsk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(7, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSK, true);
 		}
 		private void Update_Down_Rku(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(8, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKU, true);
 		}
 		private void Update_Down_Rc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(9, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RC, true);
 		}
 		private void Update_Down_Pc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(10, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.PC, true);
 		}
 		private void Update_Down_Rsm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(11, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSM, true);
 		}
 		private void Update_Down_S(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(12, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.S, true);
 		}
 		private void Update_Down_Hsc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(13, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.HSC, true);
 		}
 		private void Update_Down_Rzjis(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(14, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZJIS, true);
 		}
 		private void Update_Down_Rppi(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(15, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPPI, true);
 		}
 		private void Update_Down_Rda(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(16, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDA, true);
 		}
 		private void Update_Down_Rdq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(17, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDQ, true);
 		}
 		private void Update_Down_Rlr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(18, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RLR, true);
 		}
 		private void Update_Down_Rmr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(19, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMR, true);
 		}
 		private void Update_Down_Rmrc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(20, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMRC, true);
 		}
 		private void Update_Down_Rdc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(21, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDC, true);
 		}
 		private void Update_Down_Htp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(22, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.HTP, true);
 		}
 		private void Update_Down_Tp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(23, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.TP, true);
 		}
 		private void Update_Down_Rt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(24, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RT, true);
 		}
 		private void Update_Down_Rz1max(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(25, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ1MAX, true);
 		}
 		private void Update_Down_R3zm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(26, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3ZM, true);
 		}
 		private void Update_Down_Rpm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(27, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPM, true);
 		}
 		private void Update_Down_Rk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(28, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RK, true);
 		}
 		private void Update_Down_Rpk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(29, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPK, true);
 		}
 		private void Update_Down_Rvk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(30, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVK, true);
 		}
 		private void Update_Down_Mr1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(31, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR1, true);
 		}
 		private void Update_Down_Mr2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(32, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR2, true);
 		}
 		private void Update_Down_A1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(33, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.A1, true);
 		}
 		private void Update_Down_A2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(34, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.A2, true);
 		}
 		private void Update_Down_Vo(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(35, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.VO, true);
 		}
 		private void Update_Down_K(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(36, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.K, true);
 		}
 		private void Update_Down_Rzxl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(37, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZXL, true);
 		}
 		private void Update_Down_Rdt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(38, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDT, true);
 		}
 		private void Update_Down_Rdl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(39, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDL, true);
 		}
 		private void Update_Down_Rdr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(40, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDR, true);
 		}
 		private void Update_Down_Rsmx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(41, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMX, true);
 		}
 		private void Update_Down_Rcx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(42, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCX, true);
 		}
 		private void Update_Down_Rsmq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(43, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMQ, true);
 		}
 		private void Update_Down_Rcq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(44, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCQ, true);
 		}
 		private void Update_Down_Rpc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(45, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPC, true);
 		}
 		private void Update_Down_Rpt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(46, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPT, true);
 		}
 		private void Update_Down_Rvt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(47, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVT, true);
 		}
 		private void Update_Down_R(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(48, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.R, true);
 		}
 		private void Update_Down_Rx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(49, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RX, true);
 		}
 		private void Update_Down_Ar(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(50, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.AR, true);
 		}
 		private void Update_Down_W(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(51, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.W, true);
 		}
 		private void Update_Down_Wx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(52, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.WX, true);
 		}
 		private void Update_Down_Aw(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(53, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.AW, true);
 		}
 		private void Update_Down_Wte(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(54, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.WTE, true);
 		}
 		private void Update_Down_Rke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(55, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKE, true);
 		}
 		private void Update_Down_Rpke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(56, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPKE, true);
 		}
 		private void Update_Down_Rvke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(57, true);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVKE, true);
 		}
 		private void Update_Up_Ra(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(0, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RA, false);
 		}
 		private void Update_Up_Rq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(1, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RQ, false);
 		}
 		private void Update_Up_Rz(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(2, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ, false);
 		}
 		private void Update_Up_Ry(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(3, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RY, false);
 		}
 		private void Update_Up_Rp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(4, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RP, false);
 		}
 		private void Update_Up_Rv(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(5, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RV, false);
 		}
 		private void Update_Up_R3z(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(6, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3Z, false);
 		}
 		private void Update_Up_Rsk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(7, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSK, false);
 		}
 		private void Update_Up_Rku(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(8, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKU, false);
 		}
 		private void Update_Up_Rc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(9, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RC, false);
 		}
 		private void Update_Up_Pc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(10, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.PC, false);
 		}
 		private void Update_Up_Rsm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(11, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSM, false);
 		}
 		private void Update_Up_S(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(12, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.S, false);
 		}
 		private void Update_Up_Hsc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(13, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.HSC, false);
 		}
 		private void Update_Up_Rzjis(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(14, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZJIS, false);
 		}
 		private void Update_Up_Rppi(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(15, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPPI, false);
 		}
 		private void Update_Up_Rda(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(16, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDA, false);
 		}
 		private void Update_Up_Rdq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(17, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDQ, false);
 		}
 		private void Update_Up_Rlr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(18, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RLR, false);
 		}
 		private void Update_Up_Rmr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(19, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMR, false);
 		}
 		private void Update_Up_Rmrc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(20, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RMRC, false);
 		}
 		private void Update_Up_Rdc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(21, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDC, false);
 		}
 		private void Update_Up_Htp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(22, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.HTP, false);
 		}
 		private void Update_Up_Tp(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(23, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.TP, false);
 		}
 		private void Update_Up_Rt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(24, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RT, false);
 		}
 		private void Update_Up_Rz1max(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(25, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZ1MAX, false);
 		}
 		private void Update_Up_R3zm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(26, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.R3ZM, false);
 		}
 		private void Update_Up_Rpm(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(27, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPM, false);
 		}
 		private void Update_Up_Rk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(28, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RK, false);
 		}
 		private void Update_Up_Rpk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(29, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPK, false);
 		}
 		private void Update_Up_Rvk(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(30, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVK, false);
 		}
 		private void Update_Up_Mr1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(31, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR1, false);
 		}
 		private void Update_Up_Mr2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(32, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.MR2, false);
 		}
 		private void Update_Up_A1(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(33, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.A1, false);
 		}
 		private void Update_Up_A2(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(34, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.A2, false);
 		}
 		private void Update_Up_Vo(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(35, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.VO, false);
 		}
 		private void Update_Up_K(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(36, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.K, false);
 		}
 		private void Update_Up_Rzxl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(37, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RZXL, false);
 		}
 		private void Update_Up_Rdt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(38, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDT, false);
 		}
 		private void Update_Up_Rdl(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(39, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDL, false);
 		}
 		private void Update_Up_Rdr(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(40, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RDR, false);
 		}
 		private void Update_Up_Rsmx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(41, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMX, false);
 		}
 		private void Update_Up_Rcx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(42, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCX, false);
 		}
 		private void Update_Up_Rsmq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(43, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RSMQ, false);
 		}
 		private void Update_Up_Rcq(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(44, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RCQ, false);
 		}
 		private void Update_Up_Rpc(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(45, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPC, false);
 		}
 		private void Update_Up_Rpt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(46, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPT, false);
 		}
 		private void Update_Up_Rvt(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(47, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVT, false);
 		}
 		private void Update_Up_R(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(48, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.R, false);
 		}
 		private void Update_Up_Rx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(49, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RX, false);
 		}
 		private void Update_Up_Ar(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(50, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.AR, false);
 		}
 		private void Update_Up_W(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(51, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.W, false);
 		}
 		private void Update_Up_Wx(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(52, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.WX, false);
 		}
 		private void Update_Up_Aw(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(53, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.AW, false);
 		}
 		private void Update_Up_Wte(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(54, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.WTE, false);
 		}
 		private void Update_Up_Rke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(55, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RKE, false);
 		}
 		private void Update_Up_Rpke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(56, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RPKE, false);
 		}
 		private void Update_Up_Rvke(object sender, RoutedEventArgs e)
 		{
-			Click_Event_DU_All(57, false);
+			Click_Event_DU_All((int)ENUM_SJ.PARAMETER_NAME_NO.RVKE, false);
 		}
 		#endregion
 		#region ===============================================================================================ボタンイベントメソッド===============================================================================================
