@@ -260,7 +260,7 @@ namespace SJ_FreeSoft_Main
         /// <summary>Busy mode 설정</summary>
         private void Init_Mode()
         {
-            ANY_LENGTH_R.m_mode = 6;
+            ANY_LENGTH_R.m_mode = U_TextBoxCr.M_ENTER | U_TextBoxCr.M_LOST;
             ANY_LENGTH_R.Set_Nonuse_Ime();
         }
         /// <summary>컨트롤 배열 테이블 세팅</summary>

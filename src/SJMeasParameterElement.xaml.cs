@@ -1538,22 +1538,21 @@ namespace SJ_FreeSoft_Main
 		{
 			for(int i = 0; i < (int)ENUM_SJ.PARAMETER_NAME_NO.TOTAL; i++)
 			{
-				// Both tolerance boxes of every row use box mode 6 with the input method turned
-				// off.
-				PARAM[i].DOWN.m_mode = 6;
+				// Both tolerance boxes of every row report on Enter and on leaving the box, with the
+				// input method turned off.
+				PARAM[i].DOWN.m_mode = U_TextBoxCr.M_ENTER | U_TextBoxCr.M_LOST;
 				PARAM[i].DOWN.Set_Nonuse_Ime();
 				//_
-				PARAM[i].UP.m_mode = 6;
+				PARAM[i].UP.m_mode = U_TextBoxCr.M_ENTER | U_TextBoxCr.M_LOST;
 				PARAM[i].UP.Set_Nonuse_Ime();
 			}
 		}
 		//テーブル
 		private void Init_Control_Table()
 		{
-			// The position in this array is the parameter index used everywhere else, and it must
-			// match the numbers passed by the Update_* handlers (for example, Ra is 0 and Rvke is
-			// 57). The order follows the three XAML columns top to bottom. Adding a row means
-			// extending this list and every 58-element loop and array.
+			// The position in this array is the parameter index used everywhere else, so it follows
+			// PARAMETER_NAME_NO, the index each Update_* handler passes. Adding a row means
+			// extending this list and that enum.
 			PARAM = new U_ParamElement [] {
 							PARAM_RA, PARAM_RQ, PARAM_RZ, PARAM_RY, PARAM_RP, PARAM_RV, PARAM_R3Z, PARAM_RSK, PARAM_RKU, PARAM_RC, PARAM_PC, PARAM_RSM, PARAM_S, PARAM_HSC, PARAM_RZJIS, PARAM_RPPI, PARAM_RDA, PARAM_RDQ, PARAM_RLR, PARAM_RMR, PARAM_RMRC, PARAM_RDC, PARAM_HTP, PARAM_TP, PARAM_RT, PARAM_RZ1MAX, PARAM_R3ZM, PARAM_RPM, PARAM_RK, PARAM_RPK, PARAM_RVK, PARAM_MR1, PARAM_MR2, PARAM_A1, PARAM_A2, PARAM_VO, PARAM_K, PARAM_RZXL, PARAM_RDT, PARAM_RDL, PARAM_RDR, PARAM_RSMX, PARAM_RCX, PARAM_RSMQ, PARAM_RCQ, PARAM_RPC, PARAM_RPT, PARAM_RVT, PARAM_R, PARAM_RX, PARAM_AR, PARAM_W, PARAM_WX, PARAM_AW, PARAM_WTE, PARAM_RKE, PARAM_RPKE, PARAM_RVKE
 							};

@@ -79,9 +79,9 @@ namespace SJ_FreeSoft_Main
         {
             // These modes must be set in Init_Pre, before the ID box is shown. The entry is
             // limited to 11 characters and IME composition is turned off.
-            ID.m_mode = 2;
-            ID.m_type = 2;
-            ID.m_len  = 11;
+            ID.m_mode = U_TextBoxCr.M_ENTER;
+            ID.m_type = (int)TEXTBOX_PREVIEW.TEXT_PRE_MODE.TEXT;
+            ID.m_len  = STRUCT_APP.BUF_LEN_SECURITY_ID;
             ID.Set_Nonuse_Ime();
         }
     }
