@@ -55,8 +55,8 @@ namespace SJ_FreeSoft_Main
             string          str_all_file    = m_main.m_dt.Rows[(int)LANGUAGE_DATA.FILE_ALL][str_a].ToString();
 
             str_set.str                     = TOP_C.Text;
-            // Rows 69 and 68 hold the localized labels for the image types and for all files. The
-            // filter pairs each label with one pattern, giving png, jpg, bmp and then *.*.
+            // The FILE_IMAGE and FILE_ALL rows hold the localized labels for the image types and for
+            // all files. The filter pairs each label with one pattern, giving png, jpg, bmp and then *.*.
             str_filter                      = $"{str_image} |*.png|{str_image} |*.jpg|{str_image} |*.bmp|{str_all_file} |*.*";
 
             // The head filter index is pinned so Load_FileDialog can write the chosen filter back
@@ -87,32 +87,32 @@ namespace SJ_FreeSoft_Main
 
         private void Finish()
         {
-            int         n1 = 0;
+            int         changes = 0;
             // Stored header paths keep at most 259 characters and footers at most 127. For
             // example, a 300-character path is cut to its first 259.
-            int lg_head = 259;
-            int lg_foot = 127;
+            int len_head = STRUCT_APP.BUF_LEN_FILE_PATH - 1;
+            int len_foot = STRUCT_APP.BUF_LEN_BOTTOM - 1;
 
-            // Each field that differs from the config adds 1 to n1, so any nonzero count sets
+            // Each field that differs from the config adds 1 to changes, so any nonzero count sets
             // m_change.
-            n1                              += m_main.m_config_app[0].other.image == Convert.ToInt32(USER_R.IsChecked) ? 0 : 1;
+            changes                         += m_main.m_config_app[0].other.image == Convert.ToInt32(USER_R.IsChecked) ? 0 : 1;
             m_main.m_config_app[0].other.image  = Convert.ToInt32(USER_R.IsChecked);
 
             string key                      = TOP_C.Text;
             // Shorter text is kept whole, because Substring with the full length returns the
             // entire string.
-            int lg                          = key.Length < lg_head ? key.Length : lg_head;
-            key                             = key.Substring(0, lg);
-            n1                              += m_main.m_config_app[0].other.image_s == key ? 0 : 1;
+            int len                         = key.Length < len_head ? key.Length : len_head;
+            key                             = key.Substring(0, len);
+            changes                         += m_main.m_config_app[0].other.image_s == key ? 0 : 1;
             m_main.m_config_app[0].other.image_s = key;
 
             key                             = FOOT_C.Text;
-            lg                              = key.Length < lg_foot ? key.Length : lg_foot;
-            key                             = key.Substring(0, lg);
-            n1                              += m_main.m_config_app[0].other.foot == key ? 0 : 1;
+            len                             = key.Length < len_foot ? key.Length : len_foot;
+            key                             = key.Substring(0, len);
+            changes                         += m_main.m_config_app[0].other.foot == key ? 0 : 1;
             m_main.m_config_app[0].other.foot   = key;
 
-            m_change                        = Convert.ToBoolean(n1);
+            m_change                        = Convert.ToBoolean(changes);
         }
 
         private void Init_Radio()
