@@ -13,13 +13,13 @@ namespace SJ_FreeSoft_Main
         /// Four titles and four comments; Store_Text loops to TITLE_NO for both arrays, so these
         /// two counts must stay equal.
         /// </summary>
-        private const int TITLE_NO = 4;
-        private const int COMMENT_NO = 4;
+        private const int TITLE_NO = (int)ENUM_APP.REPORT_COMMENT.TOTAL;
+        private const int COMMENT_NO = (int)ENUM_APP.REPORT_COMMENT.TOTAL;
         /// <summary>
         /// 31 characters plus a terminator fill the 32-character BUF_LEN_REPORT fields in
         /// STRUCT_APP.
         /// </summary>
-        private const int LIMIT = 31;
+        private const int LIMIT = STRUCT_APP.BUF_LEN_REPORT - 1;
 
         private U_TextBoxCr[] TITLE = new U_TextBoxCr[TITLE_NO];
         private U_TextBoxCr[] COMMENT = new U_TextBoxCr[COMMENT_NO];
